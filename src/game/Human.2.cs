@@ -1,5 +1,4 @@
 using System;
-using game.data;
 using kairo.unity;
 using kairo.unity.m3d4.util3d;
 using main;

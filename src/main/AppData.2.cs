@@ -1,0 +1,468 @@
+using System;
+
+using java.lang;
+using java.util;
+
+namespace main
+{
+	public partial class AppData
+	{
+		// The four judges are the character rows 10 to 13, one per exam section.
+		public const int CHARA_JUDGEMENTS = 10;
+		public static bool p904_;
+		public static int[][] EXAM_RANK_PARAM;
+		public static string[] EXAM_RANK_TEXT;
+		public static int[] EXAM_RANK_PRIZE;
+		public static int[][] BODY_PARAMS;
+		// Defaults of a new save record: the header, 100 int slots, 4 long slots (0 money), 2
+		// string slots (0 script argument, 1 "0&id" list) and 8 byte tables of 256 entries, one
+		// entry per id (0 found characters, 7 theater programmes seen).
+		public static int[] defSaveP_ = new int[]{ 1 };
+		public static int[] defSaveI_ = new int[100];
+		public static long[] defSaveL_ = new long[4];
+		public static string[] defSaveS_ = new string[]{ "", "" };
+		public static byte[][] defSaveB_ = JTool.MakeArray<byte[][]>(new int[]{ 8, 256 });
+
+		private static AppData instance_;
+
+		public static main.AppData GetInstance()
+		{
+			if(instance_ == null) { instance_ = new AppData(); }
+			return instance_;
+		}
+
+		/// <summary>
+		/// Loads every data table from the text files in dir.
+		/// </summary>
+		public void LoadTables(string dir)
+		{
+			throw new NotImplementedException();
+		}
+
+		/// <summary>
+		/// Starts a new game: fresh save records and every table in its new-game state.
+		/// </summary>
+		public void NewGame()
+		{
+			throw new NotImplementedException();
+		}
+
+		/// <summary>
+		/// Parses an int-list column such as "1,2,-1"; an empty cell gives an empty array. A token
+		/// "$n" is the script argument reference int.MinValue+n.
+		/// </summary>
+		public static int[] GetIntArray(string src)
+		{
+			if(src.Length == 0) { return new int[0]; }
+			string[] token = src.Split(',');
+			int[] ret = new int[token.Length];
+			for(int i = 0; i < token.Length; ++i) {
+				string t = token[i].Trim();
+				ret[i] = t.StartsWith("$") ? int.MinValue + JInteger.ParseInt(t.Substring(1)) : JInteger.ParseInt(t);
+			}
+			return ret;
+		}
+
+		/// <summary>
+		/// Parses a list of int lists, rows split by "/" ("5,6/7"); empty rows are skipped.
+		/// </summary>
+		public static int[][] GetInt2Array(string src)
+		{
+			string[] rows = src.Split('/', StringSplitOptions.RemoveEmptyEntries);
+			int[][] ret = new int[rows.Length][];
+			for(int i = 0; i < rows.Length; ++i) {
+				ret[i] = GetIntArray(rows[i]);
+			}
+			return ret;
+		}
+
+		public static int Clamp(int value, int min, int max)
+		{
+			return ClampMax(ClampMin(value, min), max);
+		}
+
+		public static int ClampMin(int value, int min)
+		{
+			return (value < min) ? min : value;
+		}
+
+		public static int ClampMax(int value, int max)
+		{
+			return (value > max) ? max : value;
+		}
+
+		private static System.Random random_ = new System.Random();
+
+		public static int Random(int n)
+		{
+			return random_.Next(n);
+		}
+
+		public static int SearchInteger(int[] array, int value)
+		{
+			return Array.IndexOf(array, value);
+		}
+
+		public kairo.unity.util.Property save_;
+		public kairo.unity.util.Property sysSave_;
+		public data.Character[] characters_;
+		public data.ChipModel[] chipModels_;
+		public data.ItemData[] itemData_;
+		public data.InvestData[] investData_;
+		public data.CountryData[] countryData_;
+		public data.AreaData[] areaData_;
+		public data.AffinityData[] affinityData_;
+		public data.BonusData[] bonusData_;
+		public data.EventData[] eventData_;
+		public data.ExcursionEventData[] excursionEventData_;
+		public data.RankData[] rankData_;
+		public string[] eventMsgs_;
+		public int[] haveChipModels_;
+		public int[] visitModelTable_;
+		public int[] cruisePlan_;
+		public game.Map[] maps_;
+		public java.util.Vector allHumans_;
+		public java.util.Vector effect_;
+		public java.util.Vector destructSmokes_;
+		public java.util.Vector delayEvents_;
+		public java.util.Vector popupMessages_;
+		public form.GameForm frmGame_;
+		public int examSection_;
+		public int examChara_;
+		public int[] examScore_;
+		public int[] examMaxScore_;
+		public int[] greatestExamRank_;
+		public int[] greatestExamScore_;
+		public int[] sectionCount_;
+		public int[][] sectionLatestExam_;
+		public game.ExamLog[] examLog_;
+		public string scriptArgStrings_;
+		public int[] scriptArgInts_;
+		public game.MapChip scriptArgMapChip_;
+		public int scriptArgVisitMoney_;
+		public int scriptArgVisitSatisfaction_;
+		public int scriptArgEstimation_;
+		public kairo.unity.ui.ResourceManager resCom_;
+		public kairo.unity.ui.ResourceManager resGame_;
+		public kairo.unity.ui.ResourceManager resBody_;
+		public kairo.unity.ui.ResourceManager resVehicle_;
+		public kairo.unity.ui.ResourceManager resChart_;
+		public kairo.unity.ui.Image[] imgSeaPattern_;
+		public int DrawZSortObjectsDepthLayer_;
+
+		public form.SubForm ExecuteScript(int[][] script)
+		{
+			throw new NotImplementedException();
+		}
+
+		public form.SubForm ExecEvent(int eventId)
+		{
+			throw new NotImplementedException();
+		}
+
+		public form.SubForm ExecEvent(int eventId, string args)
+		{
+			throw new NotImplementedException();
+		}
+
+		public form.SubForm ExecEvent(int eventId, string args, int[] argi)
+		{
+			throw new NotImplementedException();
+		}
+
+		public bool CheckAlreadyEvent(int eventId)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void AddPopupMessage(int type, string message)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void AddPopupScriptBuffer(int[] script, int type, string message)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void SetFindItem(int itemId, bool popup)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void SetFindInvest(int investId, bool popup)
+		{
+			throw new NotImplementedException();
+		}
+
+		public form.SubForm DiplomaticRelations(data.CountryData country)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void StartInvest(data.InvestData invest)
+		{
+			throw new NotImplementedException();
+		}
+
+		public data.CountryData GetIndustryCountry(data.InvestData invest)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DispatchJudgement(data.Character judge)
+		{
+			throw new NotImplementedException();
+		}
+
+		public string CreateJudgeReport()
+		{
+			throw new NotImplementedException();
+		}
+
+		public int GetPrizeBonus()
+		{
+			throw new NotImplementedException();
+		}
+
+		public int GetTotalStar()
+		{
+			throw new NotImplementedException();
+		}
+
+		public int GetTheaterBonusFromDancerId(int dancerId)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void AttainEstimation(game.Human human)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DepartureSignal()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void AddMoney(long money)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void SubMoney(long money)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void AddReport(int type, int kind, int value)
+		{
+			throw new NotImplementedException();
+		}
+
+		public int GetShipPopularity()
+		{
+			throw new NotImplementedException();
+		}
+
+		public int GetTime()
+		{
+			throw new NotImplementedException();
+		}
+
+		public int GetSeason(int month)
+		{
+			throw new NotImplementedException();
+		}
+
+		public bool CheckNightTime()
+		{
+			throw new NotImplementedException();
+		}
+
+		public bool IsTimeEffectEnable()
+		{
+			throw new NotImplementedException();
+		}
+
+		public int GetNextPort()
+		{
+			throw new NotImplementedException();
+		}
+
+		public int GetStartPort()
+		{
+			throw new NotImplementedException();
+		}
+
+		public game.Human SearchHumanId(game.Map map, int id)
+		{
+			throw new NotImplementedException();
+		}
+
+		public game.Human GetNodeHuman(game.Building building, int node)
+		{
+			throw new NotImplementedException();
+		}
+
+		public int[] GetIsometric(int x, int y)
+		{
+			throw new NotImplementedException();
+		}
+
+		public int[] TransormTopView(int x, int y)
+		{
+			throw new NotImplementedException();
+		}
+
+		public int[] IntegerVectorToIntAry(java.util.Vector v)
+		{
+			throw new NotImplementedException();
+		}
+
+		public string CommaSeparate(int value)
+		{
+			throw new NotImplementedException();
+		}
+
+		public bool IsPushSoftLabel(int label)
+		{
+			throw new NotImplementedException();
+		}
+
+		public bool IsTopForm(kairo.unity.form.FormBase form)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void PlaySe(int se)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void RedrawSeaImagePattern()
+		{
+			throw new NotImplementedException();
+		}
+
+		public kairo.unity.ui.Graphics BeginTempRender(kairo.unity.ui.Graphics g)
+		{
+			throw new NotImplementedException();
+		}
+
+		public kairo.unity.ui.Graphics EndTempRender(kairo.unity.ui.Graphics g, int arg)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void ClearZSortObjects()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawZSortObjects(kairo.unity.ui.Graphics g, int layer, int mask)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void InsertGameObject(int layer, int resType, int order, int depth, int sebNo, int frame, int x, int y)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void InsertGameObject(int layer, int resType, int order, int depth, int sebNo, int frame, int x, int y, int light)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void InsertGameObject(int layer, int resType, int order, int depth, int sebNo, int frame, int x, int y, int light, int time)
+		{
+			throw new NotImplementedException();
+		}
+
+		public int[] GetBRectSeb(kairo.unity.ui.Seb seb, int x, int y, int frame)
+		{
+			throw new NotImplementedException();
+		}
+
+		public int[] GetContainRect(int cx, int cy, int cw, int ch, int x, int y, int w, int h)
+		{
+			throw new NotImplementedException();
+		}
+
+		public int[] GetEvenlyDivisionArea(int left, int right, int margin, int index, int count)
+		{
+			throw new NotImplementedException();
+		}
+
+		public int GetFukidashiY(int y, int no, int time)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawSebScale(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, int frame, int w, int h)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawChipModel(kairo.unity.ui.Graphics g, data.ChipModel model, int x, int y, bool a, int frame, bool b)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawTheater(kairo.unity.ui.Graphics g, int x, int y, bool a, int frame, bool b, int program, int counter)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara, int flags)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawIcon(kairo.unity.ui.Graphics g, int x, int y, int icon)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawBox(kairo.unity.ui.Graphics g, int left, int top, int right, int bottom)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, string text, int x, int y)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, string text, int x, int y, int anchor)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, string text, int x, int y, int anchor, int arg)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, long value, int x, int y)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, long value, int x, int y, int anchor, int arg)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, string prefix, long value, string suffix, int x, int y, int anchor, int arg)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using kairo.unity.ui;
+
+using form;
+
+namespace main
+{
+	/// <summary>
+	/// The start: loads the tables, begins a new game on the ship screen and runs its frames.
+	/// </summary>
+	public class GameStart
+	{
+		private FormManager formMan_;
+
+		public GameStart(int width, int height)
+		{
+			surface.GameView.GetInstance().SetSize(width, height);
+			AppData apdat = AppData.GetInstance();
+			apdat.LoadTables(System.IO.Path.Combine(System.AppContext.BaseDirectory, "res"));
+			apdat.NewGame();
+			apdat.frmGame_ = new GameForm();
+			formMan_ = FormManager.GetInstance();
+			formMan_.Push(null, apdat.frmGame_);
+		}
+
+		/// <summary>
+		/// One frame: the top form is updated, then every form is drawn bottom to top.
+		/// </summary>
+		public void Frame(Graphics g)
+		{
+			formMan_.UpdateTopForm();
+			formMan_.DrawAll(g);
+		}
+	}
+}

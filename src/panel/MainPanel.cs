@@ -1,0 +1,12 @@
+using System;
+
+namespace panel
+{
+	public class MainPanel
+	{
+		public MainPanel()
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Texture: an empty base class.
+namespace UnityEngine
+{
+	public class Texture
+	{
+	}
+}

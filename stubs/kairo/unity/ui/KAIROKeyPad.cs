@@ -1,0 +1,15 @@
+// Stand-in for the engine's key codes (Canvas key bits).
+using System;
+
+namespace kairo.unity.ui
+{
+	public static class KAIROKeyPad
+	{
+		// LEFT/UP/RIGHT/DOWN follow the raw codes in GameForm.2.cs:44-47; FIRE is the next bit.
+		public const int KEY_LEFT	= 65536;
+		public const int KEY_UP		= 131072;
+		public const int KEY_RIGHT	= 262144;
+		public const int KEY_DOWN	= 524288;
+		public const int KEY_FIRE	= 1048576;
+	}
+}

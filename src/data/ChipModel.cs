@@ -1,5 +1,11 @@
 using System;
 
+using kairo.unity.util;
+
+using java.lang;
+
+using main;
+
 namespace data
 {
 	public class ChipModel : data.BaseData
@@ -24,49 +30,125 @@ namespace data
 		public int[][] nodes_;
 		public int[][][] nodeTable_;
 
+		int			quality_;
+		int			charge_;
+		int[]		attraction_;
+		int[]		energy_;
+		short[]		firstAffinities_;
+
+		// Other flags the code tests: 0x02 low speech bubble, 0x10 the cursor picks it, 0x20 owned
+		// count shown while building, 0x2000 dark, 0x4000 chargeable, 0x40000 attraction area.
+		public const int FLAG_INIT			= 0x01;
+
+		public const int TYPE_ROOM		= 0;
+		public const int TYPE_EXCHANGE	= 1;
+		public const int TYPE_FACILITY	= 2;
+		public const int TYPE_STRUCTURE	= 3;
+		public const int TYPE_SPACE		= 4;
+		public const int TYPE_FLOOR		= 5;
+		public const int TYPE_END		= 6;
+
+		public const int STATE_LOCK		= 0;
+		public const int STATE_UNLOCK	= 1;
+
+		public ChipModel(int id, string src)
+		{
+			id_ = id;
+			Load(src);
+		}
+
+		public void Load(string src)
+		{
+			int i = 0;
+			// Attraction and energy are "indoor,outdoor" pairs; nodeTable_ lists its node kinds
+			// separated by ";".
+			string[] line = StringUtil.Split(src, "\t");
+			name_				= line[i++];
+			type_				= JInteger.ParseInt(line[i++]);
+			frame_				= JInteger.ParseInt(line[i++]);
+			sizeWidth_			= JInteger.ParseInt(line[i++]);
+			sizeHeight_			= JInteger.ParseInt(line[i++]);
+			upkeep_				= JInteger.ParseInt(line[i++]);
+			quality_			= JInteger.ParseInt(line[i++]);
+			charge_				= JInteger.ParseInt(line[i++]);
+			attraction_			= AppData.GetIntArray(line[i++]);
+			energy_				= AppData.GetIntArray(line[i++]);
+			useTime_			= JInteger.ParseInt(line[i++]);
+			registEnableItems_	= AppData.GetIntArray(line[i++]);
+			int[] affinities	= AppData.GetIntArray(line[i++]);
+			nodes_				= AppData.GetInt2Array(line[i++]);
+			nodeTable_			= AppData.GetInt3Array(line[i++]);
+			specialSettingName_	= line[i++];
+			explain_			= line[i++];
+			flag_				= JInteger.ParseInt(line[i++]);
+
+			firstAffinities_ = new short[affinities.Length];
+			for(int n = 0; n < affinities.Length; ++n) {
+				firstAffinities_[n] = (short)affinities[n];
+			}
+		}
+
+		public void NewGame()
+		{
+			AppData apdat = AppData.GetInstance();
+
+			extraCharge_		= 0;
+			extraQuality_		= 0;
+			extraAttraction_	= 0;
+			useNum_				= 0;
+			affinities_			= (short[])firstAffinities_.Clone();
+			// An item found from the start is already served wherever it can be.
+			itemUseNum_			= new int[apdat.itemData_.Length];
+			for(int n = 0; n < registEnableItems_.Length; ++n) {
+				if(apdat.itemData_[registEnableItems_[n]].state_ != 0) { itemUseNum_[registEnableItems_[n]] = 1; }
+			}
+			ChangeState(STATE_LOCK);
+			if(Check(FLAG_INIT)) { ChangeState(STATE_UNLOCK); }
+		}
+
 		public void ChangeState(int state)
 		{
-			throw new NotImplementedException();
+			state_ = state;
 		}
 
 		public int GetAttraction(bool indoor)
 		{
-			throw new NotImplementedException();
+			return attraction_[indoor ? 0 : 1] + extraAttraction_;
 		}
 
 		public int GetEnergy(bool indoor)
 		{
-			throw new NotImplementedException();
+			return energy_[indoor ? 0 : 1];
 		}
 
 		public int GetInitialQuality()
 		{
-			throw new NotImplementedException();
+			return quality_;
 		}
 
 		public int GetInitialCharge()
 		{
-			throw new NotImplementedException();
+			return charge_;
 		}
 
 		public int GetQuality()
 		{
-			throw new NotImplementedException();
+			return quality_ + extraQuality_;
 		}
 
 		public int GetCharge()
 		{
-			throw new NotImplementedException();
+			return charge_ + extraCharge_;
 		}
 
 		public int GetWidthNum()
 		{
-			throw new NotImplementedException();
+			return sizeWidth_;
 		}
 
 		public int GetHeightNum()
 		{
-			throw new NotImplementedException();
+			return sizeHeight_;
 		}
 	}
 }

@@ -1,5 +1,11 @@
 using System;
 
+using kairo.unity.util;
+
+using java.lang;
+
+using main;
+
 namespace data
 {
 	public class CountryData : data.BaseData
@@ -17,9 +23,52 @@ namespace data
 		public int[] diplomaticRelations_;
 		public int[][] portInEvent_;
 
+		int			firstFinance_;
+		int			firstResort_;
+		int[]		firstRelations_;
+
+		public const int FLAG_INIT		= 0x01;
+
+		public const int STATE_UNFINDED	= 0;
+		public const int STATE_OPEN		= 2;
+
+		public CountryData(int id, string src)
+		{
+			id_ = id;
+			Load(src);
+		}
+
+		public void Load(string src)
+		{
+			int i = 0;
+			// diplomaticRelations holds one value per country id.
+			string[] line = StringUtil.Split(src, "\t");
+			name_				= line[i++];
+			area_				= JInteger.ParseInt(line[i++]);
+			island_				= JInteger.ParseInt(line[i++]);
+			firstFinance_		= JInteger.ParseInt(line[i++]);
+			firstResort_		= JInteger.ParseInt(line[i++]);
+			excursionGaugeMax_	= JInteger.ParseInt(line[i++]);
+			people_				= AppData.GetIntArray(line[i++]);
+			firstRelations_		= AppData.GetIntArray(line[i++]);
+			portInEvent_		= EventData.ReadScript(line[i++]);
+			flag_				= JInteger.ParseInt(line[i++]);
+		}
+
+		public void NewGame()
+		{
+			finance_				= firstFinance_;
+			resort_					= firstResort_;
+			industryCount_			= 0;
+			excursionGauge_			= 0;
+			diplomaticRelations_	= (int[])firstRelations_.Clone();
+			ChangeState(STATE_UNFINDED);
+			if(Check(FLAG_INIT)) { ChangeState(STATE_OPEN); }
+		}
+
 		public void ChangeState(int state)
 		{
-			throw new NotImplementedException();
+			state_ = state;
 		}
 
 		public int GetFans()

@@ -1,11 +1,26 @@
 using System;
 
+using kairo.unity.util;
+
 namespace data
 {
 	public class EventData : data.BaseData
 	{
 		public static string[] stringTable_;
 		public int[][] execsScript_;
+
+		public EventData(int id, string src)
+		{
+			id_ = id;
+			Load(src);
+		}
+
+		public void Load(string src)
+		{
+			int i = 0;
+			string[] line = StringUtil.Split(src, "\t");
+			execsScript_	= ReadScript(line[i++]);
+		}
 
 		/// <summary>
 		/// Reads a script column: lines split by "/", values by ",", "$n" for argument n. Each call

@@ -1,5 +1,9 @@
 using System;
 
+using kairo.unity.util;
+
+using java.lang;
+
 namespace data
 {
 	public class InvestData : data.BaseData
@@ -20,9 +24,50 @@ namespace data
 		public int[][] successScript_;
 		public int[][] failureScript_;
 
+		int			cost_;
+
+		public const int FLAG_INIT		= 0x01;
+
+		public const int STATE_UNFINDED	= 0;
+		public const int STATE_FINDED	= 1;
+
+		public InvestData(int id, string src)
+		{
+			id_ = id;
+			Load(src);
+		}
+
+		public void Load(string src)
+		{
+			int i = 0;
+			string[] line = StringUtil.Split(src, "\t");
+			name_				= line[i++];
+			type_				= JInteger.ParseInt(line[i++]);
+			cost_				= JInteger.ParseInt(line[i++]);
+			inviteChara_		= JInteger.ParseInt(line[i++]);
+			findScript_			= EventData.ReadScript(line[i++]);
+			investScript_		= EventData.ReadScript(line[i++]);
+			finishScript_		= EventData.ReadScript(line[i++]);
+			successScript_		= EventData.ReadScript(line[i++]);
+			failureScript_		= EventData.ReadScript(line[i++]);
+			findTalkText_		= line[i++];
+			investTalkText_		= line[i++];
+			finishTalkText_		= line[i++];
+			successTalkText_	= line[i++];
+			failureTalkText_	= line[i++];
+			flag_				= JInteger.ParseInt(line[i++]);
+		}
+
+		public void NewGame()
+		{
+			new_	= false;
+			state_	= STATE_UNFINDED;
+			if(Check(FLAG_INIT)) { state_ = STATE_FINDED; }
+		}
+
 		public int GetCost()
 		{
-			throw new NotImplementedException();
+			return cost_;
 		}
 	}
 }

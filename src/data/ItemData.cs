@@ -1,5 +1,11 @@
 using System;
 
+using kairo.unity.util;
+
+using java.lang;
+
+using main;
+
 namespace data
 {
 	public class ItemData : data.BaseData
@@ -20,9 +26,52 @@ namespace data
 		public int[][] purchaseScript_;
 		public int[][] execsScript_;
 
+		int			firstSaleNum_;
+
+		// 0x10: a purchase adds to the stock.
+		public const int FLAG_INIT		= 0x01;
+
+		public const int STATE_UNFINDED	= 0;
+		public const int STATE_FINDED	= 1;
+
+		public ItemData(int id, string src)
+		{
+			id_ = id;
+			Load(src);
+		}
+
+		public void Load(string src)
+		{
+			int i = 0;
+			// purchaseData_ is "price,priceMax,raise": a raise above 0 makes each purchase dearer.
+			string[] line = StringUtil.Split(src, "\t");
+			name_					= line[i++];
+			category_				= JInteger.ParseInt(line[i++]);
+			icon_					= JInteger.ParseInt(line[i++]);
+			firstSaleNum_			= JInteger.ParseInt(line[i++]);
+			specialSettingFacility_	= JInteger.ParseInt(line[i++]);
+			specialSettingPrice_	= JInteger.ParseInt(line[i++]);
+			purchaseData_			= AppData.GetIntArray(line[i++]);
+			data_					= AppData.GetInt2Array(line[i++]);
+			purchaseScript_			= EventData.ReadScript(line[i++]);
+			execsScript_			= EventData.ReadScript(line[i++]);
+			explain_				= line[i++];
+			flag_					= JInteger.ParseInt(line[i++]);
+		}
+
+		public void NewGame()
+		{
+			new_		= false;
+			stock_		= 0;
+			buyNum_		= 0;
+			saleNum_	= firstSaleNum_;
+			ChangeState(STATE_UNFINDED);
+			if(Check(FLAG_INIT)) { ChangeState(STATE_FINDED); }
+		}
+
 		public void ChangeState(int state)
 		{
-			throw new NotImplementedException();
+			state_ = state;
 		}
 
 		public int GetPurchaseCost()

@@ -1,5 +1,7 @@
 using System;
 
+using kairo.unity.math;
+
 namespace form
 {
 	public partial class GameForm : form.MyFormBase
@@ -8,49 +10,95 @@ namespace form
 		public static int VIEW_W = 240;
 		public static int VIEW_H = 240 - VIEW_Y;
 
+		// The zoom range in percent: the offscreen is sized for 60% (GameScreenLayout).
+		private const int SCALE_MIN = 60;
+		private const int SCALE_MAX = 150;
+		// A game minute passes each frame, so a day takes 1440 frames.
+		private const int SECONDS_PER_FRAME = 60;
+		private const int DAYS_PER_MONTH = 30;
+		// Soft label that opens the main menu on the ship screen.
+		private const int SOFTLABEL_MENU = 1;
+		// The cursor is kept this far inside the screen edges; closer, the camera follows it.
+		private const int CURSOR_MARGIN = 32;
+
+		/// <summary>
+		/// The game area in map pixels at the current zoom.
+		/// </summary>
 		public int GetGameWidth()
 		{
-			throw new NotImplementedException();
+			return this.view_.GetGameWidth() * 100 / this.scale_;
 		}
 
 		public int GetGameHeight()
 		{
-			throw new NotImplementedException();
+			return this.view_.GetGameHeight() * 100 / this.scale_;
 		}
 
 		public int GetScaleMin()
 		{
-			throw new NotImplementedException();
+			return SCALE_MIN;
 		}
 
 		public int GetScaleMax()
 		{
-			throw new NotImplementedException();
+			return SCALE_MAX;
 		}
 
 		public void SetScale(int scale)
 		{
-			throw new NotImplementedException();
+			this.scale_ = scale;
+			this.SetCameraPosition(this.camX_, this.camY_);
 		}
 
+		/// <summary>
+		/// Moves the cursor to map pixel (x, y) inside the ship's view rectangle; the camera follows
+		/// when the cursor comes within CURSOR_MARGIN of the screen's edge.
+		/// </summary>
 		public void SetCursor(int x, int y)
 		{
-			throw new NotImplementedException();
+			game.Map map = this.apdat_.maps_[0];
+			x = main.AppData.Clamp(x, map.viewX_, map.viewX_ + map.viewW_ - 6);
+			y = main.AppData.Clamp(y, map.viewY_, map.viewY_ + map.viewH_ - 6);
+			this.apdat_.save_.ints[4] = x;
+			this.apdat_.save_.ints[5] = y;
+			int viewH = this.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR;
+			int camX = main.AppData.Clamp(this.camX_, x + CURSOR_MARGIN - this.GetGameWidth(), x - CURSOR_MARGIN);
+			int camY = main.AppData.Clamp(this.camY_, y + CURSOR_MARGIN - viewH, y - CURSOR_MARGIN);
+			this.SetCameraPosition(camX, camY);
 		}
 
+		/// <summary>
+		/// Moves the camera, kept in the ship's view rectangle; where the map is smaller than the
+		/// screen, the maximum wins, as in MoveCursor's edge scroll.
+		/// </summary>
 		public void SetCameraPosition(int x, int y)
 		{
-			throw new NotImplementedException();
+			game.Map map = this.apdat_.maps_[0];
+			this.camX_ = main.AppData.Clamp(x, map.viewX_, map.viewX_ + map.viewW_ - this.GetGameWidth());
+			this.camY_ = main.AppData.Clamp(y, map.viewY_, map.viewY_ + map.viewH_ - this.GetGameHeight());
 		}
 
 		public void ChangeState(int state)
 		{
-			throw new NotImplementedException();
+			this.state_ = state;
 		}
 
+		/// <summary>
+		/// The chip under the cursor on the highest deck that has one there, or null.
+		/// </summary>
 		public game.MapChip GetCursorChip()
 		{
-			throw new NotImplementedException();
+			game.Map map = this.apdat_.maps_[0];
+			for (int deck = map.deck_.Length - 1; deck >= 0; deck--)
+			{
+				// The cursor is in draw space, where each deck is raised by its height.
+				game.MapChip chip = map.GetMapChip(deck, this.apdat_.save_.ints[4], this.apdat_.save_.ints[5] + map.GetDeckHeight(deck));
+				if (chip != null)
+				{
+					return chip;
+				}
+			}
+			return null;
 		}
 
 		public int[] GetBuildRoadRect()
@@ -68,9 +116,52 @@ namespace form
 			throw new NotImplementedException();
 		}
 
+		/// <summary>
+		/// Queues a map's chips: without frontClips the floors, as static objects of layer 1 in map
+		/// coordinates (the offscreen's transform moves them); with frontClips the buildings on
+		/// screen, on layer 0, so they sort with the humans. A chip model n is drawn with seb n.
+		/// </summary>
 		public void MakeZMapChips(game.Map map, int[] frontClips)
 		{
-			throw new NotImplementedException();
+			int[] mapOffset = map.GetOffset();
+			int offsetX = mapOffset[0] - this.camX_;
+			int offsetY = mapOffset[1] + VIEW_Y - this.camY_;
+			for (int d = 0; d < map.deck_.Length; d++)
+			{
+				game.MapChip[][] chips = map.deck_[d].mapchips_;
+				for (int yi = 0; yi < chips.Length; yi++)
+				{
+					for (int xi = 0; xi < chips[yi].Length; xi++)
+					{
+						game.MapChip chip = chips[yi][xi];
+						if (chip == null || chip.IsEmptyChip() || chip.CheckChild())
+						{
+							continue;
+						}
+						int modelId = chip.GetModelId();
+						int order = yi * 100 + xi;
+						if (frontClips == null)
+						{
+							if (chip.GetBuilding() == null)
+							{
+								this.apdat_.InsertGameObject(1, 4, order, chip.depth_, modelId, chip.GetFrame(), chip.drawX_, chip.drawY_);
+							}
+							continue;
+						}
+						if (chip.GetBuilding() == null)
+						{
+							continue;
+						}
+						int x = chip.drawX_ + offsetX;
+						int y = chip.drawY_ + offsetY;
+						int[] rect = this.apdat_.GetBRectSeb(this.apdat_.resGame_.seb[modelId], x, y, chip.GetFrame());
+						if (KairoMath.CheckHitRect(frontClips[0], frontClips[1], frontClips[2], frontClips[3], rect[0], rect[1], rect[2], rect[3]))
+						{
+							this.apdat_.InsertGameObject(0, 4, order, chip.depth_, modelId, chip.GetFrame(), x, y);
+						}
+					}
+				}
+			}
 		}
 
 		public void AddCommandSpecial(int[] command)
@@ -86,6 +177,97 @@ namespace form
 		public void StartCatch(game.Human human)
 		{
 			throw new NotImplementedException();
+		}
+
+		/// <summary>
+		/// One frame of the ship screen: the clock, the cursor and camera, and the main menu.
+		/// </summary>
+		public override bool Update()
+		{
+			this.frame_++;
+			this.loopCounter_++;
+			this.UpdateTime();
+			this.UpdateTouch();
+			this.MoveCursor();
+			if (this.apdat_.IsPushSoftLabel(SOFTLABEL_MENU))
+			{
+				return this.Push(this.menu_);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Game time runs SECONDS_PER_FRAME a frame; days, months and years roll over in
+		/// save_.ints[2], [1] and [0].
+		/// </summary>
+		private void UpdateTime()
+		{
+			int[] ints = this.apdat_.save_.ints;
+			ints[3] += SECONDS_PER_FRAME;
+			if (ints[3] < 24 * 3600)
+			{
+				return;
+			}
+			ints[3] -= 24 * 3600;
+			if (++ints[2] < DAYS_PER_MONTH)
+			{
+				return;
+			}
+			ints[2] = 0;
+			if (++ints[1] < 12)
+			{
+				return;
+			}
+			ints[1] = 0;
+			ints[0]++;
+		}
+
+		/// <summary>
+		/// A drag on the ship screen moves the camera with the finger; on release the last
+		/// moves give the camera a flick that MoveCursor lets glide out.
+		/// </summary>
+		private void UpdateTouch()
+		{
+			if (!this.view_.CheckFirstTouch(17))
+			{
+				if (this.touchDragCamera_ && this.touchCameraPoint_.Count >= 2)
+				{
+					int[] first = (int[])this.touchCameraPoint_[0];
+					int[] last = (int[])this.touchCameraPoint_[this.touchCameraPoint_.Count - 1];
+					float n = this.touchCameraPoint_.Count - 1;
+					this.touchCameraSpeed_.Set((first[0] - last[0]) / n, 0f, (first[1] - last[1]) / n);
+				}
+				this.touchDragCamera_ = false;
+				this.touchCameraPoint_.Clear();
+				return;
+			}
+			int x = this.view_.lastTouchX;
+			int y = this.view_.lastTouchY;
+			if (this.touchDragCamera_)
+			{
+				int[] prev = (int[])this.touchCameraPoint_[this.touchCameraPoint_.Count - 1];
+				this.SetCameraPosition(this.camX_ + prev[0] - x, this.camY_ + prev[1] - y);
+			}
+			this.touchDragCamera_ = true;
+			this.touchCameraSpeed_.Set(0f, 0f, 0f);
+			this.touchCameraPoint_.Add(new int[]{ x, y });
+			// The flick speed comes from the last four points.
+			if (this.touchCameraPoint_.Count > 4)
+			{
+				this.touchCameraPoint_.RemoveAt(0);
+			}
+		}
+
+		/// <summary>
+		/// The game screen (through the offscreen's render passes), then the top and bottom bars.
+		/// </summary>
+		public override void Draw(kairo.unity.ui.Graphics g)
+		{
+			base.Draw(g);
+			surface.GameView.AddTouch(g, 17, 0, VIEW_Y, this.view_.GetGameWidth(), this.view_.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR);
+			this.offGameScreen_.Draw(g, 0f, 0f);
+			this.UpdateOffscreenTopBar(g);
+			this.UpdateOffscreenBottomBar(g);
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace form
 {
 	public class RankForm : form.MyFormBase
@@ -7,7 +5,6 @@ namespace form
 		// Form ids: 1 another top-level form, 2 GameForm, 3 RankForm, 4 SubForm.
 		public RankForm() : base(3)
 		{
-			throw new NotImplementedException();
 		}
 	}
 }

@@ -1,4 +1,8 @@
 using System;
+using System.Linq;
+
+using kairo.unity.ui;
+using main;
 
 namespace form
 {
@@ -35,8 +39,10 @@ namespace form
 		public const int EVENT_EXPL_CRUISEPLAN_FROM = 222;
 		public const int EVENT_EXPL_CRUISEPLAN_TO = 223;
 		public const int EVENT_COMPLETE_TOUR = 228;
-		public static readonly string[] BUTTONSTR_HAI_IIE;
-		public static int[][] configData_;
+		public static readonly string[] BUTTONSTR_HAI_IIE = { "はい", "いいえ" };
+		// Per type id (up to 57) a layout row; [2] is the extra y offset over GameForm. Every
+		// type shares the one row of zeros.
+		public static int[][] configData_ = Enumerable.Repeat(new int[3], 58).ToArray();
 		public main.AppData apdat_;
 		public kairo.unity.ui.Canvas canvas_;
 		public kairo.unity.ui.FormManager formMan_;
@@ -80,29 +86,71 @@ namespace form
 		public kairo.unity.ui.TextLayout textLay_;
 		public kairo.unity.ui.ResourceManager[] resEvents_;
 
+		// Menu entries {label, id}: the main menu opens the screen of type id, the sort menu sorts
+		// the list below it by key id (SubForm.4.cs). An entry goes in once its screen works.
+		private static readonly (string label, int id)[] MENU_MAIN = {
+		};
+		private static readonly (string label, int id)[] MENU_SORT = {
+			("品質", 22),
+			("集客力", 23),
+			("料金", 24),
+			("来場者数", 25),
+			("先月の利益", 26),
+		};
+		private const int MENU_WIDTH = 110;
+
+		// The buttons of a dialog (type 1); its text is in textLay_.
+		private string[] buttons_;
+
 		public SubForm() : base(4)
 		{
-			throw new NotImplementedException();
+			apdat_ = AppData.GetInstance();
+			canvas_ = Canvas.GetInstance();
+			formMan_ = FormManager.GetInstance();
+			result_ = -1;
+			ary1_ = new java.util.Vector();
+			ary2_ = new java.util.Vector();
+			ary3_ = new java.util.Vector();
 		}
 
-		public SubForm(int type) : base(4)
+		public SubForm(int type) : this()
 		{
-			throw new NotImplementedException();
+			type_ = type;
+			if(type == TYPE_SORT_MENU) {
+				list2_ = new int[MENU_SORT.Length];
+			}
 		}
 
-		public SubForm(int type, int a, int b) : base(4)
+		/// <summary>
+		/// A form at (x, y): GameForm's main menu sits below the top bar.
+		/// </summary>
+		public SubForm(int type, int x, int y) : this(type)
 		{
-			throw new NotImplementedException();
+			x_ = x;
+			y_ = y;
 		}
 
+		/// <summary>
+		/// A notice with an OK button.
+		/// </summary>
 		public static form.SubForm MakeDialog(string text)
 		{
-			throw new NotImplementedException();
+			return MakeDialog(text, new string[]{ "OK" });
 		}
 
+		/// <summary>
+		/// A question; result_ becomes the index of the chosen button, the last one on back.
+		/// </summary>
 		public static form.SubForm MakeDialog(string text, string[] buttons)
 		{
-			throw new NotImplementedException();
+			SubForm s = new SubForm(1);
+			s.buttons_ = buttons;
+			s.textLay_ = new TextLayout(false, true);
+			s.textLay_.SetSize(168, 0);
+			s.textLay_.SetLineSpace(4);
+			s.textLay_.SetText(text);
+			s.textLay_.Flush();
+			return s;
 		}
 
 		public static form.SubForm MakeTalkForm(int talkId, string args)
@@ -132,32 +180,154 @@ namespace form
 
 		public bool IsMenu()
 		{
-			throw new NotImplementedException();
+			return type_ == 2 || type_ == TYPE_SORT_MENU;
 		}
 
+		public override bool Update()
+		{
+			if(type_ == 1) {
+				return UpdateDialog();
+			}
+			if(type_ == 2) {
+				// The chosen screen takes the menu's place.
+				int[] p = FrameMenu();
+				if(p != null) {
+					Push(new SubForm(p[0]));
+					return Pop();
+				}
+				return true;
+			}
+			return Update2();
+		}
+
+		private bool UpdateDialog()
+		{
+			int n = buttons_.Length;
+			if(canvas_.CheckKeyRepeat(KAIROKeyPad.KEY_LEFT)) select_ = (select_ -1 +n) % n;
+			if(canvas_.CheckKeyRepeat(KAIROKeyPad.KEY_RIGHT)) select_ = (select_ +1) % n;
+			if(canvas_.CheckKeyPulse(KAIROKeyPad.KEY_FIRE)) {
+				result_ = select_;
+				return Pop();
+			}
+			if(apdat_.IsPushSoftLabel(3)) {
+				result_ = n -1;
+				return Pop();
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// UP/DOWN move select_ round the count rows; the scroll follows it.
+		/// </summary>
 		public void ScrollControl(int count, int visible)
 		{
-			throw new NotImplementedException();
+			if(count <= 0) {
+				return;
+			}
+			if(canvas_.CheckKeyRepeat(KAIROKeyPad.KEY_UP)) select_ = (select_ -1 +count) % count;
+			if(canvas_.CheckKeyRepeat(KAIROKeyPad.KEY_DOWN)) select_ = (select_ +1) % count;
+			ScrollUpdate(count, visible);
 		}
 
+		/// <summary>
+		/// Moves scrollValue_ the least that shows select_ among the visible rows, within the list.
+		/// </summary>
 		public void ScrollUpdate(int count, int visible)
 		{
-			throw new NotImplementedException();
+			scrollValue_ = AppData.Clamp(scrollValue_, select_ -visible +1, select_);
+			scrollValue_ = AppData.ClampMin(AppData.ClampMax(scrollValue_, count -visible), 0);
 		}
 
+		/// <summary>
+		/// A scroll bar at the box's right edge when the count rows pass the visible ones. The
+		/// last two arguments are 0 and -1 at every call and change nothing.
+		/// </summary>
+		public void DrawScroll(Graphics g, int[] box, int count, int visible, int a, int b)
+		{
+			if(count <= visible) {
+				return;
+			}
+			int top = box[WNDRET_BOX_TOP] + 2;
+			int h = box[WNDRET_BOX_BOTTOM] - 2 - top;
+			int barH = Math.Max(h * visible / count, 6);
+			g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
+			g.FillRect(box[WNDRET_BOX_RIGHT] - 5, top + (h - barH) * scrollValue_ / (count - visible), 3, barH);
+		}
+
+		private (string label, int id)[] MenuItems()
+		{
+			return (type_ == TYPE_SORT_MENU) ? MENU_SORT : MENU_MAIN;
+		}
+
+		/// <summary>
+		/// The menu's frame: UP/DOWN move over the entries, FIRE returns {entry id}, back closes the
+		/// menu; null when nothing is chosen.
+		/// </summary>
 		public int[] FrameMenu()
 		{
-			throw new NotImplementedException();
+			(string label, int id)[] items = MenuItems();
+			int n = items.Length;
+			if(n > 0) {
+				if(canvas_.CheckKeyRepeat(KAIROKeyPad.KEY_UP)) select_ = (select_ -1 +n) % n;
+				if(canvas_.CheckKeyRepeat(KAIROKeyPad.KEY_DOWN)) select_ = (select_ +1) % n;
+				if(canvas_.CheckKeyPulse(KAIROKeyPad.KEY_FIRE)) {
+					return new int[]{ items[select_].id };
+				}
+			}
+			if(apdat_.IsPushSoftLabel(3)) {
+				Pop();
+			}
+			return null;
 		}
 
-		public void _draw(kairo.unity.ui.Graphics g)
+		public void _draw(Graphics g)
 		{
-			throw new NotImplementedException();
+			if(type_ == TYPE_SAVE_OR_PHOTO || type_ == TYPE_GUIDEBOOK || type_ == TYPE_DISPATCH_SELECT || type_ == TYPE_THEATER_DICTIONARY) {
+				_draw3_2(g);
+			}else {
+				_draw_2(g);
+			}
 		}
 
-		public void _draw2(kairo.unity.ui.Graphics g)
+		// The types _draw_2 leaves: the menus and the dialog.
+		public void _draw2(Graphics g)
 		{
-			throw new NotImplementedException();
+			if(IsMenu()) {
+				DrawMenu(g);
+			}else if(type_ == 1) {
+				DrawDialog(g);
+			}
+		}
+
+		/// <summary>
+		/// A menu window at the form's place: the entries, the cursor and the back label.
+		/// </summary>
+		private void DrawMenu(Graphics g)
+		{
+			(string label, int id)[] items = MenuItems();
+			DrawFrame(g, 0, 16, MENU_WIDTH, items.Length*18 +28, (type_ == 2) ? "メニュー" : "並べ替え", 80);
+			int y = 24;
+			for(int i = 0; i < items.Length; i++, y += 18) {
+				if(i == select_) {
+					g.DrawString("▶", 6, y);
+				}
+				DrawCommand(g, items[i].label, 22, y, 0, i == select_, 0, true);
+			}
+			DrawCommand(g, "もどる", MENU_WIDTH/2, y +2, 2, false, 0, true);
+		}
+
+		private void DrawDialog(Graphics g)
+		{
+			int[] box = DrawWindow(g, 200, textLay_.GetHeight() +44, string.Empty, 8, 8, 28, 80, WNDFLAG_BOX);
+			textLay_.Draw(g, box[WNDRET_BOX_LEFT] +8, box[WNDRET_BOX_TOP] +5, 0);
+			int y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
+			int n = buttons_.Length;
+			for(int i = 0; i < n; i++) {
+				int[] rect = DrawCommand(g, buttons_[i], 120 +(2*i -n +1)*45, y, 2, i == select_, 0, true);
+				if(i == select_ && n > 1) {
+					g.DrawString("▶", rect[0] -12, y);
+				}
+			}
 		}
 	}
 }

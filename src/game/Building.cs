@@ -26,10 +26,23 @@ namespace game
 		public int drawFukidashiNo_;
 		public int drawFukidashiTime_;
 		public int drawFukidashiTimeMax_;
+		// Frames left until the building is finished; 0 = built.
+		public int constructWait_;
 
+		/// <summary>
+		/// A building whose main chip is mapchip; the map sets its model_ when it places it.
+		/// </summary>
 		public Building(game.MapChip mapchip)
 		{
-			throw new NotImplementedException();
+			mapchip_			= mapchip;
+			map_				= (mapchip == null) ? null : mapchip.map_;
+			humans_				= new java.util.Vector();
+			task_				= new java.util.Vector();
+			nodeArgs_			= new int[0][];
+			specialSetting_		= -1;
+			inviteInvestId_		= -1;
+			fukidashiNo_		= -1;
+			drawFukidashiNo_	= -1;
 		}
 
 		public static int[] GetAroundRect(game.Map map, data.ChipModel model, int deck, int xi, int yi, int range)
@@ -42,9 +55,12 @@ namespace game
 			throw new NotImplementedException();
 		}
 
+		/// <summary>
+		/// Buildings stand on their chip's floor (drawY_ already holds the deck's height).
+		/// </summary>
 		public int GetHeight()
 		{
-			throw new NotImplementedException();
+			return 0;
 		}
 
 		public int GetQuality()
@@ -79,12 +95,13 @@ namespace game
 
 		public void AddTask(int[] task)
 		{
-			throw new NotImplementedException();
+			task_.AddElement(task);
+			map_.UpdateBuildingList(this);
 		}
 
 		public int GetTaskSize()
 		{
-			throw new NotImplementedException();
+			return task_.Size();
 		}
 
 		public void UpdateAffinity(bool flag)

@@ -1,5 +1,3 @@
-using System;
-
 namespace game
 {
 	public class DelayEvent
@@ -10,15 +8,22 @@ namespace game
 		public int rideChara_;
 		public string args_;
 		public int[] argi_;
+		// Delay left before the script resumes; 0 resumes when the form closes.
+		public int wait_;
 
 		public DelayEvent()
 		{
-			throw new NotImplementedException();
 		}
 
 		public DelayEvent(int delayId, int line, int wait, int hour, int rideChara, string args, int[] argi)
 		{
-			throw new NotImplementedException();
+			delayId_	= delayId;
+			line_		= line;
+			wait_		= wait;
+			hour_		= hour;
+			rideChara_	= rideChara;
+			args_		= args;
+			argi_		= argi;
 		}
 	}
 }

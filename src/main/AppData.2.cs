@@ -32,22 +32,6 @@ namespace main
 		}
 
 		/// <summary>
-		/// Loads every data table from the text files in dir.
-		/// </summary>
-		public void LoadTables(string dir)
-		{
-			throw new NotImplementedException();
-		}
-
-		/// <summary>
-		/// Starts a new game: fresh save records and every table in its new-game state.
-		/// </summary>
-		public void NewGame()
-		{
-			throw new NotImplementedException();
-		}
-
-		/// <summary>
 		/// Parses an int-list column such as "1,2,-1"; an empty cell gives an empty array. A token
 		/// "$n" is the script argument reference int.MinValue+n.
 		/// </summary>
@@ -78,7 +62,9 @@ namespace main
 
 		public static int Clamp(int value, int min, int max)
 		{
-			return ClampMax(ClampMin(value, min), max);
+			// The minimum is applied last, so it wins when max is below min (a list shorter than a page
+			// scrolls to 0).
+			return ClampMin(ClampMax(value, max), min);
 		}
 
 		public static int ClampMin(int value, int min)
@@ -265,36 +251,6 @@ namespace main
 			throw new NotImplementedException();
 		}
 
-		public int GetTime()
-		{
-			throw new NotImplementedException();
-		}
-
-		public int GetSeason(int month)
-		{
-			throw new NotImplementedException();
-		}
-
-		public bool CheckNightTime()
-		{
-			throw new NotImplementedException();
-		}
-
-		public bool IsTimeEffectEnable()
-		{
-			throw new NotImplementedException();
-		}
-
-		public int GetNextPort()
-		{
-			throw new NotImplementedException();
-		}
-
-		public int GetStartPort()
-		{
-			throw new NotImplementedException();
-		}
-
 		public game.Human SearchHumanId(game.Map map, int id)
 		{
 			throw new NotImplementedException();
@@ -305,87 +261,12 @@ namespace main
 			throw new NotImplementedException();
 		}
 
-		public int[] GetIsometric(int x, int y)
-		{
-			throw new NotImplementedException();
-		}
-
-		public int[] TransormTopView(int x, int y)
-		{
-			throw new NotImplementedException();
-		}
-
 		public int[] IntegerVectorToIntAry(java.util.Vector v)
 		{
 			throw new NotImplementedException();
 		}
 
-		public string CommaSeparate(int value)
-		{
-			throw new NotImplementedException();
-		}
-
-		public bool IsPushSoftLabel(int label)
-		{
-			throw new NotImplementedException();
-		}
-
-		public bool IsTopForm(kairo.unity.form.FormBase form)
-		{
-			throw new NotImplementedException();
-		}
-
 		public void PlaySe(int se)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void RedrawSeaImagePattern()
-		{
-			throw new NotImplementedException();
-		}
-
-		public kairo.unity.ui.Graphics BeginTempRender(kairo.unity.ui.Graphics g)
-		{
-			throw new NotImplementedException();
-		}
-
-		public kairo.unity.ui.Graphics EndTempRender(kairo.unity.ui.Graphics g, int arg)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void ClearZSortObjects()
-		{
-			throw new NotImplementedException();
-		}
-
-		public void DrawZSortObjects(kairo.unity.ui.Graphics g, int layer, int mask)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void InsertGameObject(int layer, int resType, int order, int depth, int sebNo, int frame, int x, int y)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void InsertGameObject(int layer, int resType, int order, int depth, int sebNo, int frame, int x, int y, int light)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void InsertGameObject(int layer, int resType, int order, int depth, int sebNo, int frame, int x, int y, int light, int time)
-		{
-			throw new NotImplementedException();
-		}
-
-		public int[] GetBRectSeb(kairo.unity.ui.Seb seb, int x, int y, int frame)
-		{
-			throw new NotImplementedException();
-		}
-
-		public int[] GetContainRect(int cx, int cy, int cw, int ch, int x, int y, int w, int h)
 		{
 			throw new NotImplementedException();
 		}
@@ -396,16 +277,6 @@ namespace main
 		}
 
 		public int GetFukidashiY(int y, int no, int time)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void DrawSebScale(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, int frame, int w, int h)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void DrawChipModel(kairo.unity.ui.Graphics g, data.ChipModel model, int x, int y, bool a, int frame, bool b)
 		{
 			throw new NotImplementedException();
 		}
@@ -431,36 +302,6 @@ namespace main
 		}
 
 		public void DrawBox(kairo.unity.ui.Graphics g, int left, int top, int right, int bottom)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, string text, int x, int y)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, string text, int x, int y, int anchor)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, string text, int x, int y, int anchor, int arg)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, long value, int x, int y)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, long value, int x, int y, int anchor, int arg)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, string prefix, long value, string suffix, int x, int y, int anchor, int arg)
 		{
 			throw new NotImplementedException();
 		}

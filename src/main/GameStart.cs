@@ -15,6 +15,7 @@ namespace main
 		{
 			surface.GameView.GetInstance().SetSize(width, height);
 			AppData apdat = AppData.GetInstance();
+			apdat.LoadResources();
 			apdat.LoadTables(System.IO.Path.Combine(System.AppContext.BaseDirectory, "res"));
 			apdat.NewGame();
 			apdat.frmGame_ = new GameForm();
@@ -28,6 +29,8 @@ namespace main
 		public void Frame(Graphics g)
 		{
 			formMan_.UpdateTopForm();
+			// The forms register their touch areas again as they draw.
+			surface.GameView.GetInstance().ClearTouchComponent();
 			formMan_.DrawAll(g);
 		}
 	}

@@ -1,12 +1,9 @@
-using System;
-
 namespace panel
 {
 	public class MainPanel
 	{
 		public MainPanel()
 		{
-			throw new NotImplementedException();
 		}
 	}
 }

@@ -1,5 +1,7 @@
-// Stand-in for the engine's cached offscreen render target: keeps no image, runs its render callbacks on Draw.
+// Stand-in for the engine's cached offscreen render target: keeps no image, runs its render callbacks on Draw
+// and keeps the static pass's sprites to record them again, moved, on every Draw.
 using System;
+using System.Collections.Generic;
 
 using kairo.unity.ui;
 
@@ -22,6 +24,8 @@ namespace kairo.unity.graphics
 		private readonly OffscreenLayout layout_;
 		private bool laidOut_;
 		private bool staticsDue_ = true;
+		private readonly Dictionary<int, List<(string, float, float)>> statics_ = new Dictionary<int, List<(string, float, float)>>();
+		private readonly Dictionary<int, int[]> staticsTransforms_ = new Dictionary<int, int[]>();
 
 		/// <summary>
 		/// True until the render callback first returns true.
@@ -44,10 +48,11 @@ namespace kairo.unity.graphics
 		}
 
 		/// <summary>
-		/// Transform of static mesh set `index`; there are no meshes here, so nothing is kept.
+		/// Transform of static mesh set `index`; only the x, y shift is kept.
 		/// </summary>
 		public void SetMultiStaticsTransform(int index, int x, int y, int z, float scaleX, float scaleY)
 		{
+			staticsTransforms_[index] = new int[] { x, y };
 		}
 
 		/// <summary>
@@ -60,7 +65,8 @@ namespace kairo.unity.graphics
 
 		/// <summary>
 		/// Runs the layout once, the static pass when due, then the render pass, all straight onto g
-		/// translated by (x, y), so what they draw is recorded in the frame.
+		/// translated by (x, y), so what they draw is recorded in the frame. The static pass's sprites
+		/// are kept per mesh set and recorded after the render pass, shifted by the set's transform.
 		/// </summary>
 		public void Draw(Graphics g, float x, float y)
 		{
@@ -77,10 +83,26 @@ namespace kairo.unity.graphics
 			try {
 				if(staticsDue_) {
 					staticsDue_ = false;
-					staticRender_(g, this);
+					statics_.Clear();
+					g.statics_ = statics_;
+					try {
+						staticRender_(g, this);
+					}
+					finally {
+						g.statics_ = null;
+					}
 				}
 				if(render_(g, this)) {
 					IsEmpty = false;
+				}
+				foreach(KeyValuePair<int, List<(string, float, float)>> set in statics_) {
+					int[] shift;
+					if(!staticsTransforms_.TryGetValue(set.Key, out shift)) {
+						shift = new int[2];
+					}
+					foreach((string content, float sx, float sy) in set.Value) {
+						g.RecordContent(content, sx + shift[0], sy + shift[1]);
+					}
 				}
 			}
 			finally {

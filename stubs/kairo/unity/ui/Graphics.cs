@@ -1,4 +1,5 @@
-// Stand-in for the engine's drawing context: draws nothing, records text and sprites.
+// Stand-in for the engine's drawing context: draws nothing, records text and sprites (an image's context
+// keeps its last sprite as the image's content instead).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,9 +23,21 @@ namespace kairo.unity.ui
 		internal float originX_;
 		internal float originY_;
 		private readonly MeshManager meshManager_ = new MeshManager();
+		private readonly Image target_;
+		private int meshIndex_;
+
+		/// <summary>
+		/// While an Offscreen's static pass runs: its sprites per mesh index, kept apart from the frame.
+		/// </summary>
+		internal Dictionary<int, List<(string, float, float)>> statics_;
 
 		public Graphics()
 		{
+		}
+
+		internal Graphics(Image target)
+		{
+			target_ = target;
 		}
 
 		public static void ClearRecord()
@@ -35,13 +48,36 @@ namespace kairo.unity.ui
 
 		internal void RecordText(string text, float x, float y)
 		{
+			if(target_ != null) {
+				return;
+			}
 			DrawnTexts.Add(Round(x + originX_) + " " + Round(y + originY_) + " " + text);
 		}
 
 		internal void RecordSprite(string resource, int sebNo, int frame, float x, float y)
 		{
-			DrawnSprites.Add(resource + " " + sebNo.ToString(CultureInfo.InvariantCulture) + " " + frame.ToString(CultureInfo.InvariantCulture)
-				+ " " + Round(x + originX_) + " " + Round(y + originY_));
+			RecordContent(resource + " " + sebNo.ToString(CultureInfo.InvariantCulture) + " " + frame.ToString(CultureInfo.InvariantCulture), x, y);
+		}
+
+		/// <summary>
+		/// Records a sprite "resource seb frame" drawn at (x, y).
+		/// </summary>
+		internal void RecordContent(string content, float x, float y)
+		{
+			if(target_ != null) {
+				target_.content_ = content;
+				return;
+			}
+			if(statics_ != null) {
+				List<(string, float, float)> list;
+				if(!statics_.TryGetValue(meshIndex_, out list)) {
+					list = new List<(string, float, float)>();
+					statics_[meshIndex_] = list;
+				}
+				list.Add((content, x, y));
+				return;
+			}
+			DrawnSprites.Add(content + " " + Round(x + originX_) + " " + Round(y + originY_));
 		}
 
 		private static string Round(float v)
@@ -140,8 +176,14 @@ namespace kairo.unity.ui
 		{
 		}
 
+		/// <summary>
+		/// Records the image's content, if any, at (x, y); the source rectangle is not kept.
+		/// </summary>
 		public void DrawImage(Image image, float x, float y, int sx, int sy, int w, int h)
 		{
+			if(image.content_ != null) {
+				RecordContent(image.content_, x, y);
+			}
 		}
 
 		public void DrawPolygons(Image texture, float[] vertices, float[] uvs, int[] colors, int[] indices, float[] normals)
@@ -173,8 +215,12 @@ namespace kairo.unity.ui
 			return meshManager_;
 		}
 
+		/// <summary>
+		/// Selects the static mesh set that following sprites of a static pass belong to.
+		/// </summary>
 		public void SetCurrentMeshManager(int index)
 		{
+			meshIndex_ = index;
 		}
 
 		public void GLClear(bool a, bool b, bool c, int color)

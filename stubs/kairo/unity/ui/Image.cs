@@ -1,4 +1,4 @@
-// Stand-in for the engine's image: a blank picture that only knows its size.
+// Stand-in for the engine's image: a blank picture that knows its size and the sprite frame last drawn into it.
 using System;
 
 using UnityEngine;
@@ -23,6 +23,11 @@ namespace kairo.unity.ui
 		private readonly int height_;
 		private readonly Texture2D texture_ = new Texture2D();
 
+		/// <summary>
+		/// "resource seb frame" of the sprite last drawn into the image, or null.
+		/// </summary>
+		internal string content_;
+
 		private Image(int width, int height)
 		{
 			width_ = width;
@@ -45,11 +50,12 @@ namespace kairo.unity.ui
 		}
 
 		/// <summary>
-		/// A context for drawing into the image; what it draws is recorded like the screen's.
+		/// A context for drawing into the image; it records nothing in the frame, a sprite it
+		/// draws becomes the image's content.
 		/// </summary>
 		public Graphics GetGraphics()
 		{
-			return new Graphics();
+			return new Graphics(this);
 		}
 
 		public Texture GetImage()

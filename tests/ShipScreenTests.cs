@@ -16,6 +16,13 @@ namespace tests
 		private static readonly StringWriter output_ = new StringWriter();
 		private static readonly Host host_ = new Host(output_);
 
+		static ShipScreenTests()
+		{
+			// The start event's talk is closed.
+			host_.Command("wait 1");
+			EventTests.CloseForms();
+		}
+
 		private static string Run(params string[] commands)
 		{
 			output_.GetStringBuilder().Clear();

@@ -71,9 +71,17 @@ namespace data
 			state_ = state;
 		}
 
+		/// <summary>
+		/// The fans among the people met from this country.
+		/// </summary>
 		public int GetFans()
 		{
-			throw new NotImplementedException();
+			AppData apdat = AppData.GetInstance();
+			int fans = 0;
+			for(int i = 0; i < people_.Length; ++i) {
+				if(apdat.characters_[people_[i]].state_ != 0) { fans += apdat.characters_[people_[i]].fan_; }
+			}
+			return fans;
 		}
 
 		public int GetFinanceIndustryCost()

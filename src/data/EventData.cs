@@ -8,6 +8,8 @@ namespace data
 	{
 		public static string[] stringTable_;
 		public int[][] execsScript_;
+		// Checked as time goes on; an empty term leaves the event to scripts and screens.
+		public int[][] termScript_;
 
 		public EventData(int id, string src)
 		{
@@ -20,6 +22,7 @@ namespace data
 			int i = 0;
 			string[] line = StringUtil.Split(src, "\t");
 			execsScript_	= ReadScript(line[i++]);
+			termScript_		= (i < line.Length) ? ReadScript(line[i++]) : new int[0][];
 		}
 
 		/// <summary>

@@ -187,6 +187,7 @@ namespace form
 			this.frame_++;
 			this.loopCounter_++;
 			this.UpdateTime();
+			this.apdat_.UpdateEvent();
 			this.UpdateTouch();
 			this.MoveCursor();
 			if (this.apdat_.IsPushSoftLabel(SOFTLABEL_MENU))
@@ -268,6 +269,7 @@ namespace form
 			this.offGameScreen_.Draw(g, 0f, 0f);
 			this.UpdateOffscreenTopBar(g);
 			this.UpdateOffscreenBottomBar(g);
+			this.apdat_.DrawPopup(g);
 		}
 	}
 }

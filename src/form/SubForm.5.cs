@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using kairo.unity.ui;
+using kairo.unity.util;
 using main;
 
 namespace form
@@ -40,6 +41,11 @@ namespace form
 		public const int EVENT_EXPL_CRUISEPLAN_TO = 223;
 		public const int EVENT_COMPLETE_TOUR = 228;
 		public static readonly string[] BUTTONSTR_HAI_IIE = { "はい", "いいえ" };
+		// The wait of script command 9, and the kinds (mode_) of the type-23 notice.
+		private const int TYPE_WAIT = 24;
+		private const int NOTICE_EVENT = 0;
+		private const int NOTICE_TALK = 1;
+		private const int NOTICE_NEWS = 2;
 		// Per type id (up to 57) a layout row; [2] is the extra y offset over GameForm. Every
 		// type shares the one row of zeros.
 		public static int[][] configData_ = Enumerable.Repeat(new int[3], 58).ToArray();
@@ -143,8 +149,18 @@ namespace form
 		/// </summary>
 		public static form.SubForm MakeDialog(string text, string[] buttons)
 		{
-			SubForm s = new SubForm(1);
+			SubForm s = MakeText(1, 0, text);
 			s.buttons_ = buttons;
+			return s;
+		}
+
+		/// <summary>
+		/// A form of the type showing text in textLay_; mode_ tells a notice's kind.
+		/// </summary>
+		private static form.SubForm MakeText(int type, int mode, string text)
+		{
+			SubForm s = new SubForm(type);
+			s.mode_ = mode;
 			s.textLay_ = new TextLayout(false, true);
 			s.textLay_.SetSize(168, 0);
 			s.textLay_.SetLineSpace(4);
@@ -153,29 +169,37 @@ namespace form
 			return s;
 		}
 
+		/// <summary>
+		/// The ride character speaks talk talkId, &lt;n&gt; filled from the tab-separated args.
+		/// </summary>
 		public static form.SubForm MakeTalkForm(int talkId, string args)
 		{
-			throw new NotImplementedException();
+			return MakeTalkForm(AppData.GetInstance().talks_[talkId], args);
 		}
 
 		public static form.SubForm MakeTalkForm(string talkText, string args)
 		{
-			throw new NotImplementedException();
+			return MakeText(23, NOTICE_TALK, StringUtil.Replace(talkText, args));
 		}
 
 		public static form.SubForm MakeNews(int newsId, string args)
 		{
-			throw new NotImplementedException();
+			return MakeText(23, NOTICE_NEWS, StringUtil.Replace(AppData.GetInstance().news_[newsId], args));
 		}
 
 		public static form.SubForm MakeEvent(string eventMsg, string args)
 		{
-			throw new NotImplementedException();
+			return MakeText(23, NOTICE_EVENT, StringUtil.Replace(eventMsg, args));
 		}
 
+		/// <summary>
+		/// Closes itself after the frames, drawing nothing: the script waits.
+		/// </summary>
 		public static form.SubForm MakeWait(int frames)
 		{
-			throw new NotImplementedException();
+			SubForm s = new SubForm(TYPE_WAIT);
+			s.value1_ = frames;
+			return s;
 		}
 
 		public bool IsMenu()
@@ -187,6 +211,14 @@ namespace form
 		{
 			if(type_ == 1) {
 				return UpdateDialog();
+			}
+			if(type_ == 17 || type_ == 29 || type_ == TYPE_DIPLOMATIC_RELATIONS) {
+				// These notices close with FIRE, as type 23 does.
+				apdat_.resCom_.seb[8].Frame();
+				return !canvas_.CheckKeyPulse(KAIROKeyPad.KEY_FIRE) || Pop();
+			}
+			if(type_ == TYPE_WAIT) {
+				return ++frame_ < value1_ || Pop();
 			}
 			if(type_ == 2) {
 				// The chosen screen takes the menu's place.
@@ -296,6 +328,14 @@ namespace form
 				DrawMenu(g);
 			}else if(type_ == 1) {
 				DrawDialog(g);
+			}else if(type_ == 23) {
+				DrawNotice(g);
+			}else if(type_ == 17) {
+				DrawChipModelNotice(g);
+			}else if(type_ == 29) {
+				DrawCharacterNotice(g);
+			}else if(type_ == TYPE_DIPLOMATIC_RELATIONS) {
+				DrawDiplomaticRelations(g);
 			}
 		}
 
@@ -328,6 +368,75 @@ namespace form
 					g.DrawString("▶", rect[0] -12, y);
 				}
 			}
+		}
+
+		/// <summary>
+		/// A talk under the ride character's name, a news under the paper's, an event message
+		/// bare; the marker asks for FIRE.
+		/// </summary>
+		private void DrawNotice(Graphics g)
+		{
+			string title = string.Empty;
+			if(mode_ == NOTICE_TALK) {
+				title = apdat_.characters_[apdat_.save_.ints[8]].name_;
+			}else if(mode_ == NOTICE_NEWS) {
+				title = LT("ｸﾙｰｽﾞｴｸｽﾌﾟﾚｽ");
+			}
+			int[] box = DrawWindow(g, 200, textLay_.GetHeight() +30, title, 8, 8, 14, 80, WNDFLAG_BOX);
+			textLay_.Draw(g, box[WNDRET_BOX_LEFT] +8, box[WNDRET_BOX_TOP] +5, 0);
+			DrawFireMarker(g, box);
+		}
+
+		private void DrawFireMarker(Graphics g, int[] box)
+		{
+			apdat_.resCom_.seb[8].Draw(g, box[WNDRET_BOX_RIGHT] -5, box[WNDRET_BOTTOM] -5, apdat_.resCom_.img, -1);
+		}
+
+		/// <summary>
+		/// A facility obtained: its picture and name, with the count when arg1_ is 1.
+		/// </summary>
+		private void DrawChipModelNotice(Graphics g)
+		{
+			int[] box = DrawWindow(g, 200, 120, LT("新しい施設"), 8, 8, 14, 80, WNDFLAG_BOX);
+			apdat_.DrawChipModel(g, chipModel_, 120, box[WNDRET_BOX_TOP] +50, false, 0, false);
+			g.DrawString(LT("『<0>』", chipModel_.name_), 120, box[WNDRET_BOX_TOP] +60, 2);
+			g.DrawString((arg1_ == 1) ? LT("を<0>個手に入れました", (long)arg2_) : LT("が建てられるようになりました"), 120, box[WNDRET_BOX_TOP] +78, 2);
+			DrawFireMarker(g, box);
+		}
+
+		/// <summary>
+		/// The characters met, by name; arg1_ 1 tells they came at an invitation.
+		/// </summary>
+		private void DrawCharacterNotice(Graphics g)
+		{
+			int[] box = DrawWindow(g, 200, list1_.Length*16 +46, LT("新しい出会い"), 8, 8, 14, 80, WNDFLAG_BOX);
+			int y = box[WNDRET_BOX_TOP] +6;
+			for(int i = 0; i < list1_.Length; i++, y += 16) {
+				g.DrawString(apdat_.characters_[list1_[i]].name_, 120, y, 2);
+			}
+			g.DrawString((arg1_ == 1) ? LT("が招待に応じてくれました！") : LT("と知り合いになりました！"), 120, y +4, 2);
+			DrawFireMarker(g, box);
+		}
+
+		/// <summary>
+		/// Country arg1_'s relations with every other country; arg2_ 1 tells it was just opened.
+		/// </summary>
+		private void DrawDiplomaticRelations(Graphics g)
+		{
+			data.CountryData[] countries = apdat_.countryData_;
+			int[] box = DrawWindow(g, 200, countries.Length*16 +46, LT("<0>の国交", countries[arg1_].name_), 8, 8, 14, 80, WNDFLAG_BOX);
+			int y = box[WNDRET_BOX_TOP] +6;
+			if(arg2_ == 1) {
+				g.DrawString(LT("<0>への航路が開かれました！", countries[arg1_].name_), 120, y, 2);
+			}
+			for(int i = 0; i < countries.Length; i++) {
+				if(i != arg1_) {
+					y += 16;
+					g.DrawString(countries[i].name_, box[WNDRET_BOX_LEFT] +8, y);
+					g.DrawString(LT("友好度 <0>", (long)countries[arg1_].diplomaticRelations_[i]), box[WNDRET_BOX_RIGHT] -8, y, 4);
+				}
+			}
+			DrawFireMarker(g, box);
 		}
 	}
 }

@@ -1,5 +1,8 @@
 using System;
 
+using data;
+using game;
+
 using java.lang;
 using java.util;
 
@@ -138,52 +141,81 @@ namespace main
 
 		public form.SubForm ExecuteScript(int[][] script)
 		{
-			throw new NotImplementedException();
+			return ExecuteScript(script, true, null, null, 0);
 		}
 
 		public form.SubForm ExecEvent(int eventId)
 		{
-			throw new NotImplementedException();
+			return ExecEvent(eventId, null, null);
 		}
 
 		public form.SubForm ExecEvent(int eventId, string args)
 		{
-			throw new NotImplementedException();
+			return ExecEvent(eventId, args, null);
 		}
 
+		/// <summary>
+		/// Runs the event's script and marks it run (save_.bins[1][id] = 1); returns the first form
+		/// it opened, or null.
+		/// </summary>
 		public form.SubForm ExecEvent(int eventId, string args, int[] argi)
 		{
-			throw new NotImplementedException();
+			save_.bins[1][eventId] = 1;
+			return ExecuteScript(eventData_[eventId].execsScript_, true, args, argi, 0);
 		}
 
 		public bool CheckAlreadyEvent(int eventId)
 		{
-			throw new NotImplementedException();
+			return save_.bins[1][eventId] != 0;
 		}
 
+		/// <summary>
+		/// Queues a popup, {type, message}; the ship screen shows them in turn (UpdateEvent).
+		/// </summary>
 		public void AddPopupMessage(int type, string message)
 		{
-			throw new NotImplementedException();
+			popupMessages_.AddElement(new object[]{ type, message });
 		}
 
+		/// <summary>
+		/// Holds a script line until the popups are gone; a message given is its popup, shown as
+		/// the line runs without its own.
+		/// </summary>
 		public void AddPopupScriptBuffer(int[] script, int type, string message)
 		{
-			throw new NotImplementedException();
+			popupScriptBuffer_.AddElement(new object[]{ script, type, message });
 		}
 
 		public void SetFindItem(int itemId, bool popup)
 		{
-			throw new NotImplementedException();
+			ItemData item = itemData_[itemId];
+			item.ChangeState(ItemData.STATE_FINDED);
+			item.new_ = true;
+			if(popup) {
+				AddPopupMessage(1, form.MyFormBase.LT("『<co=000080><0></co>』が買えるようになりました", item.name_));
+			}
 		}
 
+		/// <summary>
+		/// A plan found can be invested in; its find script runs.
+		/// </summary>
 		public void SetFindInvest(int investId, bool popup)
 		{
-			throw new NotImplementedException();
+			InvestData invest = investData_[investId];
+			invest.state_ = InvestData.STATE_FINDED;
+			invest.new_ = true;
+			if(popup) {
+				AddPopupMessage(3, form.MyFormBase.LT("投資計画『<co=000080><0></co>』を発見", invest.name_));
+			}
+			ExecuteScript(invest.findScript_, popup, null, null, 0);
 		}
 
 		public form.SubForm DiplomaticRelations(data.CountryData country)
 		{
-			throw new NotImplementedException();
+			form.SubForm subForm = new form.SubForm(form.SubForm.TYPE_DIPLOMATIC_RELATIONS);
+			subForm.arg1_ = country.id_;
+			Push(subForm);
+			return subForm;
 		}
 
 		public void StartInvest(data.InvestData invest)
@@ -233,22 +265,32 @@ namespace main
 
 		public void AddMoney(long money)
 		{
-			throw new NotImplementedException();
+			save_.lngs[0] += money;
 		}
 
 		public void SubMoney(long money)
 		{
-			throw new NotImplementedException();
+			save_.lngs[0] -= money;
 		}
 
+		/// <summary>
+		/// Adds to the money report: report_[type][kind], type 0 income or 1 expense.
+		/// </summary>
 		public void AddReport(int type, int kind, int value)
 		{
-			throw new NotImplementedException();
+			report_[type][kind] += value;
 		}
 
+		/// <summary>
+		/// The attraction of every facility on the ship.
+		/// </summary>
 		public int GetShipPopularity()
 		{
-			throw new NotImplementedException();
+			int popularity = 0;
+			for(int i = 0; i < maps_[0].buildings_.Size(); ++i) {
+				popularity += ((Building)maps_[0].buildings_.ElementAt(i)).attraction_;
+			}
+			return popularity;
 		}
 
 		public game.Human SearchHumanId(game.Map map, int id)

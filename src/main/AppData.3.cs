@@ -28,9 +28,12 @@ namespace main
 			eventData_			= LoadTable(dir, "event", (id, src) => new EventData(id, src));
 			excursionEventData_	= LoadTable(dir, "excursion", (id, src) => new ExcursionEventData(id, src));
 			rankData_			= LoadTable(dir, "rank", (id, src) => new RankData(id, src));
-			// In these two texts "\n" stands for a line break.
-			EventData.stringTable_	= LoadTable(dir, "string", (id, src) => src.Replace("\\n", "\n"));
-			eventMsgs_				= LoadTable(dir, "eventmsg", (id, src) => src.Replace("\\n", "\n"));
+			// In these texts "\n" stands for a line break.
+			Func<int, string, string> text = (id, src) => src.Replace("\\n", "\n");
+			EventData.stringTable_	= LoadTable(dir, "string", text);
+			eventMsgs_				= LoadTable(dir, "eventmsg", text);
+			talks_					= LoadTable(dir, "talk", text);
+			news_					= LoadTable(dir, "news", text);
 		}
 
 		private static T[] LoadTable<T>(string dir, string name, Func<int, string, T> make)
@@ -70,6 +73,9 @@ namespace main
 			destructSmokes_		= new Vector();
 			delayEvents_		= new Vector();
 			popupMessages_		= new Vector();
+			popupScriptBuffer_	= new Vector();
+			popupFrame_			= 0;
+			report_				= JTool.MakeArray<long[][]>(new int[]{ 2, 8 });
 
 			for(int i = 0; i < characters_.Length; ++i) { characters_[i].NewGame(); }
 			for(int i = 0; i < areaData_.Length; ++i) { areaData_[i].NewGame(); }

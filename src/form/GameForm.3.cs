@@ -193,6 +193,15 @@ namespace form
 			{
 				return this.Push(this.menu_);
 			}
+			// FIRE on a placed facility opens its information.
+			game.MapChip chip = (this.state_ == 0 && this.canvas_.CheckKeyPulse(kairo.unity.ui.KAIROKeyPad.KEY_FIRE)) ? this.GetCursorChip() : null;
+			if (chip != null && chip.GetBuilding() != null && chip.Check(16))
+			{
+				form.SubForm info = new form.SubForm(16);
+				info.mapchip_ = chip.GetBuilding().mapchip_;
+				info.chipModel_ = chip.GetModel();
+				return this.Push(info);
+			}
 			return true;
 		}
 

@@ -197,6 +197,9 @@ namespace form
 				}
 				return true;
 			}
+			if(type_ == 16) {
+				return UpdateBuildInfo();
+			}
 			return Update2();
 		}
 
@@ -296,6 +299,8 @@ namespace form
 				DrawMenu(g);
 			}else if(type_ == 1) {
 				DrawDialog(g);
+			}else if(type_ == 25) {
+				DrawItemSelect(g);
 			}
 		}
 

@@ -28,6 +28,9 @@ namespace game
 		public int drawFukidashiTimeMax_;
 		// Frames left until the building is finished; 0 = built.
 		public int constructWait_;
+		// The visitor history: a month header {month}, then that month's rows {character, charge,
+		// satisfaction}; this month and the last are kept.
+		public java.util.Vector visitorRecords_;
 
 		/// <summary>
 		/// A building whose main chip is mapchip; the map sets its model_ when it places it.
@@ -37,6 +40,7 @@ namespace game
 			mapchip_			= mapchip;
 			map_				= (mapchip == null) ? null : mapchip.map_;
 			humans_				= new java.util.Vector();
+			visitorRecords_		= new java.util.Vector();
 			task_				= new java.util.Vector();
 			nodeArgs_			= new int[0][];
 			specialSetting_		= -1;
@@ -65,32 +69,127 @@ namespace game
 
 		public int GetQuality()
 		{
-			throw new NotImplementedException();
+			return model_.GetInitialQuality() + GetQualityBonus();
 		}
 
 		public int GetCharge()
 		{
-			throw new NotImplementedException();
+			return model_.GetInitialCharge() + GetChargeBonus();
 		}
 
+		/// <summary>
+		/// The model's extra quality and the quality of the location and combination bonuses here.
+		/// </summary>
 		public int GetQualityBonus()
 		{
-			throw new NotImplementedException();
+			return model_.extraQuality_ + GetBonusSpeck(data.BonusData.SPEC_QUALITY);
 		}
 
 		public int GetChargeBonus()
 		{
-			throw new NotImplementedException();
+			return model_.extraCharge_ + GetBonusSpeck(data.BonusData.SPEC_CHARGE);
+		}
+
+		private int GetBonusSpeck(int spec)
+		{
+			main.AppData apdat = main.AppData.GetInstance();
+			int sum = 0;
+			for(int type = data.BonusData.TYPE_LOCATION; type <= data.BonusData.TYPE_COMBINATION; ++type) {
+				int[] bonuses = GetBonuses(type);
+				for(int i = 0; i < bonuses.Length; ++i) { sum += apdat.bonusData_[bonuses[i]].speck_[spec]; }
+			}
+			return sum;
+		}
+
+		/// <summary>
+		/// The ids of the bonuses of type (location or combination) in force on this building: its
+		/// model is among the bonus's facilities, on a listed deck, at a listed place, with the
+		/// listed facilities within two cells.
+		/// </summary>
+		public int[] GetBonuses(int type)
+		{
+			main.AppData apdat = main.AppData.GetInstance();
+			java.util.Vector ids = new java.util.Vector();
+			for(int i = 0; i < apdat.bonusData_.Length; ++i) {
+				data.BonusData bonus = apdat.bonusData_[i];
+				if(bonus.type_ != type || main.AppData.SearchInteger(bonus.facilities_, model_.id_) == -1) { continue; }
+				if(bonus.deck_.Length > 0 && main.AppData.SearchInteger(bonus.deck_, mapchip_.deck_) == -1) { continue; }
+				bool ok = bonus.place_.Length == 0 || main.AppData.SearchInteger(bonus.place_, data.BonusData.PLACE_NONE) != -1;
+				for(int p = 0; p < bonus.place_.Length; ++p) { ok |= CheckPlace(bonus.place_[p]); }
+				for(int a = 0; a < bonus.aroundFacility_.Length; ++a) {
+					ok &= CountAround(bonus.aroundFacility_[a][0]) >= bonus.aroundFacility_[a][1];
+				}
+				if(ok) { ids.AddElement(new java.lang.JInteger(i)); }
+			}
+			return apdat.IntegerVectorToIntAry(ids);
+		}
+
+		private bool CheckPlace(int place)
+		{
+			bool indoor = mapchip_.CheckIndoor();
+			bool roof = mapchip_.deck_ == map_.GetOpenDeck();
+			game.Deck deck = map_.deck_[mapchip_.deck_];
+			switch(place) {
+			case data.BonusData.PLACE_INDOOR:	return indoor;
+			case data.BonusData.PLACE_OUTDOOR:	return !indoor;
+			case data.BonusData.PLACE_ROOF:		return roof;
+			case data.BonusData.PLACE_NOT_ROOF:	return !roof;
+			case data.BonusData.PLACE_VALCONY:	return !indoor && !roof;
+			case data.BonusData.PLACE_SEA_SIDE:
+				return mapchip_.xi_ - model_.sizeWidth_ < deck.lotLeft_ || deck.lotRight_ <= mapchip_.xi_ + 1
+					|| mapchip_.yi_ - model_.sizeHeight_ < deck.lotTop_ || deck.lotBottom_ <= mapchip_.yi_ + 1;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// The other buildings of the model on this deck whose main chip lies within two cells of
+		/// this one's footprint.
+		/// </summary>
+		private int CountAround(int modelId)
+		{
+			int count = 0;
+			java.util.Vector others = map_.modelTable_[modelId];
+			for(int i = 0; i < others.Size(); ++i) {
+				game.MapChip c = ((Building)others.ElementAt(i)).mapchip_;
+				if(others.ElementAt(i) != this && c.deck_ == mapchip_.deck_
+					&& mapchip_.xi_ - model_.sizeWidth_ - 2 < c.xi_ && c.xi_ <= mapchip_.xi_ + 2
+					&& mapchip_.yi_ - model_.sizeHeight_ - 2 < c.yi_ && c.yi_ <= mapchip_.yi_ + 2) { ++count; }
+			}
+			return count;
 		}
 
 		public int GetVisitorRecordNum()
 		{
-			throw new NotImplementedException();
+			int num = 0;
+			for(int i = 0; i < visitorRecords_.Size(); ++i) {
+				if(((int[])visitorRecords_.ElementAt(i)).Length > 1) { ++num; }
+			}
+			return num;
 		}
 
+		/// <summary>
+		/// Adds a row to the history (-1 = no charge or no satisfaction) under this month's header;
+		/// a new month drops the one before last. The best satisfaction and charge are kept.
+		/// </summary>
 		public void AddVisitorRecord(game.Human human, int charge, int satisfaction)
 		{
-			throw new NotImplementedException();
+			int month = main.AppData.GetInstance().save_.ints[1];
+			int last = -1;
+			int headers = 0;
+			for(int i = 0; i < visitorRecords_.Size(); ++i) {
+				int[] row = (int[])visitorRecords_.ElementAt(i);
+				if(row.Length == 1) { last = row[0]; ++headers; }
+			}
+			if(last != month) {
+				if(headers == 2) {
+					do { visitorRecords_.RemoveElementAt(0); } while(((int[])visitorRecords_.ElementAt(0)).Length > 1);
+				}
+				visitorRecords_.AddElement(new int[]{ month });
+			}
+			visitorRecords_.AddElement(new int[]{ human.characterIndex_, charge, satisfaction });
+			highestQuality_	= Math.Max(highestQuality_, satisfaction);
+			highestCharge_	= Math.Max(highestCharge_, charge);
 		}
 
 		public void AddTask(int[] task)
@@ -104,14 +203,38 @@ namespace game
 			return task_.Size();
 		}
 
+		/// <summary>
+		/// The model's affinities, a level (5) up for each affinity a bonus here names; with flag the
+		/// other buildings too, whose combinations this one may change.
+		/// </summary>
 		public void UpdateAffinity(bool flag)
 		{
-			throw new NotImplementedException();
+			main.AppData apdat = main.AppData.GetInstance();
+			affinities_ = new int[model_.affinities_.Length];
+			for(int i = 0; i < affinities_.Length; ++i) { affinities_[i] = model_.affinities_[i]; }
+			for(int type = data.BonusData.TYPE_LOCATION; type <= data.BonusData.TYPE_COMBINATION; ++type) {
+				int[] bonuses = GetBonuses(type);
+				for(int i = 0; i < bonuses.Length; ++i) {
+					int[] affinity = apdat.bonusData_[bonuses[i]].affinity_;
+					for(int n = 0; n < affinity.Length; ++n) { affinities_[affinity[n]] += 5; }
+				}
+			}
+			for(int i = 0; flag && i < map_.buildings_.Size(); ++i) {
+				if(map_.buildings_.ElementAt(i) != this) { ((Building)map_.buildings_.ElementAt(i)).UpdateAffinity(false); }
+			}
 		}
 
+		/// <summary>
+		/// The model's attraction here plus the bonuses'; the location rank is the number of
+		/// location bonuses. With flag the other buildings too.
+		/// </summary>
 		public void UpdateAttraction(bool flag)
 		{
-			throw new NotImplementedException();
+			attraction_ = model_.GetAttraction(mapchip_.CheckIndoor()) + GetBonusSpeck(data.BonusData.SPEC_ATTRACTION);
+			locationRank_ = GetBonuses(data.BonusData.TYPE_LOCATION).Length;
+			for(int i = 0; flag && i < map_.buildings_.Size(); ++i) {
+				if(map_.buildings_.ElementAt(i) != this) { ((Building)map_.buildings_.ElementAt(i)).UpdateAttraction(false); }
+			}
 		}
 	}
 }

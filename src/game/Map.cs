@@ -152,6 +152,8 @@ namespace game
 			buildings_.AddElement(building);
 			modelTable_[model.id_].AddElement(building);
 			modelTypeTable_[model.type_].AddElement(building);
+			building.UpdateAffinity(true);
+			building.UpdateAttraction(true);
 		}
 
 		public int[] GetOffset()

@@ -263,17 +263,24 @@ namespace main
 
 		public int[] IntegerVectorToIntAry(java.util.Vector v)
 		{
-			throw new NotImplementedException();
+			int[] ret = new int[v.Size()];
+			for(int i = 0; i < ret.Length; ++i) { ret[i] = ((JInteger)v.ElementAt(i)).IntValue(); }
+			return ret;
 		}
 
 		public void PlaySe(int se)
 		{
-			throw new NotImplementedException();
+			kairo.unity.sound.SoundManager.PlaySe(se);
 		}
 
+		/// <summary>
+		/// Column index of count equal columns over left..right with margin between them: [start, end].
+		/// </summary>
 		public int[] GetEvenlyDivisionArea(int left, int right, int margin, int index, int count)
 		{
-			throw new NotImplementedException();
+			int width = (right - left - margin * (count - 1)) / count;
+			int start = left + index * (width + margin);
+			return new int[]{ start, start + width };
 		}
 
 		public int GetFukidashiY(int y, int no, int time)
@@ -281,9 +288,16 @@ namespace main
 			throw new NotImplementedException();
 		}
 
+		/// <summary>
+		/// The theatre (chip model 138) and, with a programme, its show: seb 139 of resGame_, its
+		/// frame turning with the counter.
+		/// </summary>
 		public void DrawTheater(kairo.unity.ui.Graphics g, int x, int y, bool a, int frame, bool b, int program, int counter)
 		{
-			throw new NotImplementedException();
+			this.DrawChipModel(g, this.chipModels_[138], x, y, a, frame, b);
+			if(program != -1) {
+				this.resGame_.DrawSeb(g, (float)x, (float)y, 139, counter / 10 % this.resGame_.seb[139].GetMaxFrame());
+			}
 		}
 
 		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara)
@@ -296,9 +310,10 @@ namespace main
 			throw new NotImplementedException();
 		}
 
+		// An item icon is a frame of seb 77 of resCom_.
 		public void DrawIcon(kairo.unity.ui.Graphics g, int x, int y, int icon)
 		{
-			throw new NotImplementedException();
+			this.resCom_.DrawSeb(g, (float)x, (float)y, 77, icon);
 		}
 
 		public void DrawBox(kairo.unity.ui.Graphics g, int left, int top, int right, int bottom)

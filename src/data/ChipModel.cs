@@ -39,6 +39,8 @@ namespace data
 		// Other flags the code tests: 0x02 low speech bubble, 0x10 the cursor picks it, 0x20 owned
 		// count shown while building, 0x2000 dark, 0x4000 chargeable, 0x40000 attraction area.
 		public const int FLAG_INIT			= 0x01;
+		// Built only where no deck above covers it.
+		public const int FLAG_OUTDOOR		= 0x80;
 
 		public const int TYPE_ROOM		= 0;
 		public const int TYPE_EXCHANGE	= 1;

@@ -89,7 +89,7 @@ namespace form
 		public game.MapChip GetCursorChip()
 		{
 			game.Map map = this.apdat_.maps_[0];
-			for (int deck = map.deck_.Length - 1; deck >= 0; deck--)
+			for (int deck = map.GetOpenDeck(); deck >= 0; deck--)
 			{
 				// The cursor is in draw space, where each deck is raised by its height.
 				game.MapChip chip = map.GetMapChip(deck, this.apdat_.save_.ints[4], this.apdat_.save_.ints[5] + map.GetDeckHeight(deck));
@@ -99,21 +99,6 @@ namespace form
 				}
 			}
 			return null;
-		}
-
-		public int[] GetBuildRoadRect()
-		{
-			throw new NotImplementedException();
-		}
-
-		public game.MapChip GetBuildRoadLast()
-		{
-			throw new NotImplementedException();
-		}
-
-		public int GetStairwayNg(int deck, int x, int y, int[] cell)
-		{
-			throw new NotImplementedException();
 		}
 
 		/// <summary>
@@ -126,7 +111,8 @@ namespace form
 			int[] mapOffset = map.GetOffset();
 			int offsetX = mapOffset[0] - this.camX_;
 			int offsetY = mapOffset[1] + VIEW_Y - this.camY_;
-			for (int d = 0; d < map.deck_.Length; d++)
+			// Decks above the open deck are lifted off.
+			for (int d = 0; d <= map.GetOpenDeck(); d++)
 			{
 				game.MapChip[][] chips = map.deck_[d].mapchips_;
 				for (int yi = 0; yi < chips.Length; yi++)
@@ -188,7 +174,15 @@ namespace form
 			this.loopCounter_++;
 			this.UpdateTime();
 			this.UpdateTouch();
+			if (this.state_ == STATE_MAP)
+			{
+				return this.UpdateMapMode();
+			}
 			this.MoveCursor();
+			if (this.state_ == STATE_BUILD || this.state_ == STATE_BUILD_ROAD || this.state_ == STATE_DESTRUCT || this.state_ == STATE_REPLACE || this.state_ == STATE_DECK || this.state_ == STATE_BUILD_STAIRWAY)
+			{
+				return this.UpdateBuild();
+			}
 			if (this.apdat_.IsPushSoftLabel(SOFTLABEL_MENU))
 			{
 				return this.Push(this.menu_);
@@ -268,6 +262,10 @@ namespace form
 			this.offGameScreen_.Draw(g, 0f, 0f);
 			this.UpdateOffscreenTopBar(g);
 			this.UpdateOffscreenBottomBar(g);
+			if (this.state_ == STATE_MAP)
+			{
+				this.DrawMapMode(g);
+			}
 		}
 	}
 }

@@ -36,6 +36,7 @@ namespace form
 		public const int TYPE_DISPATCH_SELECT = 48;
 		public const int TYPE_EXCURSION_RESULT = 51;
 		public const int TYPE_DIPLOMATIC_RELATIONS = 41;
+		public const int TYPE_BUILD_LIST = 55;
 		public const int EVENT_EXPL_CRUISEPLAN_FROM = 222;
 		public const int EVENT_EXPL_CRUISEPLAN_TO = 223;
 		public const int EVENT_COMPLETE_TOUR = 228;
@@ -89,6 +90,7 @@ namespace form
 		// Menu entries {label, id}: the main menu opens the screen of type id, the sort menu sorts
 		// the list below it by key id (SubForm.4.cs). An entry goes in once its screen works.
 		private static readonly (string label, int id)[] MENU_MAIN = {
+			("建設", TYPE_BUILD_LIST),
 		};
 		private static readonly (string label, int id)[] MENU_SORT = {
 			("品質", 22),
@@ -98,6 +100,14 @@ namespace form
 			("先月の利益", 26),
 		};
 		private const int MENU_WIDTH = 110;
+		// The build list's rows after the facilities: the modes that need no model.
+		private static readonly (string label, int id)[] BUILD_MODES = {
+			("撤去", GameForm.STATE_DESTRUCT),
+			("移動", GameForm.STATE_REPLACE),
+			("デッキ切替", GameForm.STATE_DECK),
+			("全体図", GameForm.STATE_MAP),
+		};
+		private const int BUILD_LIST_ROWS = 8;
 
 		// The buttons of a dialog (type 1); its text is in textLay_.
 		private string[] buttons_;
@@ -118,6 +128,9 @@ namespace form
 			type_ = type;
 			if(type == TYPE_SORT_MENU) {
 				list2_ = new int[MENU_SORT.Length];
+			}
+			if(type == TYPE_BUILD_LIST) {
+				MakeBuildList();
 			}
 		}
 
@@ -196,6 +209,9 @@ namespace form
 					return Pop();
 				}
 				return true;
+			}
+			if(type_ == TYPE_BUILD_LIST) {
+				return UpdateBuildList();
 			}
 			return Update2();
 		}
@@ -296,6 +312,8 @@ namespace form
 				DrawMenu(g);
 			}else if(type_ == 1) {
 				DrawDialog(g);
+			}else if(type_ == TYPE_BUILD_LIST) {
+				DrawBuildList(g);
 			}
 		}
 
@@ -314,6 +332,74 @@ namespace form
 				DrawCommand(g, items[i].label, 22, y, 0, i == select_, 0, true);
 			}
 			DrawCommand(g, "もどる", MENU_WIDTH/2, y +2, 2, false, 0, true);
+		}
+
+		/// <summary>
+		/// list1_: the chip models the player may build (unlocked, or owned where counted), as
+		/// model ids, then the other modes as -state.
+		/// </summary>
+		private void MakeBuildList()
+		{
+			System.Collections.Generic.List<int> rows = new System.Collections.Generic.List<int>();
+			foreach(data.ChipModel model in apdat_.chipModels_) {
+				bool counted = model.Check(32);
+				bool road = model.type_ == data.ChipModel.TYPE_FLOOR && !model.Check(16);
+				if(model.name_ != null && (road || model.Check(16)) && (counted ? apdat_.haveChipModels_[model.id_] > 0 : model.state_ == data.ChipModel.STATE_UNLOCK)) {
+					rows.Add(model.id_);
+				}
+			}
+			foreach((string label, int id) mode in BUILD_MODES) {
+				rows.Add(-mode.id);
+			}
+			list1_ = rows.ToArray();
+		}
+
+		private string BuildListLabel(int id)
+		{
+			if(id < 0) {
+				return BUILD_MODES.First(m => m.id == -id).label;
+			}
+			data.ChipModel model = apdat_.chipModels_[id];
+			return model.Check(32) ? LT("<0> ×<1>", model.name_ +"\t" +apdat_.haveChipModels_[id]) : model.name_;
+		}
+
+		/// <summary>
+		/// FIRE enters the row's mode on the ship screen: a floor is laid as a road, the stairway
+		/// by its stairwell, any other model built.
+		/// </summary>
+		private bool UpdateBuildList()
+		{
+			ScrollControl(list1_.Length, BUILD_LIST_ROWS);
+			if(canvas_.CheckKeyPulse(KAIROKeyPad.KEY_FIRE)) {
+				int id = list1_[select_];
+				if(id < 0) {
+					apdat_.frmGame_.StartBuild(-id, -1);
+				}else {
+					data.ChipModel model = apdat_.chipModels_[id];
+					int state = (model.type_ == data.ChipModel.TYPE_FLOOR && !model.Check(16)) ? GameForm.STATE_BUILD_ROAD : (id == GameForm.STAIRWAY_MODEL) ? GameForm.STATE_BUILD_STAIRWAY : GameForm.STATE_BUILD;
+					apdat_.frmGame_.StartBuild(state, id);
+				}
+				return Pop();
+			}
+			if(apdat_.IsPushSoftLabel(3)) {
+				return Pop();
+			}
+			return true;
+		}
+
+		private void DrawBuildList(Graphics g)
+		{
+			int h = BUILD_LIST_ROWS*18 +28;
+			DrawFrame(g, 0, 16, 160, h, "建設", 80);
+			int y = 24;
+			for(int i = scrollValue_; i < Math.Min(list1_.Length, scrollValue_ +BUILD_LIST_ROWS); i++, y += 18) {
+				if(i == select_) {
+					g.DrawString("▶", 6, y);
+				}
+				DrawCommand(g, BuildListLabel(list1_[i]), 22, y, 0, i == select_, 0, true);
+			}
+			DrawScroll(g, new int[]{ 0, 0, 0, 0, 0, 16, 160, 16 +h }, list1_.Length, BUILD_LIST_ROWS, 0, -1);
+			DrawCommand(g, "もどる", 80, 16 +h -20, 2, false, 0, true);
 		}
 
 		private void DrawDialog(Graphics g)

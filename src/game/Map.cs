@@ -28,6 +28,9 @@ namespace game
 		public java.util.Vector[] modelTable_;
 		public java.util.Vector[] modelTypeTable_;
 
+		// The highest deck shown; the decks above it are lifted off (deck mode).
+		public int openDeck_;
+
 		private int width_;
 		private int height_;
 
@@ -82,6 +85,7 @@ namespace game
 
 			int[][] decks = DECKS[type];
 			deck_ = new Deck[decks.Length];
+			openDeck_ = decks.Length - 1;
 			for(int d = 0; d < decks.Length; ++d) {
 				Deck deck = new Deck(this, d, width_, height_);
 				deck_[d] = deck;
@@ -137,21 +141,74 @@ namespace game
 		/// Places a building of model with its main chip at (xi, yi); its footprint reaches
 		/// sizeWidth_ cells towards smaller xi and sizeHeight_ cells towards smaller yi.
 		/// </summary>
-		private void Build(data.ChipModel model, int deck, int xi, int yi)
+		public game.Building Build(data.ChipModel model, int deck, int xi, int yi)
 		{
 			Building building = new Building(deck_[deck].mapchips_[yi][xi]);
 			building.model_		= model;
 			building.frame_		= AppData.ClampMin(model.frame_, 0);
 			building.nodeArgs_	= new int[model.nodes_.Length][];
 			for(int i = 0; i < building.nodeArgs_.Length; ++i) { building.nodeArgs_[i] = new int[0]; }
-			for(int y = 0; y < model.sizeHeight_; ++y) {
-				for(int x = 0; x < model.sizeWidth_; ++x) {
-					deck_[deck].mapchips_[yi - y][xi - x].building_ = building;
-				}
-			}
+			PutBuilding(building, deck, xi, yi);
+			return building;
+		}
+
+		/// <summary>
+		/// Stands the building with its main chip at (xi, yi) and lists it.
+		/// </summary>
+		public void PutBuilding(game.Building building, int deck, int xi, int yi)
+		{
+			data.ChipModel model = building.model_;
+			building.mapchip_ = deck_[deck].mapchips_[yi][xi];
+			SetFootprint(building, building);
 			buildings_.AddElement(building);
 			modelTable_[model.id_].AddElement(building);
 			modelTypeTable_[model.type_].AddElement(building);
+		}
+
+		/// <summary>
+		/// Takes the building off its chips and out of the lists.
+		/// </summary>
+		public void RemoveBuilding(game.Building building)
+		{
+			SetFootprint(building, null);
+			buildings_.RemoveElement(building);
+			updateBuildings_.RemoveElement(building);
+			modelTable_[building.model_.id_].RemoveElement(building);
+			modelTypeTable_[building.model_.type_].RemoveElement(building);
+		}
+
+		private void SetFootprint(game.Building building, game.Building value)
+		{
+			MapChip chip = building.mapchip_;
+			for(int y = 0; y < building.model_.sizeHeight_; ++y) {
+				for(int x = 0; x < building.model_.sizeWidth_; ++x) {
+					deck_[chip.deck_].mapchips_[chip.yi_ - y][chip.xi_ - x].building_ = value;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Marks found and new each location and combination bonus that a building now meets.
+		/// </summary>
+		public java.util.Vector FindBonus()
+		{
+			AppData apdat = AppData.GetInstance();
+			Vector found = new Vector();
+			for(int i = 0; i < apdat.bonusData_.Length; ++i) {
+				data.BonusData bonus = apdat.bonusData_[i];
+				if(bonus.state_ != data.BonusData.STATE_UNFINDED || bonus.type_ == data.BonusData.TYPE_EVENT) { continue; }
+				for(int f = 0; f < bonus.facilities_.Length && bonus.state_ == data.BonusData.STATE_UNFINDED; ++f) {
+					for(int b = 0; b < modelTable_[bonus.facilities_[f]].Size(); ++b) {
+						if(((Building)modelTable_[bonus.facilities_[f]].ElementAt(b)).CheckBonus(bonus)) {
+							bonus.ChangeState(data.BonusData.STATE_FINDED);
+							bonus.new_ = true;
+							found.AddElement(bonus);
+							break;
+						}
+					}
+				}
+			}
+			return found;
 		}
 
 		public int[] GetOffset()
@@ -182,7 +239,7 @@ namespace game
 
 		public int GetOpenDeck()
 		{
-			return deck_.Length - 1;
+			return openDeck_;
 		}
 
 		public int GetWidthNum()

@@ -266,6 +266,10 @@ namespace form
 			{
 				this.DrawMapMode(g);
 			}
+			else if (this.state_ == STATE_DECK)
+			{
+				g.DrawString(LT("<0>階を表示中", (long)(this.apdat_.maps_[0].GetOpenDeck() + 1)), 4, VIEW_Y + 4);
+			}
 		}
 	}
 }

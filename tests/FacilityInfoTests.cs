@@ -112,11 +112,9 @@ namespace tests
 			Assert.Contains(" 魅力", shown);
 			Run("soft 3");
 
-			// Building is another issue's job: the theatres are placed as a new game places its facilities.
 			AppData apdat = AppData.GetInstance();
-			System.Reflection.MethodInfo build = typeof(Map).GetMethod("Build", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			build.Invoke(apdat.maps_[0], new object[]{ apdat.chipModels_[138], 2, 4, 9 });
-			build.Invoke(apdat.maps_[0], new object[]{ apdat.chipModels_[138], 2, 7, 4 });
+			apdat.maps_[0].Build(apdat.chipModels_[138], 2, 4, 9);
+			apdat.maps_[0].Build(apdat.chipModels_[138], 2, 7, 4);
 			Building first = Aim(apdat.maps_[0].modelTable_[138].ElementAt(0) as Building);
 			Assert.Contains(" 施設情報 1/4", Run("key FIRE", "screen"));
 			Assert.Contains(" 未設定", Run("key RIGHT", "screen"));

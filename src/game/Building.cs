@@ -4,7 +4,13 @@ namespace game
 {
 	public class Building
 	{
-		public static int[][][] STAIRWAY_STAIRWELL;
+		// The cells round a stairway's main chip (at row 1, column 1): 0 the stairwell, which
+		// the deck above must cover, 1 a cell kept free to step on and off.
+		public static int[][][] STAIRWAY_STAIRWELL = {
+			new int[][]{ null, new int[]{ 1 }, null },
+			new int[][]{ new int[]{ 1 }, new int[]{ 0 }, new int[]{ 1 } },
+			new int[][]{ null, new int[]{ 1 }, null }
+		};
 		public game.Map map_;
 		public game.MapChip mapchip_;
 		public data.ChipModel model_;
@@ -49,14 +55,22 @@ namespace game
 			drawFukidashiNo_	= -1;
 		}
 
+		/// <summary>
+		/// The cells [x, y, w, h] of the model's footprint at main chip (xi, yi), widened by range
+		/// on every side.
+		/// </summary>
 		public static int[] GetAroundRect(game.Map map, data.ChipModel model, int deck, int xi, int yi, int range)
 		{
-			throw new NotImplementedException();
+			return new int[]{ xi - (model.sizeWidth_ - 1) - range, yi - (model.sizeHeight_ - 1) - range, model.sizeWidth_ + range * 2, model.sizeHeight_ + range * 2 };
 		}
 
+		/// <summary>
+		/// The attraction of cell (x, y) in a w x h area: its ring counted from the edge, so it
+		/// grows towards the middle.
+		/// </summary>
 		public static int GetAttractionEffectPower(int x, int y, int w, int h)
 		{
-			throw new NotImplementedException();
+			return Math.Min(Math.Min(x, w - 1 - x), Math.Min(y, h - 1 - y));
 		}
 
 		/// <summary>
@@ -127,7 +141,7 @@ namespace game
 		private bool CheckPlace(int place)
 		{
 			bool indoor = mapchip_.CheckIndoor();
-			bool roof = mapchip_.deck_ == map_.GetOpenDeck();
+			bool roof = mapchip_.deck_ == map_.deck_.Length - 1;
 			game.Deck deck = map_.deck_[mapchip_.deck_];
 			switch(place) {
 			case data.BonusData.PLACE_INDOOR:	return indoor;

@@ -28,6 +28,21 @@ namespace tests
 			while(formMan.GetTopForm() != AppData.GetInstance().frmGame_) { formMan.Pop(formMan.GetTopForm()); }
 		}
 
+		/// <summary>
+		/// A new game on the ship screen whose events with terms count as run, for tests of
+		/// other things.
+		/// </summary>
+		internal static AppData QuietNewGame()
+		{
+			CloseForms();
+			AppData apdat = AppData.GetInstance();
+			apdat.NewGame();
+			for(int i = 0; i < apdat.eventData_.Length; i++) {
+				if(apdat.eventData_[i].termScript_.Length > 0) { apdat.save_.bins[1][i] = 1; }
+			}
+			return apdat;
+		}
+
 		// A new game from the tables, the start event's talk left open.
 		private static AppData NewGame()
 		{

@@ -23,7 +23,7 @@ namespace tests
 			EventTests.CloseForms();
 		}
 
-		private static string Run(params string[] commands)
+		internal static string Run(params string[] commands)
 		{
 			output_.GetStringBuilder().Clear();
 			foreach(string c in commands) { host_.Command(c); }

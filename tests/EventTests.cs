@@ -88,6 +88,7 @@ namespace tests
 			// Its terms still hold, but it ran.
 			Run("wait 200");
 			Assert.Same(apdat.frmGame_, Top());
+			QuietNewGame();
 		}
 
 		[Fact]
@@ -114,6 +115,7 @@ namespace tests
 			Assert.Equal(0, apdat.delayEvents_.Size());
 			Run("key FIRE", "wait 5");
 			Assert.Same(apdat.frmGame_, Top());
+			QuietNewGame();
 		}
 
 		[Fact]
@@ -143,6 +145,7 @@ namespace tests
 			Assert.Equal(10000000 - 1000, apdat.save_.lngs[0]);
 			Run("wait 100");
 			Assert.Equal(1, apdat.investData_[3].state_);
+			QuietNewGame();
 		}
 
 		[Fact]
@@ -165,6 +168,7 @@ namespace tests
 			// No visit in context fails even when negated.
 			apdat.scriptArgVisitMoney_ = -1;
 			Assert.False(apdat.CheckTermScript(new int[]{ 1, 32 }));
+			QuietNewGame();
 		}
 	}
 }

@@ -84,14 +84,17 @@ namespace data
 			return fans;
 		}
 
+		/// <summary>
+		/// An industry investment costs more the richer the country and the more often it was made.
+		/// </summary>
 		public int GetFinanceIndustryCost()
 		{
-			throw new NotImplementedException();
+			return finance_ * 10 * (industryCount_ + 1);
 		}
 
 		public int GetResortIndustryCost()
 		{
-			throw new NotImplementedException();
+			return resort_ * 10000 * (industryCount_ + 1);
 		}
 	}
 }

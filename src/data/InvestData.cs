@@ -13,6 +13,8 @@ namespace data
 		public int state_;
 		public bool new_;
 		public int inviteChara_;
+		// Days since the invest or its finish.
+		public int days_;
 		public string findTalkText_;
 		public string investTalkText_;
 		public string finishTalkText_;
@@ -30,6 +32,10 @@ namespace data
 
 		public const int STATE_UNFINDED	= 0;
 		public const int STATE_FINDED	= 1;
+		// Invested, then finished and waiting for its result; done once the result is known.
+		public const int STATE_INVEST	= 2;
+		public const int STATE_DONE		= 3;
+		public const int STATE_FINISH	= 4;
 
 		public InvestData(int id, string src)
 		{
@@ -61,6 +67,7 @@ namespace data
 		public void NewGame()
 		{
 			new_	= false;
+			days_	= 0;
 			state_	= STATE_UNFINDED;
 			if(Check(FLAG_INIT)) { state_ = STATE_FINDED; }
 		}

@@ -27,6 +27,7 @@ namespace data
 		public int[][] execsScript_;
 
 		int			firstSaleNum_;
+		int			price_;
 
 		// 0x10: a purchase adds to the stock.
 		public const int FLAG_INIT		= 0x01;
@@ -65,6 +66,7 @@ namespace data
 			stock_		= 0;
 			buyNum_		= 0;
 			saleNum_	= firstSaleNum_;
+			price_		= purchaseData_[0];
 			ChangeState(STATE_UNFINDED);
 			if(Check(FLAG_INIT)) { ChangeState(STATE_FINDED); }
 		}
@@ -76,12 +78,15 @@ namespace data
 
 		public int GetPurchaseCost()
 		{
-			throw new NotImplementedException();
+			return price_;
 		}
 
+		/// <summary>
+		/// The next purchase costs the raise more, up to the highest price.
+		/// </summary>
 		public void RaisePrice()
 		{
-			throw new NotImplementedException();
+			price_ = Math.Min(price_ + purchaseData_[2], purchaseData_[1]);
 		}
 	}
 }

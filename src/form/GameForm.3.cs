@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 using kairo.unity.math;
 
@@ -150,9 +151,45 @@ namespace form
 			}
 		}
 
+		/// <summary>
+		/// Queues a special command for the ship screen; {0, investId} asks for the guest room of
+		/// the plan's invitation.
+		/// </summary>
 		public void AddCommandSpecial(int[] command)
 		{
-			throw new NotImplementedException();
+			this.script_.AddElement(new int[] { SCR_SPECIAL, command[0], command[1] });
+		}
+
+		/// <summary>
+		/// Guide-room mode: the menu key lifts a deck off, as in deck mode; FIRE on a guest room
+		/// that has no invitation gives it the plan's guest and invests in the plan; back gives up.
+		/// Either way the screens the mode came from come back on top.
+		/// </summary>
+		private bool UpdateGuideRoom()
+		{
+			game.Map map = this.apdat_.maps_[0];
+			if (this.apdat_.IsPushSoftLabel(SOFTLABEL_MENU))
+			{
+				map.openDeck_ = (map.openDeck_ + map.deck_.Length - 1) % map.deck_.Length;
+			}
+			game.MapChip chip = this.canvas_.CheckKeyPulse(kairo.unity.ui.KAIROKeyPad.KEY_FIRE) ? this.GetCursorChip() : null;
+			bool chosen = chip != null && chip.GetModel().type_ == data.ChipModel.TYPE_ROOM && chip.GetBuilding().inviteInvestId_ == -1;
+			if (!chosen && !this.apdat_.IsPushSoftLabel(3))
+			{
+				return true;
+			}
+			this.ChangeState(STATE_MAIN);
+			kairo.unity.ui.FormManager formMan = kairo.unity.ui.FormManager.GetInstance();
+			foreach (kairo.unity.form.FormBase f in Enumerable.Range(0, formMan.GetFormCount()).Select(i => formMan.GetForm(i)).OfType<form.SubForm>().ToArray())
+			{
+				formMan.MoveToTop(f);
+			}
+			if (chosen)
+			{
+				chip.GetBuilding().inviteInvestId_ = this.inviteInvest_.id_;
+				this.apdat_.StartInvest(this.inviteInvest_);
+			}
+			return true;
 		}
 
 		public void StartCatch(game.MapChip mapChip)
@@ -183,6 +220,19 @@ namespace form
 			if (this.state_ == STATE_BUILD || this.state_ == STATE_BUILD_ROAD || this.state_ == STATE_DESTRUCT || this.state_ == STATE_REPLACE || this.state_ == STATE_DECK || this.state_ == STATE_BUILD_STAIRWAY)
 			{
 				return this.UpdateBuild();
+			}
+			if (this.state_ == STATE_MAIN && this.script_.Size() > 0)
+			{
+				int[] command = (int[])this.script_.ElementAt(0);
+				this.script_.RemoveElementAt(0);
+				this.inviteInvest_ = this.apdat_.investData_[command[2]];
+				this.guideRoomType_ = GUIDEROOM_INVITE;
+				this.guideRoomText_ = LT("<0>さんの泊まる客室を\n選んでください", this.apdat_.characters_[this.inviteInvest_.inviteChara_].name_);
+				this.ChangeState(STATE_GUIDE_ROOM);
+			}
+			if (this.state_ == STATE_GUIDE_ROOM)
+			{
+				return this.UpdateGuideRoom();
 			}
 			if (this.apdat_.IsPushSoftLabel(SOFTLABEL_MENU))
 			{
@@ -275,6 +325,10 @@ namespace form
 			if (this.state_ == STATE_MAP)
 			{
 				this.DrawMapMode(g);
+			}
+			else if (this.state_ == STATE_GUIDE_ROOM)
+			{
+				kairo.unity.ui.TextLayout.Draw(g, this.guideRoomText_, 4, VIEW_Y + 4, 232, 40, 0, 0, 0);
 			}
 			else if (this.state_ == STATE_DECK)
 			{

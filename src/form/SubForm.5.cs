@@ -10,7 +10,7 @@ namespace form
 	public partial class SubForm : form.MyFormBase
 	{
 		// The type ids fill 32..57 around the literal ids the forms already use (1, 2, 6, 8, 14,
-		// 16-18, 20-23, 25-31, 41, 43). The same values serve as pixel offsets, frame counts and
+		// 16-18, 20-23, 25-31, 41). The same values serve as pixel offsets, frame counts and
 		// save slots in the drawing code: SPSET_LIST 40 and INDUSTRY_RESULT 57 make the type-22
 		// result show at frame 97, INDUSTRY_SELECT 42 is the port country slot (save_.ints[42]),
 		// OPEN_COUNTRY_SELECT 50 is a free save slot. The event ids 222, 223 and 228 are free
@@ -97,6 +97,8 @@ namespace form
 		// the list below it by key id (SubForm.4.cs). An entry goes in once its screen works.
 		private static readonly (string label, int id)[] MENU_MAIN = {
 			("建設", TYPE_BUILD_LIST),
+			("ショップ", 21),
+			("投資", 26),
 		};
 		private static readonly (string label, int id)[] MENU_SORT = {
 			("品質", 22),
@@ -359,6 +361,8 @@ namespace form
 				DrawItemSelect(g);
 			}else if(type_ == TYPE_BUILD_LIST) {
 				DrawBuildList(g);
+			}else if(IsShop()) {
+				DrawShop(g);
 			}
 		}
 

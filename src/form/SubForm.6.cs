@@ -26,6 +26,8 @@ namespace form
 				InitBuildInfo();
 			}else if(type_ == 22) {
 				InitUpgrade();
+			}else if(IsShop()) {
+				InitShop();
 			}
 			return true;
 		}

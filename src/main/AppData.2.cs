@@ -218,14 +218,24 @@ namespace main
 			return subForm;
 		}
 
+		/// <summary>
+		/// The plan is invested in and its invest script runs; an industry plan's money was taken
+		/// with its country, any other's is taken here.
+		/// </summary>
 		public void StartInvest(data.InvestData invest)
 		{
-			throw new NotImplementedException();
+			if(invest.type_ != 3) {
+				SubMoney(invest.GetCost());
+				AddReport(1, 4, invest.GetCost());
+			}
+			invest.state_ = InvestData.STATE_INVEST;
+			invest.days_ = 0;
+			ExecuteScript(invest.investScript_);
 		}
 
 		public data.CountryData GetIndustryCountry(data.InvestData invest)
 		{
-			throw new NotImplementedException();
+			return countryData_[save_.ints[(invest.id_ == 0) ? 59 : 60]];
 		}
 
 		public void DispatchJudgement(data.Character judge)

@@ -75,6 +75,7 @@ namespace main
 			popupMessages_		= new Vector();
 			popupScriptBuffer_	= new Vector();
 			popupFrame_			= 0;
+			eventDay_			= 0;
 			report_				= JTool.MakeArray<long[][]>(new int[]{ 2, 8 });
 
 			for(int i = 0; i < characters_.Length; ++i) { characters_[i].NewGame(); }

@@ -12,6 +12,10 @@ namespace main
 	{
 		// A popup stays this many frames of the ship screen.
 		private const int POPUP_FRAMES = 90;
+		// An invested plan finishes after these days and tells its result after as many again;
+		// it succeeds at this percent.
+		private const int INVEST_DAYS = 3;
+		private const int INVEST_SUCCESS = 70;
 
 		// The texts of the talks (script command 2) and of the news (command 3).
 		public string[] talks_;
@@ -36,6 +40,9 @@ namespace main
 			for(int i = 0; i < delayEvents_.Size(); ++i) {
 				DelayEvent delay = (DelayEvent)delayEvents_.ElementAt(i);
 				if(newDay && delay.wait_ > 0) { delay.wait_--; }
+			}
+			if(newDay) {
+				UpdateInvest();
 			}
 			if(popupMessages_.Size() > 0) {
 				if(++popupFrame_ >= POPUP_FRAMES) {
@@ -64,6 +71,31 @@ namespace main
 				if(term.Length > 0 && !CheckAlreadyEvent(i) && CheckTermScript(term)) {
 					ExecEvent(i);
 					return;
+				}
+			}
+		}
+
+		/// <summary>
+		/// A day of the plans invested in: a plan finishes, and later succeeds or fails, running
+		/// the script of each step.
+		/// </summary>
+		private void UpdateInvest()
+		{
+			for(int i = 0; i < investData_.Length; ++i) {
+				InvestData invest = investData_[i];
+				if(invest.state_ != InvestData.STATE_INVEST && invest.state_ != InvestData.STATE_FINISH) {
+					continue;
+				}
+				if(++invest.days_ < INVEST_DAYS) {
+					continue;
+				}
+				invest.days_ = 0;
+				if(invest.state_ == InvestData.STATE_INVEST) {
+					invest.state_ = InvestData.STATE_FINISH;
+					ExecuteScript(invest.finishScript_);
+				}else {
+					invest.state_ = InvestData.STATE_DONE;
+					ExecuteScript((Random(100) < INVEST_SUCCESS) ? invest.successScript_ : invest.failureScript_);
 				}
 			}
 		}

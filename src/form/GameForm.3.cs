@@ -187,6 +187,8 @@ namespace form
 			this.frame_++;
 			this.loopCounter_++;
 			this.UpdateTime();
+			this.apdat_.UpdateVoyage();
+			this.apdat_.UpdateMaps();
 			this.UpdateTouch();
 			this.MoveCursor();
 			if (this.apdat_.IsPushSoftLabel(SOFTLABEL_MENU))
@@ -209,6 +211,16 @@ namespace form
 				return;
 			}
 			ints[3] -= 24 * 3600;
+			// A night aboard for every guest with a cabin.
+			java.util.Vector guests = this.apdat_.maps_[0].humans_[game.Human.TYPE_CUSTOMER];
+			for (int i = 0; i < guests.Size(); i++)
+			{
+				game.Human guest = (game.Human)guests.ElementAt(i);
+				if (guest.home_ != null)
+				{
+					guest.lodgingDays_++;
+				}
+			}
 			if (++ints[2] < DAYS_PER_MONTH)
 			{
 				return;

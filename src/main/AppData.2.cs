@@ -13,7 +13,9 @@ namespace main
 		public static int[][] EXAM_RANK_PARAM;
 		public static string[] EXAM_RANK_TEXT;
 		public static int[] EXAM_RANK_PRIZE;
-		public static int[][] BODY_PARAMS;
+		// Per body motion (seb of resBody_): frames per direction, ticks per frame. 0 walks, 1 sits
+		// in a cabin.
+		public static int[][] BODY_PARAMS = new int[][]{ new int[]{ 4, 6 }, new int[]{ 1, 1 } };
 		// Defaults of a new save record: the header, 100 int slots, 4 long slots (0 money), 2
 		// string slots (0 script argument, 1 "0&id" list) and 8 byte tables of 256 entries, one
 		// entry per id (0 found characters, 7 theater programmes seen).
@@ -253,7 +255,11 @@ namespace main
 
 		public game.Human SearchHumanId(game.Map map, int id)
 		{
-			throw new NotImplementedException();
+			for(int i = 0; i < map.allHumans_.Size(); ++i) {
+				game.Human human = (game.Human)map.allHumans_.ElementAt(i);
+				if(human.id_ == id) { return human; }
+			}
+			return null;
 		}
 
 		public game.Human GetNodeHuman(game.Building building, int node)
@@ -288,12 +294,13 @@ namespace main
 
 		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara)
 		{
-			throw new NotImplementedException();
+			this.DrawHuman(g, x, y, motion, frame, scale, chara, 0);
 		}
 
 		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara, int flags)
 		{
-			throw new NotImplementedException();
+			// The figure of a motion is one seb of resBody_; the stand-in cannot scale.
+			this.resBody_.DrawSeb(g, (float)x, (float)y, motion, frame);
 		}
 
 		public void DrawIcon(kairo.unity.ui.Graphics g, int x, int y, int icon)

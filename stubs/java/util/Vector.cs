@@ -58,5 +58,10 @@ namespace java.util
 		{
 			items_[index] = obj;
 		}
+
+		public void InsertElementAt(object obj, int index)
+		{
+			items_.Insert(index, obj);
+		}
 	}
 }

@@ -106,6 +106,19 @@ namespace tests
 			Assert.Equal(InvestData.STATE_INVEST, apdat.investData_[3].state_);
 			Run("key FIRE", "soft 3");
 			Assert.Same(game, FormManager.GetInstance().GetTopForm());
+
+			// The room is kept from other guests; on success the king comes with it booked.
+			Days(3);
+			Run("key FIRE");
+			Days(3);
+			bool success = Run("screen").Contains("乗船して");
+			Assert.Equal(-1, cabin.inviteInvestId_);
+			Assert.Equal(success ? 1 : 0, cabin.humans_.Size());
+			if(success) {
+				Human king = (Human)cabin.humans_.ElementAt(0);
+				Assert.Equal(5, king.characterIndex_);
+				Assert.Equal(3, king.inviteInvest_);
+			}
 			EventTests.QuietNewGame();
 		}
 	}

@@ -95,7 +95,29 @@ namespace main
 					ExecuteScript(invest.finishScript_);
 				}else {
 					invest.state_ = InvestData.STATE_DONE;
-					ExecuteScript((Random(100) < INVEST_SUCCESS) ? invest.successScript_ : invest.failureScript_);
+					bool success = Random(100) < INVEST_SUCCESS;
+					if(invest.inviteChara_ != -1) {
+						Invite(invest, success);
+					}
+					ExecuteScript(success ? invest.successScript_ : invest.failureScript_);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The room kept for the plan's guest is let go; on success the guest comes with it
+		/// booked and boards at the next port call.
+		/// </summary>
+		private void Invite(InvestData invest, bool success)
+		{
+			Vector rooms = maps_[0].modelTypeTable_[ChipModel.TYPE_ROOM];
+			for(int i = 0; i < rooms.Size(); ++i) {
+				Building room = (Building)rooms.ElementAt(i);
+				if(room.inviteInvestId_ == invest.id_) {
+					room.inviteInvestId_ = -1;
+					if(success) {
+						Board(room, characters_[invest.inviteChara_]).inviteInvest_ = invest.id_;
+					}
 				}
 			}
 		}

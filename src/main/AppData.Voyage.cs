@@ -91,14 +91,14 @@ namespace main
 		}
 
 		/// <summary>
-		/// A cabin of the ship nobody stays in or has booked, or null.
+		/// A cabin of the ship nobody stays in or has booked, nor kept for an invitation, or null.
 		/// </summary>
 		private Building GetFreeCabin()
 		{
 			Vector rooms = maps_[0].modelTypeTable_[ChipModel.TYPE_ROOM];
 			for(int i = 0; i < rooms.Size(); ++i) {
 				Building room = (Building)rooms.ElementAt(i);
-				if(room.humans_.Size() == 0) { return room; }
+				if(room.humans_.Size() == 0 && room.inviteInvestId_ == -1) { return room; }
 			}
 			return null;
 		}
@@ -115,8 +115,17 @@ namespace main
 			}
 			if(found.Size() == 0) { return false; }
 			if(!come) { return true; }
+			Board(cabin, (Character)found.ElementAt(Random(found.Size())));
+			return true;
+		}
+
+		/// <summary>
+		/// A guest of the character appears at the end of the quay with the cabin booked and
+		/// makes for the gangway, to board when boarding opens.
+		/// </summary>
+		private Human Board(Building cabin, Character chara)
+		{
 			Map port = maps_[1];
-			Character chara = (Character)found.ElementAt(Random(found.Size()));
 			Human guest = new Human(port, Human.TYPE_CUSTOMER, chara.id_);
 			int[] end = Human.GetQuayEnd(port);
 			guest.deck_ = port.GetOpenDeck();
@@ -128,7 +137,7 @@ namespace main
 			port.humans_[Human.TYPE_CUSTOMER].AddElement(guest);
 			allHumans_.AddElement(guest);
 			guest.AddCommandEmbark();
-			return true;
+			return guest;
 		}
 
 		/// <summary>

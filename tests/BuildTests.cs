@@ -16,8 +16,7 @@ namespace tests
 		private static GameForm Start(int state, int modelId, int openDeck, int owned = 0)
 		{
 			Run("wait 1");
-			AppData apdat = AppData.GetInstance();
-			apdat.NewGame();
+			AppData apdat = EventTests.QuietNewGame();
 			if (modelId >= 0)
 			{
 				apdat.haveChipModels_[modelId] = owned;
@@ -42,7 +41,7 @@ namespace tests
 
 		private static void End()
 		{
-			AppData.GetInstance().NewGame();
+			EventTests.QuietNewGame();
 			AppData.GetInstance().frmGame_.ChangeState(GameForm.STATE_MAIN);
 		}
 

@@ -175,6 +175,7 @@ namespace form
 			this.UpdateTime();
 			this.apdat_.UpdateVoyage();
 			this.apdat_.UpdateMaps();
+			this.apdat_.UpdateEvent();
 			this.UpdateTouch();
 			if (this.state_ == STATE_MAP)
 			{
@@ -291,6 +292,7 @@ namespace form
 			{
 				g.DrawString(LT("<0>階を表示中", (long)(this.apdat_.maps_[0].GetOpenDeck() + 1)), 4, VIEW_Y + 4);
 			}
+			this.apdat_.DrawPopup(g);
 		}
 	}
 }

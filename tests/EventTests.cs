@@ -34,16 +34,15 @@ namespace tests
 		/// </summary>
 		internal static AppData QuietNewGame()
 		{
-			CloseForms();
-			AppData apdat = AppData.GetInstance();
-			apdat.NewGame();
+			AppData apdat = NewGame();
 			for(int i = 0; i < apdat.eventData_.Length; i++) {
 				if(apdat.eventData_[i].termScript_.Length > 0) { apdat.save_.bins[1][i] = 1; }
 			}
 			return apdat;
 		}
 
-		// A new game from the tables, the start event's talk left open.
+		// A new game from the tables (another test may have changed them), the start event's
+		// talk left open.
 		private static AppData NewGame()
 		{
 			CloseForms();

@@ -7,8 +7,18 @@ using Xunit;
 
 namespace tests
 {
-	public class DataTests
+	public class DataTests : IDisposable
 	{
+		// The game's tables and system save, given back after each test.
+		private readonly Character[] characters_ = AppData.GetInstance().characters_;
+		private readonly Property sysSave_ = AppData.GetInstance().sysSave_;
+
+		public void Dispose()
+		{
+			AppData.GetInstance().characters_ = characters_;
+			AppData.GetInstance().sysSave_ = sysSave_;
+		}
+
 		// name, hometown, gender, age, money, hope, fan, head, body x6, talk, sunglasses, physique,
 		// height, satisfaction max, visitor event type and args, special facility, term, exec,
 		// explain, flag.

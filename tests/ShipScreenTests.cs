@@ -33,6 +33,7 @@ namespace tests
 		[Fact]
 		public void NewGameShowsTheShipScreenAndTheClockRollsOverToTheNextDay()
 		{
+			EventTests.QuietNewGame();
 			string shown = Run("wait 1", "screen", "sprites");
 			Assert.Contains(" \\5,000,000", shown);
 			Assert.Contains(" サクラ国", shown);

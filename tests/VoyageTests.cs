@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using data;
 using game;
@@ -38,7 +39,6 @@ namespace tests
 			Assert.Equal(rooms.Size(), guests.Size());
 			for(int i = 0; i < guests.Size(); i++) {
 				Human guest = (Human)guests.ElementAt(i);
-				Assert.Equal(Human.STATE_HOME, guest.state_);
 				Assert.Equal(ChipModel.TYPE_ROOM, guest.home_.model_.type_);
 				Assert.Same(guest, guest.home_.humans_.ElementAt(0));
 				guest.lodgingDaysMax_ = 99;
@@ -58,6 +58,84 @@ namespace tests
 				Assert.Same(room, ((Human)room.humans_.ElementAt(0)).home_);
 			}
 			Assert.Equal(apdat.GetStartPort(), apdat.GetNextPort());
+		}
+
+		// A found customer staying in the first cabin of a new game's ship, set on visiting the
+		// model (its wait score far ahead).
+		private static Human NewGuest(int model)
+		{
+			host_.Command("wait 1");
+			AppData apdat = EventTests.QuietNewGame();
+			Map ship = apdat.maps_[0];
+			Human guest = new Human(ship, Human.TYPE_CUSTOMER, 1);
+			ship.allHumans_.AddElement(guest);
+			ship.humans_[Human.TYPE_CUSTOMER].AddElement(guest);
+			apdat.allHumans_.AddElement(guest);
+			guest.home_ = (Building)ship.modelTypeTable_[ChipModel.TYPE_ROOM].ElementAt(0);
+			guest.home_.humans_.AddElement(guest);
+			guest.estimationMax_ = 100;
+			guest.visitWait_[Array.IndexOf(apdat.visitModelTable_, model)] = 1000;
+			guest.ReturnHome();
+			for(int i = 0; i < 2000 && guest.visitTime_ != 1; i++) { Tick(1); }
+			Assert.Equal(model, guest.visit_.model_.id_);
+			return guest;
+		}
+
+		private static void Tick(int n)
+		{
+			for(int i = 0; i < n; i++) {
+				AppData.GetInstance().UpdateMaps();
+				AppData.GetInstance().UpdateEffect();
+			}
+		}
+
+		[Fact]
+		public void AVisitChargesAtItsChargeStepPaysSatisfactionAndEndsAfterItsEndStep()
+		{
+			AppData apdat = AppData.GetInstance();
+			Human guest = NewGuest(6);
+			Building bench = guest.visit_;
+			bench.model_.extraCharge_ = 500;
+			long money = apdat.save_.lngs[0];
+			int guestMoney = guest.money_;
+			// Use time 100: the charge on step 80, satisfaction on step 30, the end after step 100.
+			Tick(79);
+			Assert.Equal(money, apdat.save_.lngs[0]);
+			Tick(1);
+			Assert.Equal(money + 500, apdat.save_.lngs[0]);
+			Assert.Equal(guestMoney - 500, guest.money_);
+			Assert.Equal(bench.GetQuality(), guest.satisfaction_);
+			int[] effect = (int[])apdat.effect_.ElementAt(apdat.effect_.Size() - 1);
+			Assert.Equal(new int[]{ 0, 500 }, new int[]{ effect[0], effect[8] });
+			Tick(20);
+			Assert.Same(bench, guest.visit_);
+			Tick(1);
+			Assert.Null(guest.visit_);
+			Assert.Equal(0, bench.humans_.Size());
+			// The money effect goes after its 30 frames.
+			Tick(7);
+			Assert.Equal(1, apdat.effect_.Size());
+			Tick(1);
+			Assert.Equal(0, apdat.effect_.Size());
+			bench.model_.extraCharge_ = 0;
+		}
+
+		[Fact]
+		public void ARestaurantGuestOrdersAFoodThenSomethingElseAndIsServedBoth()
+		{
+			AppData apdat = AppData.GetInstance();
+			Human guest = NewGuest(16);
+			long money = apdat.save_.lngs[0] + guest.visit_.GetCharge();
+			Vector orders = new Vector();
+			for(int i = 0; i < 2000 && guest.visit_ != null; i++) {
+				Tick(1);
+				if(guest.order_ != -1 && (orders.Size() == 0 || (int)orders.ElementAt(orders.Size() - 1) != guest.order_)) { orders.AddElement(guest.order_); }
+			}
+			Assert.Null(guest.visit_);
+			Assert.Equal(2, orders.Size());
+			Assert.Equal(4, apdat.itemData_[(int)orders.ElementAt(0)].category_);
+			Assert.NotEqual(4, apdat.itemData_[(int)orders.ElementAt(1)].category_);
+			Assert.Equal(money, apdat.save_.lngs[0]);
 		}
 	}
 }

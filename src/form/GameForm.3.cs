@@ -175,6 +175,7 @@ namespace form
 			this.UpdateTime();
 			this.apdat_.UpdateVoyage();
 			this.apdat_.UpdateMaps();
+			this.apdat_.UpdateEffect();
 			this.apdat_.UpdateEvent();
 			this.UpdateTouch();
 			if (this.state_ == STATE_MAP)

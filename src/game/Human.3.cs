@@ -19,6 +19,17 @@ namespace game
 		private const int SCRRET_NEXT = 1;
 		private const int SCRRET_END = 2;
 		private const int SCRRET_REMOVE = 3;
+		// Frames of a rest in the cabin between visits, of eating or drinking an order, of looking
+		// round a shop and of paying at its register.
+		private const int REST_FRAME = 120;
+		private const int EAT_FRAME = 60;
+		private const int COMMODITY_FRAME = 40;
+		private const int REGI_FRAME = 20;
+		// The scores added at random to the wait scores when a guest picks the next facility.
+		private const int VISIT_RANDOM = 4;
+		// The kind of report line of a facility's takings, and the chat bubble.
+		private const int REPORT_FACILITY = 1;
+		private const int FUKIDASHI_TALK = 0;
 
 		public int GetHeight()
 		{
@@ -117,25 +128,24 @@ namespace game
 
 		public bool Action()
 		{
-			throw new NotImplementedException();
+			return script_.Size() > 0;
 		}
 
 		public void ReturnHome()
 		{
-			visit_ = null;
-			ClearQueue();
+			LeaveVisit();
 			ClearScript();
 			ChangeState(STATE_NORMAL);
 			int[] pos = GetNodePosition(home_, 0);
 			AddCommand(SCR_MOVE_ROUTE, home_.mapchip_.deck_, pos[0], pos[1]);
 			AddCommand(SCR_ROTATE, home_.model_.nodes_[0][8]);
 			AddCommand(SCR_CHECK_IN);
+			AddCommand(SCR_ACTION, REST_FRAME);
 		}
 
 		public void ReturnExit()
 		{
-			visit_ = null;
-			ClearQueue();
+			LeaveVisit();
 			ClearScript();
 			ChangeState(STATE_NORMAL);
 			AddCommand(SCR_CHECK_OUT);
@@ -220,22 +230,50 @@ namespace game
 
 		public game.Human VisitTalk()
 		{
-			throw new NotImplementedException();
+			// Another guest already at the building plays along; both start to chat.
+			for(int i = 0; i < visit_.humans_.Size(); ++i) {
+				Human h = (Human)visit_.humans_.ElementAt(i);
+				if(h != this && h.visitNode_ != -1) {
+					Talk();
+					h.Talk();
+					return h;
+				}
+			}
+			return null;
 		}
 
 		public void PayVisitCharge(game.Building building)
 		{
-			throw new NotImplementedException();
+			int charge = AppData.ClampMax(building.GetCharge(), money_);
+			money_ -= charge;
+			apdat_.AddMoney(charge);
+			apdat_.AddReport(0, REPORT_FACILITY, charge);
+			apdat_.scriptArgVisitMoney_ = charge;
+			GetActionRecord()[ACTRECINT_MONEY] += charge;
+			MapChip chip = building.mapchip_;
+			apdat_.AddEffectSurplus(map_.type_, chip.deck_, chip.xi_, chip.yi_, headCenterX_, GetEffectY(), charge);
 		}
 
 		public void PayVisitSatisfaction(game.Building building)
 		{
-			throw new NotImplementedException();
+			// The facility's quality is what the guest takes away; Update shows it by steps.
+			int satisfaction = building.GetQuality();
+			addSatisfactionValue_ += satisfaction;
+			addSatisfactionFrame_ = 1;
+			apdat_.scriptArgVisitSatisfaction_ = satisfaction;
+			GetActionRecord()[ACTRECINT_SATISFACTION] += satisfaction;
+			MapChip chip = building.mapchip_;
+			apdat_.AddEffectEstimation(map_.type_, chip.deck_, chip.xi_, chip.yi_, headCenterX_, GetEffectY() - 10, satisfaction);
 		}
 
 		public void AddExchangePoint(int point)
 		{
-			throw new NotImplementedException();
+			// 100 points make one whole exchange; the first decimal digit is kept.
+			int total = AppData.ClampMin(exchange_ * 100 + exchangeDeciaml_ * 10 + point, 0);
+			int whole = AppData.ClampMax(total / 100, EXCHANGE_MAX);
+			if(whole > exchange_) { apdat_.AddEffectExchange(this); }
+			exchangeDeciaml_ = (whole == EXCHANGE_MAX) ? 0 : total % 100 / 10;
+			exchange_ = whole;
 		}
 
 		public void AddCommandWait(int frames)
@@ -280,137 +318,137 @@ namespace game
 
 		public void AddCommandSetVisitNodeArg(int node, int index, int value)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_SET_NODE_ARG, node, index, value);
 		}
 
 		public void AddCommandVisit(int chargeStep, int satisfactionStep)
 		{
-			throw new NotImplementedException();
+			AddCommandVisit(chargeStep, satisfactionStep, visit_.model_.useTime_);
 		}
 
 		public void AddCommandVisit(int chargeStep, int satisfactionStep, int endStep)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_VISIT, 0, endStep, chargeStep, satisfactionStep);
 		}
 
 		public void AddCommandOrder(int item)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_ORDER, item, 0);
 		}
 
 		public void AddCommandGetCommodity(int arg)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_GET_COMMODITY, arg, 0, 0);
 		}
 
 		public void AddCommandRegi(int arg)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_REGI, arg, 1, 0);
 		}
 
 		public void AddCommandPayVisitCharge()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_PAY_VISIT_CHARGE);
 		}
 
 		public void AddCommandPayVisitSatisfaction()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_PAY_VISIT_SATISFACTION);
 		}
 
 		public void AddCommandEat(int item, bool charge)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_EAT, item, charge ? 1 : 0, 0);
 		}
 
 		public void AddCommandDrink(int item, bool charge)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_DRINK, item, charge ? 1 : 0, 0);
 		}
 
 		public void AddCommandSmoke(int item)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_SMOKE, item, 1, 0);
 		}
 
 		public void AddCommandVendor(int item)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_VENDOR, item, 1, 0);
 		}
 
 		public void AddCommandRead(int item, bool flag)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_READ, item, flag ? 1 : 0, 0);
 		}
 
 		public void AddCommandSlot()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_SLOT, 0, 1, 0);
 		}
 
 		public void AddCommandGolf(bool flag)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_GOLF, 0, flag ? 1 : 0, 0);
 		}
 
 		public void AddCommandPoker(int arg, bool charge)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_POKER, arg, charge ? 1 : 0, 0);
 		}
 
 		public void AddCommandRoulette()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_ROULETTE, 0, 1, 0);
 		}
 
 		public void AddCommandDanceSingle()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_DANCE_SINGLE, 0, 1, 0);
 		}
 
 		public void AddCommandDancePair()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_DANCE_PAIR, 0, 1, 0);
 		}
 
 		public void AddCommandTennisSingle()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_TENNIS_SINGLE, 0, 1, 0);
 		}
 
 		public void AddCommandTennisPair()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_TENNIS_PAIR, 0, 1, 0);
 		}
 
 		public void AddCommandSunbathDrink(int item)
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_SUNBATH_DRINK, item, 1, 0);
 		}
 
 		public void AddCommandChimpanGolf()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_CHIMPAN_GOLF, 0, 1, 0);
 		}
 
 		public void AddCommandChimpanSitBanana()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_CHIMPAN_SIT_BANANA, 0, 1, 0);
 		}
 
 		public void AddCommandChimpanStandBanana()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_CHIMPAN_STAND_BANANA, 0, 1, 0);
 		}
 
 		public void AddCommandKairoStandSleep()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_KAIRO_STAND_SLEEP, 0, 1, 0);
 		}
 
 		public void AddCommandKairoSitSleep()
 		{
-			throw new NotImplementedException();
+			AddCommand(SCR_KAIRO_SIT_SLEEP, 0, 1, 0);
 		}
 
 		/// <summary>
@@ -530,8 +568,212 @@ namespace game
 				return Walk(node[0], node[1]) ? SCRRET_END : SCRRET_WAIT;
 			case SCR_VISIT:
 				return Visit(scr) ? SCRRET_NEXT : SCRRET_WAIT;
+			case SCR_ACTION:
+				// {frames}: rests in the cabin, sleeps the night through, then sets out for a
+				// facility, trying again after a rest while none is free.
+				if(apdat_.CheckNightTime()) {
+					if(state_ != STATE_SLEEP) { ChangeState(STATE_SLEEP); }
+					return SCRRET_WAIT;
+				}
+				if(state_ == STATE_SLEEP) { ChangeState(STATE_HOME); }
+				if(--scr[1] > 0) { return SCRRET_WAIT; }
+				scr[1] = REST_FRAME;
+				return StartVisit() ? SCRRET_NEXT : SCRRET_WAIT;
+			case SCR_SET_VISITTIME:
+				visitNode_ = queueBaseNode_;
+				visitTime_ = 0;
+				ChangeState(STATE_VISIT);
+				actionRecord_.AddElement(new object[]{ visit_.model_.name_, new int[]{ visit_.model_.id_, 0, 0 } });
+				return SCRRET_NEXT;
+			case SCR_SET_NODE_ARG:
+				int[] args = visit_.nodeArgs_[scr[1]];
+				if(args.Length <= scr[2]) {
+					int[] grown = new int[scr[2] + 1];
+					Array.Copy(args, grown, args.Length);
+					visit_.nodeArgs_[scr[1]] = args = grown;
+				}
+				args[scr[2]] = scr[3];
+				return SCRRET_NEXT;
+			case SCR_ORDER:
+				// The facility serves the order after a while (AppData.UpdateMaps).
+				order_ = scr[1];
+				visit_.nodeArgs_[queueBaseNode_] = new int[]{ scr[1], 0, 0 };
+				visit_.AddTask(new int[]{ AppData.TASK_SERVE, AppData.SERVE_FRAME, queueBaseNode_ });
+				return SCRRET_NEXT;
+			case SCR_PAY_VISIT_CHARGE:
+				PayVisitCharge(visit_);
+				return SCRRET_NEXT;
+			case SCR_PAY_VISIT_SATISFACTION:
+				PayVisitSatisfaction(visit_);
+				return SCRRET_NEXT;
+			case SCR_EAT:
+			case SCR_DRINK:
+			case SCR_SMOKE:
+			case SCR_POKER:
+				return Activity(scr, EAT_FRAME);
+			case SCR_GET_COMMODITY:
+				return Activity(scr, COMMODITY_FRAME);
+			case SCR_REGI:
+				return Activity(scr, REGI_FRAME);
+			case SCR_ROULETTE:
+			case SCR_VENDOR:
+			case SCR_READ:
+			case SCR_SLOT:
+			case SCR_GOLF:
+			case SCR_DANCE_SINGLE:
+			case SCR_DANCE_PAIR:
+			case SCR_TENNIS_SINGLE:
+			case SCR_TENNIS_PAIR:
+			case SCR_CHIMPAN_GOLF:
+			case SCR_CHIMPAN_SIT_BANANA:
+			case SCR_CHIMPAN_STAND_BANANA:
+			case SCR_KAIRO_STAND_SLEEP:
+			case SCR_KAIRO_SIT_SLEEP:
+			case SCR_SUNBATH_DRINK:
+				// These come without a visit step counter, so they take the facility's use time.
+				return Activity(scr, visit_.model_.useTime_);
 			}
 			return SCRRET_NEXT;
+		}
+
+		/// <summary>
+		/// A tick of an activity {id, item, charge, counter}: it lasts frames ticks and then, with
+		/// charge set, pays the facility its charge and the guest satisfaction.
+		/// </summary>
+		private int Activity(int[] scr, int frames)
+		{
+			if(++scr[3] < frames) { return SCRRET_WAIT; }
+			if(scr[2] != 0) {
+				PayVisitCharge(visit_);
+				PayVisitSatisfaction(visit_);
+			}
+			return SCRRET_END;
+		}
+
+		/// <summary>
+		/// Picks the next facility of the ship: of the models with a free place, the one whose
+		/// wait score (visitWait_, grown by each visit elsewhere) plus a little chance is highest,
+		/// not the one just visited and not one lacking what its visit needs; then books the place
+		/// and walks there. False when there is none.
+		/// </summary>
+		private bool StartVisit()
+		{
+			Building best = null;
+			int bestNode = -1;
+			int bestScore = -1;
+			int bestIndex = -1;
+			for(int k = 0; k < apdat_.visitModelTable_.Length; ++k) {
+				data.ChipModel model = apdat_.chipModels_[apdat_.visitModelTable_[k]];
+				int score = visitWait_[k] + AppData.Random(VISIT_RANDOM);
+				if(model.id_ == lastVisitModel_ || score <= bestScore || !CanVisit(model)) { continue; }
+				Vector buildings = apdat_.maps_[0].modelTable_[model.id_];
+				for(int i = 0; i < buildings.Size(); ++i) {
+					Building building = (Building)buildings.ElementAt(i);
+					if(building.constructWait_ > 0 || (model.id_ == 138 && building.specialSetting_ == -1)) { continue; }
+					int node = GetFreeNode(building);
+					if(node != -1) {
+						best = building;
+						bestNode = node;
+						bestScore = score;
+						bestIndex = k;
+						break;
+					}
+				}
+			}
+			if(best == null) { return false; }
+			for(int k = 0; k < visitWait_.Length; ++k) { ++visitWait_[k]; }
+			visitWait_[bestIndex] = 0;
+			visit_ = best;
+			best.humans_.AddElement(this);
+			queueType_ = QUEUETYPE_VISIT;
+			queueModelId_ = best.model_.id_;
+			queueXi_ = best.mapchip_.xi_;
+			queueYi_ = best.mapchip_.yi_;
+			queueBaseNode_ = bestNode;
+			ChangeState(STATE_NORMAL);
+			int[] pos = GetNodePosition(best, bestNode);
+			AddCommand(SCR_MOVE_ROUTE, best.mapchip_.deck_, pos[0], pos[1]);
+			AddCommand(SCR_ROTATE, best.model_.nodes_[bestNode][8]);
+			AddCommand(SCR_SET_VISITTIME);
+			return true;
+		}
+
+		/// <summary>
+		/// Whether the model has what VisitAction picks from: an item served there, and for the
+		/// restaurant (16) a food and something else, for the cafe (77) something not a food.
+		/// </summary>
+		private static bool CanVisit(data.ChipModel model)
+		{
+			if(model.registEnableItems_.Length == 0 || model.id_ == 134) { return true; }
+			int foods = 0;
+			int others = 0;
+			for(int i = 0; i < model.registEnableItems_.Length; ++i) {
+				int item = model.registEnableItems_[i];
+				if(model.itemUseNum_[item] <= 0) { continue; }
+				if(apdat_.itemData_[item].category_ == 4) { ++foods; } else { ++others; }
+			}
+			if(model.id_ == 16) { return foods > 0 && others > 0; }
+			if(model.id_ == 77) { return others > 0; }
+			return foods + others > 0;
+		}
+
+		/// <summary>
+		/// A place of the building nobody holds: the first nodes of nodeTable_[0] where it has
+		/// one, else any node; -1 when all are taken.
+		/// </summary>
+		private static int GetFreeNode(Building building)
+		{
+			int[][] table = (building.model_.nodeTable_.Length > 0) ? building.model_.nodeTable_[0] : null;
+			int count = (table != null) ? table.Length : building.model_.nodes_.Length;
+			for(int i = 0; i < count; ++i) {
+				int node = (table != null) ? table[i][0] : i;
+				if(apdat_.GetNodeHuman(building, node) == null) { return node; }
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// Ends a visit; one that began goes into the building's visitor records with its money
+		/// and satisfaction.
+		/// </summary>
+		private void LeaveVisit()
+		{
+			if(visit_ != null) {
+				visit_.humans_.RemoveElement(this);
+				if(visitNode_ != -1) {
+					int[] record = GetActionRecord();
+					visit_.AddVisitorRecord(this, record[ACTRECINT_MONEY], record[ACTRECINT_SATISFACTION]);
+				}
+			}
+			visit_ = null;
+			visitNode_ = -1;
+			ClearQueue();
+		}
+
+		private void Talk()
+		{
+			fukidashiNo_ = FUKIDASHI_TALK;
+			fukidashiTime_ = 0;
+			fukidashiTimeMax_ = 60;
+			fukidashiDelay_ = 0;
+		}
+
+		/// <summary>
+		/// The money and satisfaction of the visit under way: its row of actionRecord_.
+		/// </summary>
+		private int[] GetActionRecord()
+		{
+			return (int[])((object[])actionRecord_.ElementAt(actionRecord_.Size() - 1))[ACTREC_INTARY];
+		}
+
+		/// <summary>
+		/// Where an effect shows over the head: higher while a speech bubble shows.
+		/// </summary>
+		private int GetEffectY()
+		{
+			int y = headTopY_ - 6;
+			if((fukidashiNo_ != -1 && fukidashiDelay_ <= 0) || drawFukidashiNo_ != -1) { y -= 10; }
+			return y;
 		}
 
 		/// <summary>

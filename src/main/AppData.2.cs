@@ -257,7 +257,14 @@ namespace main
 
 		public void AttainEstimation(game.Human human)
 		{
-			throw new NotImplementedException();
+			// The character gains a fan, and the guest's estimation starts again towards the new
+			// maximum.
+			data.Character chara = human.GetCharacter();
+			chara.fan_ = ClampMax(chara.fan_ + 1, data.Character.POPULARITY_MAX);
+			++chara.fanUpCount_;
+			scriptArgEstimation_ = human.estimation_;
+			human.estimation_ = 0;
+			human.estimationMax_ = chara.GetEstimationMax();
 		}
 
 		public void DepartureSignal()
@@ -306,7 +313,11 @@ namespace main
 
 		public game.Human GetNodeHuman(game.Building building, int node)
 		{
-			throw new NotImplementedException();
+			for(int i = 0; i < building.humans_.Size(); ++i) {
+				game.Human human = (game.Human)building.humans_.ElementAt(i);
+				if(human.queueBaseNode_ == node) { return human; }
+			}
+			return null;
 		}
 
 		public int[] IntegerVectorToIntAry(java.util.Vector v)
@@ -333,7 +344,8 @@ namespace main
 
 		public int GetFukidashiY(int y, int no, int time)
 		{
-			throw new NotImplementedException();
+			// A bubble pops up 4 pixels over its first 4 frames.
+			return y - kairo.unity.graph.Graph.Easing(0, 4, 4, time, 100);
 		}
 
 		/// <summary>

@@ -19,6 +19,12 @@ namespace main
 		private const int DEPART_FRAME = 100;
 		// While a cabin is free a new guest comes to the quay every GUEST_INTERVAL frames.
 		private const int GUEST_INTERVAL = 15;
+		// A building's task {kind, frames left, node}: TASK_SERVE brings the order of its node
+		// (nodeArgs_ slot 1) when the time is up.
+		public const int TASK_SERVE = 1;
+		public const int SERVE_FRAME = 40;
+		// Frames each kind of effect (effect_ [0]) shows for.
+		private static readonly int[] EFFECT_FRAME = { 30, 30, 40, 16, 20, 30, 20, 60 };
 
 		/// <summary>
 		/// One frame of the voyage. save_.ints[45] is the port state: 0 at sea, 1 coming in,
@@ -119,11 +125,12 @@ namespace main
 			Character chara = (Character)found.ElementAt(Random(found.Size()));
 			Human guest = new Human(port, Human.TYPE_CUSTOMER, chara.id_);
 			int[] end = Human.GetQuayEnd(port);
-			guest.deck_ = port.GetOpenDeck();
+			guest.deck_ = port.deck_.Length - 1;
 			guest.SetPosition(end[0], end[1], Human.DIR_UP);
 			guest.home_ = cabin;
 			cabin.humans_.AddElement(guest);
 			guest.lodgingDaysMax_ = 1 + Random(2);
+			guest.estimationMax_ = chara.GetEstimationMax();
 			port.allHumans_.AddElement(guest);
 			port.humans_[Human.TYPE_CUSTOMER].AddElement(guest);
 			allHumans_.AddElement(guest);
@@ -132,13 +139,24 @@ namespace main
 		}
 
 		/// <summary>
-		/// One frame of every human on every map; one whose Update ends it leaves the game.
+		/// One frame of every map: the buildings' tasks count down, and every human moves on; one
+		/// whose Update ends it leaves the game.
 		/// </summary>
 		public void UpdateMaps()
 		{
 			for(int m = 0; m < maps_.Length; ++m) {
 				Map map = maps_[m];
 				if(map == null) { continue; }
+				for(int i = map.updateBuildings_.Size() - 1; i >= 0; --i) {
+					Building building = (Building)map.updateBuildings_.ElementAt(i);
+					for(int t = building.task_.Size() - 1; t >= 0; --t) {
+						int[] task = (int[])building.task_.ElementAt(t);
+						if(--task[1] > 0) { continue; }
+						if(task[0] == TASK_SERVE && building.nodeArgs_[task[2]].Length > 1) { building.nodeArgs_[task[2]][1] = 1; }
+						building.task_.RemoveElementAt(t);
+						map.UpdateBuildingList(building);
+					}
+				}
 				// Humans may change maps as they go, so the frame runs over those here at its start.
 				Human[] humans = new Human[map.allHumans_.Size()];
 				for(int i = 0; i < humans.Length; ++i) { humans[i] = (Human)map.allHumans_.ElementAt(i); }
@@ -153,6 +171,23 @@ namespace main
 					map.humans_[human.type_].RemoveElement(human);
 					allHumans_.RemoveElement(human);
 				}
+			}
+		}
+
+		/// <summary>
+		/// One frame of the effects: each ages (a note also drifts) and goes when its time is up.
+		/// </summary>
+		public void UpdateEffect()
+		{
+			for(int i = effect_.Size() - 1; i >= 0; --i) {
+				int[] effect = (int[])effect_.ElementAt(i);
+				int type = effect[0];
+				int timer = (type <= 3) ? 7 : 2;
+				if(type == 2) {
+					effect[5] += effect[9];
+					effect[6] += effect[10];
+				}
+				if(++effect[timer] >= EFFECT_FRAME[type]) { effect_.RemoveElementAt(i); }
 			}
 		}
 	}

@@ -113,6 +113,32 @@ namespace data
 			state_ = state;
 		}
 
+		public void Deserialize(java.io.InputStream stream)
+		{
+			state_				= StreamUtil.ReadByte(stream);
+			extraCharge_		= StreamUtil.ReadInt(stream);
+			extraQuality_		= StreamUtil.ReadInt(stream);
+			extraAttraction_	= StreamUtil.ReadInt(stream);
+			useNum_				= StreamUtil.ReadInt(stream);
+			itemUseNum_			= StreamUtil.ReadInts(stream);
+			for(int n = 0; n < affinities_.Length; ++n) {
+				affinities_[n]	= StreamUtil.ReadShort(stream);
+			}
+		}
+
+		public void Serialize(java.io.OutputStream os)
+		{
+			StreamUtil.WriteByte(os, (sbyte)state_);
+			StreamUtil.WriteInt(os, extraCharge_);
+			StreamUtil.WriteInt(os, extraQuality_);
+			StreamUtil.WriteInt(os, extraAttraction_);
+			StreamUtil.WriteInt(os, useNum_);
+			StreamUtil.WriteInts(os, itemUseNum_);
+			for(int n = 0; n < affinities_.Length; ++n) {
+				StreamUtil.WriteShort(os, affinities_[n]);
+			}
+		}
+
 		public int GetAttraction(bool indoor)
 		{
 			return attraction_[indoor ? 0 : 1] + extraAttraction_;

@@ -71,6 +71,26 @@ namespace data
 			state_ = state;
 		}
 
+		public void Deserialize(java.io.InputStream stream)
+		{
+			state_					= StreamUtil.ReadByte(stream);
+			finance_				= StreamUtil.ReadInt(stream);
+			resort_					= StreamUtil.ReadInt(stream);
+			industryCount_			= StreamUtil.ReadInt(stream);
+			excursionGauge_			= StreamUtil.ReadInt(stream);
+			diplomaticRelations_	= StreamUtil.ReadInts(stream);
+		}
+
+		public void Serialize(java.io.OutputStream os)
+		{
+			StreamUtil.WriteByte(os, (sbyte)state_);
+			StreamUtil.WriteInt(os, finance_);
+			StreamUtil.WriteInt(os, resort_);
+			StreamUtil.WriteInt(os, industryCount_);
+			StreamUtil.WriteInt(os, excursionGauge_);
+			StreamUtil.WriteInts(os, diplomaticRelations_);
+		}
+
 		/// <summary>
 		/// The fans among the people met from this country.
 		/// </summary>

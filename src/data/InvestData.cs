@@ -72,6 +72,20 @@ namespace data
 			if(Check(FLAG_INIT)) { state_ = STATE_FINDED; }
 		}
 
+		public void Deserialize(java.io.InputStream stream)
+		{
+			state_	= StreamUtil.ReadByte(stream);
+			new_	= StreamUtil.ReadBoolean(stream);
+			days_	= StreamUtil.ReadInt(stream);
+		}
+
+		public void Serialize(java.io.OutputStream os)
+		{
+			StreamUtil.WriteByte(os, (sbyte)state_);
+			StreamUtil.WriteBoolean(os, new_);
+			StreamUtil.WriteInt(os, days_);
+		}
+
 		public int GetCost()
 		{
 			return cost_;

@@ -76,6 +76,26 @@ namespace data
 			state_ = state;
 		}
 
+		public void Deserialize(java.io.InputStream stream)
+		{
+			state_		= StreamUtil.ReadByte(stream);
+			new_		= StreamUtil.ReadBoolean(stream);
+			stock_		= StreamUtil.ReadInt(stream);
+			saleNum_	= StreamUtil.ReadInt(stream);
+			buyNum_		= StreamUtil.ReadInt(stream);
+			price_		= StreamUtil.ReadInt(stream);
+		}
+
+		public void Serialize(java.io.OutputStream os)
+		{
+			StreamUtil.WriteByte(os, (sbyte)state_);
+			StreamUtil.WriteBoolean(os, new_);
+			StreamUtil.WriteInt(os, stock_);
+			StreamUtil.WriteInt(os, saleNum_);
+			StreamUtil.WriteInt(os, buyNum_);
+			StreamUtil.WriteInt(os, price_);
+		}
+
 		public int GetPurchaseCost()
 		{
 			return price_;

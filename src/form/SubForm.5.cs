@@ -99,6 +99,7 @@ namespace form
 			("建設", TYPE_BUILD_LIST),
 			("ショップ", 21),
 			("投資", 26),
+			("セーブ", TYPE_SAVE_OR_PHOTO),
 		};
 		private static readonly (string label, int id)[] MENU_SORT = {
 			("品質", 22),
@@ -227,7 +228,7 @@ namespace form
 			if(type_ == 1) {
 				return UpdateDialog();
 			}
-			if(type_ == 17 || type_ == 29 || type_ == TYPE_DIPLOMATIC_RELATIONS) {
+			if(type_ == 17 || type_ == 29 || type_ == TYPE_DIPLOMATIC_RELATIONS || type_ == 8) {
 				// These notices close with FIRE, as type 23 does.
 				apdat_.resCom_.seb[8].Frame();
 				return !canvas_.CheckKeyPulse(KAIROKeyPad.KEY_FIRE) || Pop();
@@ -363,6 +364,8 @@ namespace form
 				DrawBuildList(g);
 			}else if(IsShop()) {
 				DrawShop(g);
+			}else if(type_ == 8) {
+				DrawSave(g);
 			}
 		}
 

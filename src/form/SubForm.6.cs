@@ -28,6 +28,8 @@ namespace form
 				InitUpgrade();
 			}else if(IsShop()) {
 				InitShop();
+			}else if(type_ == 8) {
+				InitSave();
 			}
 			return true;
 		}

@@ -206,6 +206,33 @@ namespace game
 			highestCharge_	= Math.Max(highestCharge_, charge);
 		}
 
+		/// <summary>
+		/// The building's own state: settings, figures, node arguments, tasks and visitor records.
+		/// </summary>
+		public void Serialize(java.io.OutputStream os)
+		{
+			kairo.unity.util.StreamUtil.WriteInts(os, new int[]{
+				frame_, specialSetting_, inviteInvestId_, checkInFrame_, highestQuality_, highestCharge_, lastMonthProfit_,
+				constructWait_, fukidashiNo_, fukidashiTime_, drawFukidashiNo_, drawFukidashiTime_, drawFukidashiTimeMax_,
+			});
+			kairo.unity.util.StreamUtil.WriteInts2(os, nodeArgs_);
+			main.AppData.WriteIntVector(os, task_);
+			main.AppData.WriteIntVector(os, visitorRecords_);
+		}
+
+		public void Deserialize(java.io.InputStream stream)
+		{
+			int[] v = kairo.unity.util.StreamUtil.ReadInts(stream);
+			int i = 0;
+			frame_ = v[i++]; specialSetting_ = v[i++]; inviteInvestId_ = v[i++]; checkInFrame_ = v[i++];
+			highestQuality_ = v[i++]; highestCharge_ = v[i++]; lastMonthProfit_ = v[i++]; constructWait_ = v[i++];
+			fukidashiNo_ = v[i++]; fukidashiTime_ = v[i++]; drawFukidashiNo_ = v[i++]; drawFukidashiTime_ = v[i++];
+			drawFukidashiTimeMax_ = v[i++];
+			nodeArgs_ = kairo.unity.util.StreamUtil.ReadInts2(stream);
+			task_ = main.AppData.ReadIntVector(stream);
+			visitorRecords_ = main.AppData.ReadIntVector(stream);
+		}
+
 		public void AddTask(int[] task)
 		{
 			task_.AddElement(task);

@@ -1,6 +1,7 @@
 using System;
 
 using java.util;
+using kairo.unity.util;
 
 using main;
 
@@ -211,6 +212,59 @@ namespace game
 				}
 			}
 			return found;
+		}
+
+		/// <summary>
+		/// The deck shown, the floor of every cell and the buildings, each at its main chip in the
+		/// order of buildings_.
+		/// </summary>
+		public void Serialize(java.io.OutputStream os)
+		{
+			StreamUtil.WriteInt(os, openDeck_);
+			for(int d = 0; d < deck_.Length; ++d) {
+				for(int yi = 0; yi < height_; ++yi) {
+					for(int xi = 0; xi < width_; ++xi) {
+						MapChip chip = deck_[d].mapchips_[yi][xi];
+						if(chip == null) { continue; }
+						StreamUtil.WriteInts(os, new int[]{ (chip.model_ == null) ? -1 : chip.model_.id_, chip.frame_, chip.exchange_ });
+					}
+				}
+			}
+			StreamUtil.WriteInt(os, buildings_.Size());
+			for(int i = 0; i < buildings_.Size(); ++i) {
+				Building building = (Building)buildings_.ElementAt(i);
+				MapChip chip = building.mapchip_;
+				StreamUtil.WriteInts(os, new int[]{ building.model_.id_, chip.deck_, chip.xi_, chip.yi_ });
+				building.Serialize(os);
+			}
+		}
+
+		/// <summary>
+		/// Reads what Serialize wrote over the map as a new game has it.
+		/// </summary>
+		public void Deserialize(java.io.InputStream stream)
+		{
+			AppData apdat = AppData.GetInstance();
+			openDeck_ = StreamUtil.ReadInt(stream);
+			while(buildings_.Size() > 0) { RemoveBuilding((Building)buildings_.ElementAt(0)); }
+			for(int d = 0; d < deck_.Length; ++d) {
+				for(int yi = 0; yi < height_; ++yi) {
+					for(int xi = 0; xi < width_; ++xi) {
+						MapChip chip = deck_[d].mapchips_[yi][xi];
+						if(chip == null) { continue; }
+						int[] v = StreamUtil.ReadInts(stream);
+						chip.model_ = (v[0] == -1) ? null : apdat.chipModels_[v[0]];
+						chip.frame_ = v[1];
+						chip.exchange_ = v[2];
+					}
+				}
+			}
+			for(int i = StreamUtil.ReadInt(stream); i > 0; --i) {
+				int[] v = StreamUtil.ReadInts(stream);
+				Building building = Build(apdat.chipModels_[v[0]], v[1], v[2], v[3]);
+				building.Deserialize(stream);
+				UpdateBuildingList(building);
+			}
 		}
 
 		public int[] GetOffset()

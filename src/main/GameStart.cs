@@ -5,7 +5,8 @@ using form;
 namespace main
 {
 	/// <summary>
-	/// The start: loads the tables, begins a new game on the ship screen and runs its frames.
+	/// The start: loads the tables, continues the saved game or begins a new one on the ship
+	/// screen, and runs its frames.
 	/// </summary>
 	public class GameStart
 	{
@@ -17,7 +18,10 @@ namespace main
 			AppData apdat = AppData.GetInstance();
 			apdat.LoadResources();
 			apdat.LoadTables(System.IO.Path.Combine(System.AppContext.BaseDirectory, "res"));
-			apdat.NewGame();
+			// A save in the program's folder is continued.
+			if(!apdat.LoadGame()) {
+				apdat.NewGame();
+			}
 			apdat.frmGame_ = new GameForm();
 			formMan_ = FormManager.GetInstance();
 			formMan_.Push(null, apdat.frmGame_);

@@ -31,6 +31,14 @@ namespace java.util
 			return items_[0];
 		}
 
+		/// <summary>
+		/// The index of the first element equal to obj, -1 when there is none.
+		/// </summary>
+		public int IndexOf(object obj)
+		{
+			return items_.IndexOf(obj);
+		}
+
 		public void AddElement(object obj)
 		{
 			items_.Add(obj);

@@ -1,5 +1,6 @@
 // Stand-in for the engine's host program: gives the game a fixed-size view, runs its frames,
-// feeds input read from standard input and prints what each frame drew.
+// feeds input read from standard input and prints what each frame drew; it ends when the input
+// does or the game quits.
 using System;
 using System.IO;
 
@@ -27,7 +28,7 @@ namespace kairo.unity
 			Host host = new Host(Console.Out);
 			host.Frame(0, false, 0, 0);
 			string line;
-			while((line = Console.In.ReadLine()) != null) {
+			while(!kairo.unity.form.FormBase.sharedApp_.quit_ && (line = Console.In.ReadLine()) != null) {
 				host.Command(line);
 			}
 		}

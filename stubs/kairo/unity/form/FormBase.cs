@@ -7,7 +7,7 @@ namespace kairo.unity.form
 {
 	public class FormBase
 	{
-		private static readonly KairoApplication sharedApp_ = new KairoApplication();
+		internal static readonly KairoApplication sharedApp_ = new KairoApplication();
 
 		private readonly int id_;
 		public KairoApplication app_;

@@ -26,5 +26,36 @@ namespace kairo.unity.util
 				}
 			}
 		}
+
+		/// <summary>
+		/// Writes the slot arrays through StreamUtil: ints, longs, strings, byte tables.
+		/// </summary>
+		public void Serialize(java.io.OutputStream os)
+		{
+			StreamUtil.WriteInts(os, ints);
+			StreamUtil.WriteInt(os, lngs.Length);
+			for(int i = 0; i < lngs.Length; i++) { StreamUtil.WriteLong(os, lngs[i]); }
+			StreamUtil.WriteInt(os, strs.Length);
+			for(int i = 0; i < strs.Length; i++) { StreamUtil.WriteString(os, strs[i]); }
+			StreamUtil.WriteInt(os, bins.Length);
+			for(int i = 0; i < bins.Length; i++) {
+				StreamUtil.WriteInt(os, bins[i].Length);
+				for(int n = 0; n < bins[i].Length; n++) { StreamUtil.WriteByte(os, (sbyte)bins[i][n]); }
+			}
+		}
+
+		public void Deserialize(java.io.InputStream stream)
+		{
+			ints = StreamUtil.ReadInts(stream);
+			lngs = new long[StreamUtil.ReadInt(stream)];
+			for(int i = 0; i < lngs.Length; i++) { lngs[i] = StreamUtil.ReadLong(stream); }
+			strs = new string[StreamUtil.ReadInt(stream)];
+			for(int i = 0; i < strs.Length; i++) { strs[i] = StreamUtil.ReadString(stream); }
+			bins = new byte[StreamUtil.ReadInt(stream)][];
+			for(int i = 0; i < bins.Length; i++) {
+				bins[i] = new byte[StreamUtil.ReadInt(stream)];
+				for(int n = 0; n < bins[i].Length; n++) { bins[i][n] = (byte)StreamUtil.ReadByte(stream); }
+			}
+		}
 	}
 }

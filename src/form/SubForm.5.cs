@@ -91,6 +91,10 @@ namespace form
 		// the list below it by key id (SubForm.4.cs). An entry goes in once its screen works.
 		private static readonly (string label, int id)[] MENU_MAIN = {
 			("建設", TYPE_BUILD_LIST),
+			("クルーズプラン", TYPE_CRUISE_PLAN),
+			("プラン変更", TYPE_CRUISE_PLAN_CHANGE),
+			("国一覧", TYPE_COUNTRY_LIST),
+			("国交を開く", TYPE_OPEN_COUNTRY_SELECT),
 		};
 		private static readonly (string label, int id)[] MENU_SORT = {
 			("品質", 22),
@@ -319,6 +323,14 @@ namespace form
 				DrawItemSelect(g);
 			}else if(type_ == TYPE_BUILD_LIST) {
 				DrawBuildList(g);
+			}else if(type_ == TYPE_CRUISE_PLAN || type_ == TYPE_CRUISE_PLAN_CHANGE) {
+				DrawCruisePlan(g);
+			}else if(IsCountryList()) {
+				DrawCountryList(g);
+			}else if(IsCountryPage()) {
+				DrawCountryPage(g);
+			}else if(type_ == TYPE_PEOPLE) {
+				DrawPeople(g);
 			}
 		}
 

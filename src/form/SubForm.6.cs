@@ -26,6 +26,8 @@ namespace form
 				InitBuildInfo();
 			}else if(type_ == 22) {
 				InitUpgrade();
+			}else if(type_ == TYPE_COUNTRY_LIST || type_ == TYPE_OPEN_COUNTRY_SELECT || type_ == TYPE_START_COUNTRY_SELECT) {
+				InitCountries();
 			}
 			return true;
 		}

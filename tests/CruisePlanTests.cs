@@ -1,0 +1,69 @@
+using form;
+using kairo.unity.ui;
+using main;
+using Xunit;
+
+namespace tests
+{
+	public class CruisePlanTests
+	{
+		private static string Run(params string[] commands)
+		{
+			return ShipScreenTests.Run(commands);
+		}
+
+		// A new game with the plan given, the plan change screen open on slot select.
+		private static SubForm Change(int[] plan, int select)
+		{
+			Run("wait 1");
+			AppData apdat = AppData.GetInstance();
+			apdat.NewGame();
+			apdat.cruisePlan_ = plan;
+			SubForm s = new SubForm(SubForm.TYPE_CRUISE_PLAN_CHANGE);
+			s.select_ = select;
+			FormManager.GetInstance().Push(apdat.frmGame_, s);
+			return s;
+		}
+
+		// The country select answers result for the slot under the cursor.
+		private static void Choose(SubForm s, int select, int result)
+		{
+			s.select_ = select;
+			s.dialog_ = new SubForm(SubForm.TYPE_CRUISE_COUNTRY_SELECT);
+			s.dialog_.result_ = result;
+			Run("wait 1");
+		}
+
+		[Fact]
+		public void PlanChangeSwapsACountryChosenTwiceClearsASlotAndRefusesAnIncompletePlan()
+		{
+			int[] plan = { -1, -1, -1 };
+			SubForm s = Change(plan, 0);
+			Assert.Contains(" ｽﾀｰﾄ地点が設定されていません", Run("soft 9", "screen"));
+			Run("soft 3");
+			Choose(s, 0, 0);
+			Assert.Contains(" 観光先は最低１つ必要です", Run("soft 9", "screen"));
+			Run("soft 3");
+
+			Choose(s, 1, 1);
+			Assert.Equal(new[]{ 0, 1, -1 }, plan);
+			// The start country put in slot 2 leaves slot 0 with slot 2's old value.
+			Choose(s, 2, 0);
+			Assert.Equal(new[]{ -1, 1, 0 }, plan);
+			Choose(s, 0, 1);
+			Assert.Equal(new[]{ 1, -1, 0 }, plan);
+			// Back from the select, or "none" chosen, keeps or clears only that slot.
+			Choose(s, 0, -99);
+			Assert.Equal(new[]{ 1, -1, 0 }, plan);
+			Choose(s, 0, -1);
+			Assert.Equal(new[]{ -1, -1, 0 }, plan);
+			Choose(s, 0, 1);
+			s.select_ = 2;
+			Run("soft 13");
+			Assert.Equal(new[]{ 1, -1, -1 }, plan);
+			Assert.Contains(" クルーズプラン変更", Run("key RIGHT", "screen"));
+			Assert.Equal(0, s.select_);
+			FormManager.GetInstance().Pop(s);
+		}
+	}
+}

@@ -1,3 +1,5 @@
+using System.Linq;
+using data;
 using form;
 using kairo.unity.ui;
 using main;
@@ -32,6 +34,50 @@ namespace tests
 			s.dialog_ = new SubForm(SubForm.TYPE_CRUISE_COUNTRY_SELECT);
 			s.dialog_.result_ = result;
 			Run("wait 1");
+		}
+
+		// Opens the main menu and moves its cursor to the entry.
+		private static void Menu(string label)
+		{
+			Run("soft 1");
+			for(int i = 0; i < 12; i++) {
+				string[] lines = Run("screen").Split('\n');
+				string y = lines.First(l => l.EndsWith(" " + label)).Split(' ')[1];
+				if(lines.Any(l => l.EndsWith(" " + y + " ▶"))) {
+					return;
+				}
+				Run("key DOWN");
+			}
+		}
+
+		[Fact]
+		public void CountryListShowsTheOpenCountriesAndOpeningOneShowsItsRelations()
+		{
+			Run("wait 1");
+			AppData apdat = AppData.GetInstance();
+			apdat.NewGame();
+			Menu("国一覧");
+			string shown = Run("key FIRE", "screen");
+			Assert.Contains(" ヒノモト島", shown);
+			Assert.DoesNotContain(" ウェスタリア", shown);
+			Assert.Contains(" 知り合い 2人", Run("key DOWN", "key FIRE", "screen"));
+			Run("soft 3");
+
+			Menu("国交を開く");
+			Assert.Contains(" 決定ｷｰでこの国と国交を開く", Run("key FIRE", "key RIGHT", "screen"));
+			Run("key FIRE");
+			Assert.Equal(CountryData.STATE_OPEN, apdat.countryData_[3].state_);
+			SubForm relations = (SubForm)FormManager.GetInstance().GetTopForm();
+			Assert.Equal(SubForm.TYPE_DIPLOMATIC_RELATIONS, relations.type_);
+			Assert.Equal(3, relations.arg1_);
+			FormManager.GetInstance().Pop(relations);
+
+			// With no country on good terms with the home port there is none to open.
+			apdat.countryData_[0].diplomaticRelations_ = new int[5];
+			Menu("国交を開く");
+			Assert.Contains(" 国交を開ける国がありません", Run("key FIRE", "screen"));
+			Run("soft 3");
+			Assert.Same(apdat.frmGame_, FormManager.GetInstance().GetTopForm());
 		}
 
 		[Fact]

@@ -34,7 +34,7 @@ namespace form
 			list1_ = apdat_.IntegerVectorToIntAry(v);
 			if(list1_.Length == 0) {
 				Pop();
-				Push("まだ国交を開ける国がありません");
+				Push("国交を開ける国がありません");
 			}
 		}
 

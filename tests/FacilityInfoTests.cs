@@ -25,8 +25,7 @@ namespace tests
 		private static Building Start(int modelId, int index)
 		{
 			host_ = host_ ?? new Host(output_);
-			AppData apdat = AppData.GetInstance();
-			apdat.NewGame();
+			AppData apdat = EventTests.QuietNewGame();
 			return Aim(apdat.maps_[0].modelTable_[modelId].ElementAt(index) as Building);
 		}
 
@@ -128,7 +127,7 @@ namespace tests
 			Assert.Contains(" 他のｼｱﾀｰで設定済み", shown);
 			Assert.Equal(-1, second.specialSetting_);
 			Run("soft 3", "soft 3");
-			apdat.NewGame();
+			EventTests.QuietNewGame();
 		}
 	}
 }

@@ -1,5 +1,8 @@
 using System;
 
+using data;
+using game;
+
 using java.lang;
 using java.util;
 
@@ -13,7 +16,9 @@ namespace main
 		public static int[][] EXAM_RANK_PARAM;
 		public static string[] EXAM_RANK_TEXT;
 		public static int[] EXAM_RANK_PRIZE;
-		public static int[][] BODY_PARAMS;
+		// Per body motion (seb of resBody_): frames per direction, ticks per frame. 0 walks, 1 sits
+		// in a cabin.
+		public static int[][] BODY_PARAMS = new int[][]{ new int[]{ 4, 6 }, new int[]{ 1, 1 } };
 		// Defaults of a new save record: the header, 100 int slots, 4 long slots (0 money), 2
 		// string slots (0 script argument, 1 "0&id" list) and 8 byte tables of 256 entries, one
 		// entry per id (0 found characters, 7 theater programmes seen).
@@ -138,52 +143,81 @@ namespace main
 
 		public form.SubForm ExecuteScript(int[][] script)
 		{
-			throw new NotImplementedException();
+			return ExecuteScript(script, true, null, null, 0);
 		}
 
 		public form.SubForm ExecEvent(int eventId)
 		{
-			throw new NotImplementedException();
+			return ExecEvent(eventId, null, null);
 		}
 
 		public form.SubForm ExecEvent(int eventId, string args)
 		{
-			throw new NotImplementedException();
+			return ExecEvent(eventId, args, null);
 		}
 
+		/// <summary>
+		/// Runs the event's script and marks it run (save_.bins[1][id] = 1); returns the first form
+		/// it opened, or null.
+		/// </summary>
 		public form.SubForm ExecEvent(int eventId, string args, int[] argi)
 		{
-			throw new NotImplementedException();
+			save_.bins[1][eventId] = 1;
+			return ExecuteScript(eventData_[eventId].execsScript_, true, args, argi, 0);
 		}
 
 		public bool CheckAlreadyEvent(int eventId)
 		{
-			throw new NotImplementedException();
+			return save_.bins[1][eventId] != 0;
 		}
 
+		/// <summary>
+		/// Queues a popup, {type, message}; the ship screen shows them in turn (UpdateEvent).
+		/// </summary>
 		public void AddPopupMessage(int type, string message)
 		{
-			throw new NotImplementedException();
+			popupMessages_.AddElement(new object[]{ type, message });
 		}
 
+		/// <summary>
+		/// Holds a script line until the popups are gone; a message given is its popup, shown as
+		/// the line runs without its own.
+		/// </summary>
 		public void AddPopupScriptBuffer(int[] script, int type, string message)
 		{
-			throw new NotImplementedException();
+			popupScriptBuffer_.AddElement(new object[]{ script, type, message });
 		}
 
 		public void SetFindItem(int itemId, bool popup)
 		{
-			throw new NotImplementedException();
+			ItemData item = itemData_[itemId];
+			item.ChangeState(ItemData.STATE_FINDED);
+			item.new_ = true;
+			if(popup) {
+				AddPopupMessage(1, form.MyFormBase.LT("『<co=000080><0></co>』が買えるようになりました", item.name_));
+			}
 		}
 
+		/// <summary>
+		/// A plan found can be invested in; its find script runs.
+		/// </summary>
 		public void SetFindInvest(int investId, bool popup)
 		{
-			throw new NotImplementedException();
+			InvestData invest = investData_[investId];
+			invest.state_ = InvestData.STATE_FINDED;
+			invest.new_ = true;
+			if(popup) {
+				AddPopupMessage(3, form.MyFormBase.LT("投資計画『<co=000080><0></co>』を発見", invest.name_));
+			}
+			ExecuteScript(invest.findScript_, popup, null, null, 0);
 		}
 
 		public form.SubForm DiplomaticRelations(data.CountryData country)
 		{
-			throw new NotImplementedException();
+			form.SubForm subForm = new form.SubForm(form.SubForm.TYPE_DIPLOMATIC_RELATIONS);
+			subForm.arg1_ = country.id_;
+			Push(subForm);
+			return subForm;
 		}
 
 		public void StartInvest(data.InvestData invest)
@@ -233,27 +267,41 @@ namespace main
 
 		public void AddMoney(long money)
 		{
-			throw new NotImplementedException();
+			save_.lngs[0] += money;
 		}
 
 		public void SubMoney(long money)
 		{
-			throw new NotImplementedException();
+			save_.lngs[0] -= money;
 		}
 
+		/// <summary>
+		/// Adds to the money report: report_[type][kind], type 0 income or 1 expense.
+		/// </summary>
 		public void AddReport(int type, int kind, int value)
 		{
-			throw new NotImplementedException();
+			report_[type][kind] += value;
 		}
 
+		/// <summary>
+		/// The attraction of every facility on the ship.
+		/// </summary>
 		public int GetShipPopularity()
 		{
-			throw new NotImplementedException();
+			int popularity = 0;
+			for(int i = 0; i < maps_[0].buildings_.Size(); ++i) {
+				popularity += ((Building)maps_[0].buildings_.ElementAt(i)).attraction_;
+			}
+			return popularity;
 		}
 
 		public game.Human SearchHumanId(game.Map map, int id)
 		{
-			throw new NotImplementedException();
+			for(int i = 0; i < map.allHumans_.Size(); ++i) {
+				game.Human human = (game.Human)map.allHumans_.ElementAt(i);
+				if(human.id_ == id) { return human; }
+			}
+			return null;
 		}
 
 		public game.Human GetNodeHuman(game.Building building, int node)
@@ -302,12 +350,13 @@ namespace main
 
 		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara)
 		{
-			throw new NotImplementedException();
+			this.DrawHuman(g, x, y, motion, frame, scale, chara, 0);
 		}
 
 		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara, int flags)
 		{
-			throw new NotImplementedException();
+			// The figure of a motion is one seb of resBody_; the stand-in cannot scale.
+			this.resBody_.DrawSeb(g, (float)x, (float)y, motion, frame);
 		}
 
 		// An item icon is a frame of seb 77 of resCom_.

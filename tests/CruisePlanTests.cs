@@ -18,8 +18,7 @@ namespace tests
 		private static SubForm Change(int[] plan, int select)
 		{
 			Run("wait 1");
-			AppData apdat = AppData.GetInstance();
-			apdat.NewGame();
+			AppData apdat = EventTests.QuietNewGame();
 			apdat.cruisePlan_ = plan;
 			SubForm s = new SubForm(SubForm.TYPE_CRUISE_PLAN_CHANGE);
 			s.select_ = select;
@@ -54,8 +53,7 @@ namespace tests
 		public void CountryListShowsTheOpenCountriesAndOpeningOneShowsItsRelations()
 		{
 			Run("wait 1");
-			AppData apdat = AppData.GetInstance();
-			apdat.NewGame();
+			AppData apdat = EventTests.QuietNewGame();
 			Menu("国一覧");
 			string shown = Run("key FIRE", "screen");
 			Assert.Contains(" ヒノモト島", shown);
@@ -78,6 +76,8 @@ namespace tests
 			Assert.Contains(" 国交を開ける国がありません", Run("key FIRE", "screen"));
 			Run("soft 3");
 			Assert.Same(apdat.frmGame_, FormManager.GetInstance().GetTopForm());
+			Menu("建設");
+			Run("soft 3");
 		}
 
 		[Fact]

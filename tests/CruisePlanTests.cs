@@ -1,6 +1,8 @@
+using System.IO;
 using System.Linq;
 using data;
 using form;
+using kairo.unity;
 using kairo.unity.ui;
 using main;
 using Xunit;
@@ -47,6 +49,54 @@ namespace tests
 				}
 				Run("key DOWN");
 			}
+		}
+
+		// The texts drawn on the row of the label's line.
+		private static string[] Row(string shown, string label)
+		{
+			string[][] lines = shown.Split('\n').Select(l => l.Split(' ', 3)).Where(l => l.Length == 3).ToArray();
+			string y = lines.First(l => l[2] == label)[1];
+			return lines.Where(l => l[1] == y).Select(l => l[2]).ToArray();
+		}
+
+		[Fact]
+		public void NewGameAsksTheStartCountryAndAPlanConfirmedSailsToItsDestination()
+		{
+			Run("wait 1");
+			StringWriter output = new StringWriter();
+			Host host = new Host(output);
+			host.Command("key RIGHT");
+			host.Command("key FIRE");
+			host.Command("screen");
+			Assert.Contains(" ヒノモト島からヒノモト島長さ", output.ToString());
+			AppData apdat = AppData.GetInstance();
+			Assert.Equal(1, apdat.GetStartPort());
+			Assert.Equal(3, apdat.save_.ints[8]);
+			// The start event follows once the ship screen runs.
+			Run("wait 1");
+			EventTests.CloseForms();
+			Run("wait 1");
+			EventTests.CloseForms();
+			Menu("クルーズプラン");
+			Assert.Contains("ヒノモト島", Row(Run("key FIRE", "screen"), "出発"));
+			Run("soft 3", "soft 3");
+
+			// Slot 1 gets the first open country; its explanation shows once the select closes.
+			Menu("プラン変更");
+			Run("key FIRE", "key RIGHT", "key FIRE", "key FIRE");
+			Assert.Contains(" 次に行き先の国を決めましょう", Run("screen"));
+			Run("key FIRE", "soft 9", "key FIRE");
+			Assert.Equal(new[]{ 1, 0 }, apdat.cruisePlan_);
+			Assert.Equal(3, apdat.save_.ints[SubForm.TYPE_OPEN_COUNTRY_SELECT]);
+			Assert.True(apdat.CheckAlreadyEvent(221));
+			EventTests.CloseForms();
+			apdat.save_.ints[45] = 5;
+			// At sea the bottom bar shows the next port.
+			string sailing = Run("wait 101", "screen");
+			Assert.Equal(0, apdat.save_.ints[45]);
+			Assert.Contains(" サクラ国", sailing);
+			Assert.DoesNotContain(" ヒノモト島", sailing);
+			EventTests.QuietNewGame();
 		}
 
 		[Fact]

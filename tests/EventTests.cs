@@ -10,7 +10,7 @@ namespace tests
 	public class EventTests
 	{
 		private static readonly StringWriter output_ = new StringWriter();
-		private static readonly Host host_ = new Host(output_);
+		private static readonly Host host_ = ShipScreenTests.NewHost(output_);
 
 		private static string Run(params string[] commands)
 		{

@@ -24,7 +24,7 @@ namespace tests
 		// A new game with the cursor on a building of the model.
 		private static Building Start(int modelId, int index)
 		{
-			host_ = host_ ?? new Host(output_);
+			host_ = host_ ?? ShipScreenTests.NewHost(output_);
 			AppData apdat = EventTests.QuietNewGame();
 			return Aim(apdat.maps_[0].modelTable_[modelId].ElementAt(index) as Building);
 		}

@@ -14,7 +14,16 @@ namespace tests
 	{
 		// The program has one start; every test drives the same host.
 		private static readonly StringWriter output_ = new StringWriter();
-		private static readonly Host host_ = new Host(output_);
+		private static readonly Host host_ = NewHost(output_);
+
+		// A new game asks for the start country first; back declines, and the first open country
+		// stays the home port.
+		internal static Host NewHost(TextWriter output)
+		{
+			Host host = new Host(output);
+			host.Command("soft 3");
+			return host;
+		}
 
 		static ShipScreenTests()
 		{

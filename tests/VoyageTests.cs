@@ -10,7 +10,7 @@ namespace tests
 {
 	public class VoyageTests
 	{
-		private static readonly Host host_ = new Host(new StringWriter());
+		private static readonly Host host_ = ShipScreenTests.NewHost(new StringWriter());
 
 		// Runs frames until the port state is reached, checking that the ship never holds more
 		// guests than cabins.

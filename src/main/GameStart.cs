@@ -10,6 +10,8 @@ namespace main
 	public class GameStart
 	{
 		private FormManager formMan_;
+		// The start country choice of the new game, until it has a result.
+		private SubForm countrySelect_;
 
 		public GameStart(int width, int height)
 		{
@@ -21,6 +23,8 @@ namespace main
 			apdat.frmGame_ = new GameForm();
 			formMan_ = FormManager.GetInstance();
 			formMan_.Push(null, apdat.frmGame_);
+			countrySelect_ = new SubForm(SubForm.TYPE_START_COUNTRY_SELECT);
+			formMan_.Push(apdat.frmGame_, countrySelect_);
 		}
 
 		/// <summary>
@@ -29,6 +33,12 @@ namespace main
 		public void Frame(Graphics g)
 		{
 			formMan_.UpdateTopForm();
+			// The chosen country is the home port, the start of the cruise plan.
+			if(countrySelect_ != null && countrySelect_.result_ != -1) {
+				AppData apdat = AppData.GetInstance();
+				apdat.cruisePlan_[0] = apdat.save_.ints[42] = countrySelect_.result_;
+				countrySelect_ = null;
+			}
 			// The forms register their touch areas again as they draw.
 			surface.GameView.GetInstance().ClearTouchComponent();
 			formMan_.DrawAll(g);

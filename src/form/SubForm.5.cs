@@ -10,9 +10,9 @@ namespace form
 	public partial class SubForm : form.MyFormBase
 	{
 		// The type ids fill 32..57 around the literal ids the forms already use (1, 2, 6, 8, 14,
-		// 16-18, 20-23, 25-31, 41). The same values serve as pixel offsets, frame counts and
-		// save slots in the drawing code: SPSET_LIST 40 and INDUSTRY_RESULT 57 make the type-22
-		// result show at frame 97, INDUSTRY_SELECT 42 is the port country slot (save_.ints[42]),
+		// 16-18, 20-23, 25-31, 41, 43). The same values serve as pixel offsets, frame counts and
+		// save slots in the drawing code: INDUSTRY_RESULT 43 (script command 36's screen) and
+		// SPSET_LIST 40 end the type-22 roll at 43+40+14, the frame 97 of its result, INDUSTRY_SELECT 42 is the port country slot (save_.ints[42]),
 		// OPEN_COUNTRY_SELECT 50 is a free save slot. The event ids 222, 223 and 228 are free
 		// event rows; 223 is also a red component.
 		public const int TYPE_SORT_MENU = 34;
@@ -25,7 +25,7 @@ namespace form
 		public const int TYPE_DICTIONARY = 44;
 		public const int TYPE_THEATER_DICTIONARY = 52;
 		public const int TYPE_INDUSTRY_SELECT = 42;
-		public const int TYPE_INDUSTRY_RESULT = 57;
+		public const int TYPE_INDUSTRY_RESULT = 43;
 		public const int TYPE_COUNTRY_LIST = 47;
 		public const int TYPE_COUNTRY = 36;
 		public const int TYPE_START_COUNTRY_SELECT = 37;

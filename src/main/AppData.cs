@@ -559,7 +559,7 @@ namespace main
 				subForm = DiplomaticRelations(this.countryData_[scr[1]]);
 				break;
 			case 36:
-				subForm = new SubForm(SubForm.TYPE_INDUSTRY_RESULT);
+				subForm = new SubForm(43);
 				subForm.invest_ = this.investData_[scr[1]];
 				Push(subForm);
 				break;

@@ -28,6 +28,8 @@ namespace form
 				InitUpgrade();
 			}else if(type_ == TYPE_COUNTRY_LIST || type_ == TYPE_OPEN_COUNTRY_SELECT || type_ == TYPE_START_COUNTRY_SELECT) {
 				InitCountries();
+			}else if(IsShop()) {
+				InitShop();
 			}
 			return true;
 		}

@@ -97,6 +97,8 @@ namespace tests
 			Assert.Contains(" サクラ国", sailing);
 			Assert.DoesNotContain(" ヒノモト島", sailing);
 			EventTests.QuietNewGame();
+			Menu("建設");
+			Run("soft 3");
 		}
 
 		[Fact]

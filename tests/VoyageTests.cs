@@ -42,6 +42,8 @@ namespace tests
 				Assert.Equal(ChipModel.TYPE_ROOM, guest.home_.model_.type_);
 				Assert.Same(guest, guest.home_.humans_.ElementAt(0));
 				guest.lodgingDaysMax_ = 99;
+				// Without the fare nobody goes on the port's excursion.
+				guest.money_ = 0;
 			}
 			Human leaving = (Human)guests.ElementAt(0);
 			leaving.lodgingDaysMax_ = 0;

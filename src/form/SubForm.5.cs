@@ -375,6 +375,8 @@ namespace form
 				DrawPeople(g);
 			}else if(IsShop()) {
 				DrawShop(g);
+			}else if(type_ == TYPE_EXCURSION_RESULT) {
+				DrawExcursionResult(g);
 			}
 		}
 

@@ -30,6 +30,8 @@ namespace form
 				InitCountries();
 			}else if(IsShop()) {
 				InitShop();
+			}else if(type_ == TYPE_EXCURSION_RESULT) {
+				InitExcursionResult();
 			}
 			return true;
 		}

@@ -1,6 +1,7 @@
 using kairo.unity.ui;
 using main;
 using data;
+using game;
 using java.lang;
 using java.util;
 
@@ -142,6 +143,46 @@ namespace form
 				Character c = apdat_.characters_[list1_[n]];
 				g.DrawString(c.name_, left, y);
 				g.DrawString(c.explain_, left +8, y +15);
+			}
+		}
+
+		/// <summary>
+		/// The guests back from the excursion (ary1_) come in one behind another from the right;
+		/// list3_ counts their events by type.
+		/// </summary>
+		private void InitExcursionResult()
+		{
+			list1_ = new int[ary1_.Size()];
+			for(int n=0; n < list1_.Length; n++) {
+				list1_[n] = 240 +n*24;
+			}
+			list3_ = new int[2];
+		}
+
+		/// <summary>
+		/// The guests walking past the ticket point with the fares they pay (ary2_), the total, and
+		/// a mark over the guest whose event waits for FIRE.
+		/// </summary>
+		private void DrawExcursionResult(Graphics g)
+		{
+			int[] box = DrawWindow(g, 218, 120, LT("<0>観光ツアー", apdat_.countryData_[apdat_.save_.ints[TYPE_INDUSTRY_SELECT]].name_), 8, 8, 28, 80, WNDFLAG_BOX);
+			int y = box[WNDRET_BOX_TOP] +70;
+			for(int n=0; n < list1_.Length; n++) {
+				if(box[WNDRET_BOX_LEFT] < list1_[n] && list1_[n] < box[WNDRET_BOX_RIGHT]) {
+					Human h = (Human)ary1_.ElementAt(n);
+					apdat_.DrawHuman(g, list1_[n], y, 0, frame_ /6 %4, 100, h.GetCharacter());
+					if(list2_ != null && list2_[0] == n) {
+						g.DrawString("！", list1_[n], y -40, 2);
+					}
+				}
+			}
+			for(int n=0; n < ary2_.Size(); n++) {
+				int[] ua = (int[])ary2_.ElementAt(n);
+				g.DrawString(YEN(ua[8]), ua[5], y +ua[6] -ua[7], 2);
+			}
+			g.DrawString(LT("ツアー収入 <0>", YEN(value1_)), box[WNDRET_BOX_LEFT] +10, box[WNDRET_BOX_TOP] +6);
+			if(value2_ == 1) {
+				g.DrawString("決定ｷｰで出港", 120, GetBoxFooterY(box[WNDRET_BOX_BOTTOM]), 2);
 			}
 		}
 	}

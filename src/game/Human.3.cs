@@ -43,7 +43,7 @@ namespace game
 
 		public bool Visible()
 		{
-			return state_ != STATE_HIDE && state_ != STATE_RIDE;
+			return state_ != STATE_HIDE && state_ != STATE_RIDE && state_ != STATE_EXCURSION_EXEC;
 		}
 
 		public bool Check(int flag)
@@ -100,9 +100,12 @@ namespace game
 			return speed;
 		}
 
-		public int GetVisitCharge(data.ChipModel model, int quality, int affinity)
+		/// <summary>
+		/// The charge asked at the model, raised by the guest's affinity with it in percent.
+		/// </summary>
+		public int GetVisitCharge(data.ChipModel model, int charge, int affinity)
 		{
-			throw new NotImplementedException();
+			return charge * (100 + affinity) / 100;
 		}
 
 		public bool Script()
@@ -568,6 +571,9 @@ namespace game
 				return Walk(node[0], node[1]) ? SCRRET_END : SCRRET_WAIT;
 			case SCR_VISIT:
 				return Visit(scr) ? SCRRET_NEXT : SCRRET_WAIT;
+			case SCR_EXCURSION_RESULT:
+				ExcursionResult();
+				return SCRRET_NEXT;
 			case SCR_ACTION:
 				// {frames}: rests in the cabin, sleeps the night through, then sets out for a
 				// facility, trying again after a rest while none is free.

@@ -277,9 +277,12 @@ namespace main
 			human.estimationMax_ = chara.GetEstimationMax();
 		}
 
+		/// <summary>
+		/// The ship held in port by the excursion casts off.
+		/// </summary>
 		public void DepartureSignal()
 		{
-			throw new NotImplementedException();
+			SetPortState(5);
 		}
 
 		public void AddMoney(long money)

@@ -53,6 +53,7 @@ namespace main
 					Human guest = (Human)guests.ElementAt(i);
 					if(guest.home_ != null && guest.lodgingDays_ >= guest.lodgingDaysMax_) { guest.ReturnExit(); }
 				}
+				StartExcursion();
 				break;
 			case 2:
 				// Boarding opens once those leaving have gone ashore.
@@ -72,7 +73,7 @@ namespace main
 				SetPortState(4);
 				break;
 			case 4:
-				if(ints[43] < DOCK_FRAME) { return; }
+				if(ints[43] < DOCK_FRAME || CheckExcursion()) { return; }
 				SetPortState(5);
 				break;
 			case 5:

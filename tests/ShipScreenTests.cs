@@ -16,7 +16,7 @@ namespace tests
 		private static readonly StringWriter output_ = new StringWriter();
 		private static readonly Host host_ = new Host(output_);
 
-		private static string Run(params string[] commands)
+		internal static string Run(params string[] commands)
 		{
 			output_.GetStringBuilder().Clear();
 			foreach(string c in commands) { host_.Command(c); }

@@ -20,6 +20,8 @@ namespace form
 		private const int SOFTLABEL_MENU = 1;
 		// The cursor is kept this far inside the screen edges; closer, the camera follows it.
 		private const int CURSOR_MARGIN = 32;
+		// Frames the camera takes to reach what the lists caught.
+		private const int CATCH_FRAMES = 8;
 
 		/// <summary>
 		/// The game area in map pixels at the current zoom.
@@ -169,14 +171,75 @@ namespace form
 			throw new NotImplementedException();
 		}
 
+		/// <summary>
+		/// The cursor goes to the facility and the camera glides there over CATCH_FRAMES frames.
+		/// </summary>
 		public void StartCatch(game.MapChip mapChip)
 		{
-			throw new NotImplementedException();
+			this.catchMapChip_ = mapChip;
+			this.catchHuman_ = null;
+			this.catchFrame_ = 0;
+			this.ChangeState(STATE_CATCH);
+			this.FollowCatch();
 		}
 
+		/// <summary>
+		/// The cursor and the camera follow the guest until the cursor is moved or back is pushed.
+		/// </summary>
 		public void StartCatch(game.Human human)
 		{
-			throw new NotImplementedException();
+			this.catchHuman_ = human;
+			this.catchMapChip_ = null;
+			this.catchFrame_ = 0;
+			this.ChangeState(STATE_CATCH);
+			this.FollowCatch();
+		}
+
+		/// <summary>
+		/// STATE_CATCH: a cursor moved off the caught one, back, or a guest off the ship ends the
+		/// catch, and so does a facility's once the camera is there; FIRE on a guest shows it.
+		/// </summary>
+		private void UpdateCatch()
+		{
+			if (this.apdat_.save_.ints[4] != this.catchStartCursorX_ || this.apdat_.save_.ints[5] != this.catchStartCursorY_
+				|| this.apdat_.IsPushSoftLabel(3) || (this.catchHuman_ != null && this.catchHuman_.map_ != this.apdat_.maps_[0]))
+			{
+				this.catchHuman_ = null;
+				this.catchMapChip_ = null;
+				this.ChangeState(STATE_MAIN);
+				return;
+			}
+			this.FollowCatch();
+			if (this.catchHuman_ != null && this.canvas_.CheckKeyPulse(kairo.unity.ui.KAIROKeyPad.KEY_FIRE))
+			{
+				SubForm s = new SubForm(20);
+				s.human_ = this.catchHuman_;
+				this.Push(s);
+			}
+			else if (this.catchMapChip_ != null && this.catchFrame_ == CATCH_FRAMES)
+			{
+				this.catchMapChip_ = null;
+				this.ChangeState(STATE_MAIN);
+			}
+		}
+
+		/// <summary>
+		/// Puts the cursor on the caught facility's chip centre or the guest's feet and moves the
+		/// camera a step nearer to centring it; at CATCH_FRAMES it is centred.
+		/// </summary>
+		private void FollowCatch()
+		{
+			game.Map ship = this.apdat_.maps_[0];
+			int x = this.catchMapChip_ != null ? this.catchMapChip_.drawX_ + 22 : (int)this.catchHuman_.x_;
+			int y = this.catchMapChip_ != null ? this.catchMapChip_.drawY_ + 11 : (int)this.catchHuman_.y_ - ship.GetDeckHeight(this.catchHuman_.deck_);
+			this.SetCursor(x, y);
+			this.catchStartCursorX_ = this.apdat_.save_.ints[4];
+			this.catchStartCursorY_ = this.apdat_.save_.ints[5];
+			this.cursorHideWait_ = CURSOR_HIDE_WAIT;
+			this.catchFrame_ = Math.Min(this.catchFrame_ + 1, CATCH_FRAMES);
+			int camX = x - this.GetGameWidth() / 2;
+			int camY = y - (this.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR) / 2;
+			this.SetCameraPosition(this.camX_ + (camX - this.camX_) * this.catchFrame_ / CATCH_FRAMES, this.camY_ + (camY - this.camY_) * this.catchFrame_ / CATCH_FRAMES);
 		}
 
 		/// <summary>
@@ -189,6 +252,10 @@ namespace form
 			this.UpdateTime();
 			this.UpdateTouch();
 			this.MoveCursor();
+			if (this.state_ == STATE_CATCH)
+			{
+				this.UpdateCatch();
+			}
 			if (this.apdat_.IsPushSoftLabel(SOFTLABEL_MENU))
 			{
 				return this.Push(this.menu_);

@@ -89,6 +89,8 @@ namespace form
 		// Menu entries {label, id}: the main menu opens the screen of type id, the sort menu sorts
 		// the list below it by key id (SubForm.4.cs). An entry goes in once its screen works.
 		private static readonly (string label, int id)[] MENU_MAIN = {
+			("リスト", 18),
+			("施設一覧", 30),
 		};
 		private static readonly (string label, int id)[] MENU_SORT = {
 			("品質", 22),
@@ -289,13 +291,15 @@ namespace form
 			}
 		}
 
-		// The types _draw_2 leaves: the menus and the dialog.
+		// The types _draw_2 leaves: the menus, the dialog and the lists.
 		public void _draw2(Graphics g)
 		{
 			if(IsMenu()) {
 				DrawMenu(g);
 			}else if(type_ == 1) {
 				DrawDialog(g);
+			}else if(type_ == 18 || type_ == 20 || type_ == 28 || type_ == 30 || type_ == 31 || type_ == TYPE_MOOD_TOP10 || type_ == TYPE_LODGING_GROUP_LIST || type_ == TYPE_LODGING_LIST) {
+				DrawList(g);
 			}
 		}
 

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using form;
+using game;
+using kairo.unity.ui;
+using main;
+using Xunit;
+
+namespace tests
+{
+	public class ListTests
+	{
+		private static string Run(params string[] commands)
+		{
+			return ShipScreenTests.Run(commands);
+		}
+
+		// A new game from the tables as the program loads them, on the ship screen alone.
+		private static AppData NewGame()
+		{
+			AppData apdat = AppData.GetInstance();
+			apdat.LoadTables(Path.Combine(AppContext.BaseDirectory, "res"));
+			apdat.NewGame();
+			FormManager.GetInstance().ChangeCurrentForm(apdat.frmGame_, false);
+			apdat.frmGame_.ChangeState(GameForm.STATE_MAIN);
+			Run("wait 1");
+			return apdat;
+		}
+
+		// Moves the main menu's cursor to the entry and chooses it.
+		private static void OpenFromMenu(string label)
+		{
+			string shown = Run("soft 1", "screen");
+			for(int i = 0; i < 10 && !Marked(shown, label); i++) {
+				shown = Run("key DOWN", "screen");
+			}
+			Run("key FIRE");
+		}
+
+		private static bool Marked(string shown, string label)
+		{
+			string[] lines = shown.Split('\n');
+			string y = lines.Where(l => l.EndsWith(" ▶")).Select(l => l.Split(' ')[1]).FirstOrDefault();
+			return lines.Any(l => l.EndsWith(" " + label) && l.Split(' ')[1] == y);
+		}
+
+		private static SubForm Top()
+		{
+			return FormManager.GetInstance().GetTopForm() as SubForm;
+		}
+
+		private static void AssertOnScreen(AppData apdat, int x, int y)
+		{
+			GameForm game = apdat.frmGame_;
+			Assert.Equal(new int[] { x, y }, new int[] { apdat.save_.ints[4], apdat.save_.ints[5] });
+			Assert.InRange(x - game.camX_, 0, game.GetGameWidth());
+			Assert.InRange(y - game.camY_, 0, game.GetGameHeight() - GameForm.VIEW_Y - GameForm.BOTTOM_INFO_BAR);
+		}
+
+		[Fact]
+		public void TopTenOrdersFacilitiesByLastMonthsProfitAndTheCameraJumpsToTheChosen()
+		{
+			AppData apdat = NewGame();
+			Map ship = apdat.maps_[0];
+			for(int i = 0; i < ship.buildings_.Size(); i++) {
+				((Building)ship.buildings_.ElementAt(i)).lastMonthProfit_ = (i * 5 % 7) * 1000 - 2000;
+			}
+			apdat.frmGame_.SetCursor(ship.viewX_, ship.viewY_);
+
+			OpenFromMenu("リスト");
+			Assert.Contains(" お客様の記録", Run("key FIRE", "screen"));
+			SubForm top = Top();
+			Assert.Equal(SubForm.TYPE_MOOD_TOP10, top.type_);
+			int[] facilities = Enumerable.Range(0, ship.buildings_.Size())
+				.Where(i => ((Building)ship.buildings_.ElementAt(i)).model_.Check(16384)).ToArray();
+			int[] profits = top.list1_.Select(i => ((Building)ship.buildings_.ElementAt(i)).lastMonthProfit_).ToArray();
+			Assert.Equal(Math.Min(10, facilities.Length), top.list1_.Length);
+			Assert.Subset(facilities.ToHashSet(), top.list1_.ToHashSet());
+			Assert.Equal(profits.OrderByDescending(p => p), profits);
+			Assert.True(facilities.All(i => top.list1_.Contains(i) || ((Building)ship.buildings_.ElementAt(i)).lastMonthProfit_ <= profits.Last()));
+
+			MapChip chip = ((Building)ship.buildings_.ElementAt(top.list1_[1])).mapchip_;
+			Run("key DOWN", "key FIRE");
+			Assert.Same(apdat.frmGame_, FormManager.GetInstance().GetTopForm());
+			Assert.Equal(GameForm.STATE_CATCH, apdat.frmGame_.state_);
+			Run("wait 8");
+			Assert.Equal(GameForm.STATE_MAIN, apdat.frmGame_.state_);
+			AssertOnScreen(apdat, chip.drawX_ + 22, chip.drawY_ + 11);
+		}
+	}
+}

@@ -88,5 +88,38 @@ namespace tests
 			Assert.Equal(GameForm.STATE_MAIN, apdat.frmGame_.state_);
 			AssertOnScreen(apdat, chip.drawX_ + 22, chip.drawY_ + 11);
 		}
+
+		[Fact]
+		public void SortMenuOrdersTheFacilitiesByEachKeyAndTheSameKeyAgainReverses()
+		{
+			AppData apdat = NewGame();
+			Map ship = apdat.maps_[0];
+			for(int i = 0; i < ship.buildings_.Size(); i++) {
+				Building b = (Building)ship.buildings_.ElementAt(i);
+				b.attraction_ = i * 3 % 5;
+				b.lastMonthProfit_ = i * 5 % 7 - 3;
+			}
+			OpenFromMenu("施設一覧");
+			Run("key FIRE");
+			SubForm list = Top();
+			Assert.Equal(31, list.type_);
+			Assert.Equal(Enumerable.Range(0, ship.buildings_.Size()).Count(i => ((Building)ship.buildings_.ElementAt(i)).model_.Check(16384)), list.ary1_.Size());
+
+			Func<Building, int>[] keys = { b => b.GetQuality(), b => b.attraction_, b => b.GetCharge(), b => b.GetVisitorRecordNum(), b => b.lastMonthProfit_ };
+			for(int k = 0; k < keys.Length; k++) {
+				Run("soft 12");
+				for(int i = 0; i < k; i++) {
+					Run("key DOWN");
+				}
+				Run("key FIRE");
+				int[] values = Enumerable.Range(0, list.ary1_.Size()).Select(i => keys[k]((Building)list.ary1_.ElementAt(i))).ToArray();
+				Assert.Equal(values.OrderByDescending(v => v), values);
+				Run("key FIRE");
+				values = Enumerable.Range(0, list.ary1_.Size()).Select(i => keys[k]((Building)list.ary1_.ElementAt(i))).ToArray();
+				Assert.Equal(values.OrderBy(v => v), values);
+				Run("soft 3");
+			}
+			Assert.Same(list, Top());
+		}
 	}
 }

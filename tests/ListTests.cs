@@ -59,12 +59,26 @@ namespace tests
 		}
 
 		[Fact]
-		public void TopTenOrdersFacilitiesByLastMonthsProfitAndTheCameraJumpsToTheChosen()
+		public void MonthsTakingsLessUpkeepRankTheTopTenAndTheCameraJumpsToTheChosen()
 		{
 			AppData apdat = NewGame();
 			Map ship = apdat.maps_[0];
+			int[] ints = apdat.save_.ints;
+			// Each facility's visits this month; a visit with no charge (-1) adds nothing.
 			for(int i = 0; i < ship.buildings_.Size(); i++) {
-				((Building)ship.buildings_.ElementAt(i)).lastMonthProfit_ = (i * 5 % 7) * 1000 - 2000;
+				Building b = (Building)ship.buildings_.ElementAt(i);
+				b.visitorRecords_.AddElement(new int[] { ints[1] });
+				b.visitorRecords_.AddElement(new int[] { 0, -1, 3 });
+				for(int n = 0; n < i % 4; n++) {
+					b.visitorRecords_.AddElement(new int[] { 0, (i % 3 + 1) * 1000, 3 });
+				}
+			}
+			ints[2] = 29;
+			ints[3] = 24 * 3600 - 60;
+			Run("wait 1");
+			for(int i = 0; i < ship.buildings_.Size(); i++) {
+				Building b = (Building)ship.buildings_.ElementAt(i);
+				Assert.Equal(i % 4 * (i % 3 + 1) * 1000 - b.model_.upkeep_, b.lastMonthProfit_);
 			}
 			apdat.frmGame_.SetCursor(ship.viewX_, ship.viewY_);
 
@@ -98,6 +112,9 @@ namespace tests
 				Building b = (Building)ship.buildings_.ElementAt(i);
 				b.attraction_ = i * 3 % 5;
 				b.lastMonthProfit_ = i * 5 % 7 - 3;
+				for(int n = 0; n < i % 4; n++) {
+					b.visitorRecords_.AddElement(new int[] { 0, 100, 1 });
+				}
 			}
 			OpenFromMenu("施設一覧");
 			Run("key FIRE");

@@ -91,7 +91,7 @@ namespace form
 		public game.MapChip GetCursorChip()
 		{
 			game.Map map = this.apdat_.maps_[0];
-			for (int deck = map.deck_.Length - 1; deck >= 0; deck--)
+			for (int deck = map.GetOpenDeck(); deck >= 0; deck--)
 			{
 				// The cursor is in draw space, where each deck is raised by its height.
 				game.MapChip chip = map.GetMapChip(deck, this.apdat_.save_.ints[4], this.apdat_.save_.ints[5] + map.GetDeckHeight(deck));
@@ -101,21 +101,6 @@ namespace form
 				}
 			}
 			return null;
-		}
-
-		public int[] GetBuildRoadRect()
-		{
-			throw new NotImplementedException();
-		}
-
-		public game.MapChip GetBuildRoadLast()
-		{
-			throw new NotImplementedException();
-		}
-
-		public int GetStairwayNg(int deck, int x, int y, int[] cell)
-		{
-			throw new NotImplementedException();
 		}
 
 		/// <summary>
@@ -128,7 +113,8 @@ namespace form
 			int[] mapOffset = map.GetOffset();
 			int offsetX = mapOffset[0] - this.camX_;
 			int offsetY = mapOffset[1] + VIEW_Y - this.camY_;
-			for (int d = 0; d < map.deck_.Length; d++)
+			// Decks above the open deck are lifted off.
+			for (int d = 0; d <= map.GetOpenDeck(); d++)
 			{
 				game.MapChip[][] chips = map.deck_[d].mapchips_;
 				for (int yi = 0; yi < chips.Length; yi++)
@@ -249,9 +235,22 @@ namespace form
 		{
 			this.frame_++;
 			this.loopCounter_++;
+			int month = this.apdat_.save_.ints[1];
 			this.UpdateTime();
+			if (this.apdat_.save_.ints[1] != month)
+			{
+				this.CloseMonthProfits(month);
+			}
 			this.UpdateTouch();
+			if (this.state_ == STATE_MAP)
+			{
+				return this.UpdateMapMode();
+			}
 			this.MoveCursor();
+			if (this.state_ == STATE_BUILD || this.state_ == STATE_BUILD_ROAD || this.state_ == STATE_DESTRUCT || this.state_ == STATE_REPLACE || this.state_ == STATE_DECK || this.state_ == STATE_BUILD_STAIRWAY)
+			{
+				return this.UpdateBuild();
+			}
 			if (this.state_ == STATE_CATCH)
 			{
 				this.UpdateCatch();
@@ -260,7 +259,49 @@ namespace form
 			{
 				return this.Push(this.menu_);
 			}
+			// FIRE on a placed facility opens its information.
+			game.MapChip chip = (this.state_ == 0 && this.canvas_.CheckKeyPulse(kairo.unity.ui.KAIROKeyPad.KEY_FIRE)) ? this.GetCursorChip() : null;
+			if (chip != null && chip.GetBuilding() != null && chip.Check(16))
+			{
+				form.SubForm info = new form.SubForm(16);
+				info.mapchip_ = chip.GetBuilding().mapchip_;
+				info.chipModel_ = chip.GetModel();
+				return this.Push(info);
+			}
 			return true;
+		}
+
+		/// <summary>
+		/// At the month's end each facility's takings recorded in the month, less its upkeep,
+		/// become its last month's profit, and each character's month total its last month's.
+		/// </summary>
+		private void CloseMonthProfits(int month)
+		{
+			java.util.Vector buildings = this.apdat_.maps_[0].buildings_;
+			for (int i = 0; i < buildings.Size(); i++)
+			{
+				game.Building b = (game.Building)buildings.ElementAt(i);
+				int profit = -b.model_.upkeep_;
+				bool inMonth = false;
+				for (int r = 0; r < b.visitorRecords_.Size(); r++)
+				{
+					int[] row = (int[])b.visitorRecords_.ElementAt(r);
+					if (row.Length == 1)
+					{
+						inMonth = row[0] == month;
+					}
+					else if (inMonth && row[1] > 0)
+					{
+						profit += row[1];
+					}
+				}
+				b.lastMonthProfit_ = profit;
+			}
+			foreach (data.Character c in this.apdat_.characters_)
+			{
+				c.lastMonthProfit_ = c.thisMonthProfit_;
+				c.thisMonthProfit_ = 0;
+			}
 		}
 
 		/// <summary>
@@ -335,6 +376,14 @@ namespace form
 			this.offGameScreen_.Draw(g, 0f, 0f);
 			this.UpdateOffscreenTopBar(g);
 			this.UpdateOffscreenBottomBar(g);
+			if (this.state_ == STATE_MAP)
+			{
+				this.DrawMapMode(g);
+			}
+			else if (this.state_ == STATE_DECK)
+			{
+				g.DrawString(LT("<0>階を表示中", (long)(this.apdat_.maps_[0].GetOpenDeck() + 1)), 4, VIEW_Y + 4);
+			}
 		}
 	}
 }

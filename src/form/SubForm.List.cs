@@ -23,9 +23,8 @@ namespace form
 		/// A list screen takes its rows from the ship as it stands when it opens; type 31 and the
 		/// guests of one character use the model and the character their opener set.
 		/// </summary>
-		public override bool Init()
+		private void InitList()
 		{
-			base.Init();
 			game.Map ship = apdat_.maps_[0];
 			if(type_ == TYPE_MOOD_TOP10) {
 				list1_ = Enumerable.Range(0, ship.buildings_.Size())
@@ -54,7 +53,6 @@ namespace form
 					}
 				}
 			}
-			return true;
 		}
 
 		// The facilities the lists show are the chargeable ones.

@@ -16,7 +16,8 @@ namespace tests
 			return ShipScreenTests.Run(commands);
 		}
 
-		// A new game from the tables as the program loads them, on the ship screen alone.
+		// A new game from the tables as the program loads them, on the ship screen alone; each
+		// test leaves one for the next.
 		private static AppData NewGame()
 		{
 			AppData apdat = AppData.GetInstance();
@@ -101,6 +102,7 @@ namespace tests
 			Run("wait 8");
 			Assert.Equal(GameForm.STATE_MAIN, apdat.frmGame_.state_);
 			AssertOnScreen(apdat, chip.drawX_ + 22, chip.drawY_ + 11);
+			NewGame();
 		}
 
 		[Fact]
@@ -137,6 +139,60 @@ namespace tests
 				Run("soft 3");
 			}
 			Assert.Same(list, Top());
+			NewGame();
+		}
+
+		// Keys the list's cursor down to row n and chooses it.
+		private static void Choose(int n)
+		{
+			for(int i = 0; i < n; i++) {
+				Run("key DOWN");
+			}
+			Run("key FIRE");
+		}
+
+		[Fact]
+		public void AGuestChosenByCharacterIsFollowedAndShowsItsHistoryUntilTheCursorMoves()
+		{
+			AppData apdat = NewGame();
+			Map ship = apdat.maps_[0];
+			for(int i = 0; i < 300 && ship.humans_[Human.TYPE_CUSTOMER].Size() == 0; i++) {
+				Run("wait 10");
+			}
+			Human guest = (Human)ship.humans_[Human.TYPE_CUSTOMER].ElementAt(0);
+			guest.actionRecord_.AddElement(new object[] { "レストラン", new int[] { 16, 1500, 3 } });
+
+			OpenFromMenu("リスト");
+			Choose(1);
+			SubForm group = Top();
+			int[] charas = Enumerable.Range(0, apdat.allHumans_.Size()).Select(i => (Human)apdat.allHumans_.ElementAt(i))
+				.Where(h => h.type_ == Human.TYPE_CUSTOMER).Select(h => h.characterIndex_).Distinct().OrderBy(c => c).ToArray();
+			Assert.Equal(charas, group.list1_);
+			Choose(Array.IndexOf(group.list1_, guest.characterIndex_));
+			SubForm guests = Top();
+			Assert.Equal(SubForm.TYPE_LODGING_LIST, guests.type_);
+			Assert.All(Enumerable.Range(0, guests.ary1_.Size()), i => Assert.Equal(guest.characterIndex_, ((Human)guests.ary1_.ElementAt(i)).characterIndex_));
+			Choose(Enumerable.Range(0, guests.ary1_.Size()).First(i => guests.ary1_.ElementAt(i) == guest));
+
+			// The lists below close one a frame.
+			Run("wait 1");
+			GameForm game = apdat.frmGame_;
+			Assert.Same(game, FormManager.GetInstance().GetTopForm());
+			Assert.Same(guest, game.catchHuman_);
+			Run("wait 20");
+			Assert.Equal(GameForm.STATE_CATCH, game.state_);
+			AssertOnScreen(apdat, (int)guest.x_, (int)guest.y_ - ship.GetDeckHeight(guest.deck_));
+
+			Run("key FIRE", "key RIGHT");
+			Assert.Same(guest, Top().human_);
+			string shown = Run("wait 1", "screen");
+			Assert.Contains(" レストラン", shown);
+			Assert.Contains(" 合計", shown);
+			Assert.Contains(" \\1,500", shown);
+			Run("soft 3", "key LEFT");
+			Assert.Equal(GameForm.STATE_MAIN, game.state_);
+			Assert.Null(game.catchHuman_);
+			NewGame();
 		}
 	}
 }

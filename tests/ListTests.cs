@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using form;
 using game;
@@ -20,10 +19,8 @@ namespace tests
 		// test leaves one for the next.
 		private static AppData NewGame()
 		{
-			AppData apdat = AppData.GetInstance();
-			apdat.LoadTables(Path.Combine(AppContext.BaseDirectory, "res"));
-			apdat.NewGame();
-			FormManager.GetInstance().ChangeCurrentForm(apdat.frmGame_, false);
+			Run("wait 1");
+			AppData apdat = EventTests.QuietNewGame();
 			apdat.frmGame_.ChangeState(GameForm.STATE_MAIN);
 			Run("wait 1");
 			return apdat;

@@ -342,7 +342,7 @@ namespace form
 			}
 		}
 
-		// The types _draw_2 leaves: the menus, the dialog and the lists.
+		// The types _draw_2 leaves: the menus and the dialog.
 		public void _draw2(Graphics g)
 		{
 			if(IsMenu()) {

@@ -9,7 +9,7 @@ namespace tests
 {
 	public class DataTests : IDisposable
 	{
-		// NewApp puts its own tables in the shared AppData; the game's come back after each test.
+		// The game's tables and system save, given back after each test.
 		private readonly Character[] characters_ = AppData.GetInstance().characters_;
 		private readonly Property sysSave_ = AppData.GetInstance().sysSave_;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using form;
 using game;
 using kairo.unity.ui;
@@ -22,6 +23,8 @@ namespace tests
 			Run("wait 1");
 			AppData apdat = EventTests.QuietNewGame();
 			apdat.frmGame_.ChangeState(GameForm.STATE_MAIN);
+			// The main menu keeps its cursor; it goes back to the top entry.
+			((SubForm)typeof(GameForm).GetField("menu_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(apdat.frmGame_)).select_ = 0;
 			Run("wait 1");
 			return apdat;
 		}
@@ -78,6 +81,7 @@ namespace tests
 				Building b = (Building)ship.buildings_.ElementAt(i);
 				Assert.Equal(i % 4 * (i % 3 + 1) * 1000 - b.model_.upkeep_, b.lastMonthProfit_);
 			}
+			Assert.Equal(Enumerable.Range(0, ship.buildings_.Size()).Sum(i => i % 4 * (i % 3 + 1) * 1000), apdat.characters_[0].lastMonthProfit_);
 			apdat.frmGame_.SetCursor(ship.viewX_, ship.viewY_);
 
 			OpenFromMenu("リスト");

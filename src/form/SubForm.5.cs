@@ -103,6 +103,8 @@ namespace form
 			("国交を開く", TYPE_OPEN_COUNTRY_SELECT),
 			("ショップ", 21),
 			("投資", 26),
+			("リスト", 18),
+			("施設一覧", 30),
 		};
 		private static readonly (string label, int id)[] MENU_SORT = {
 			("品質", 22),
@@ -377,6 +379,8 @@ namespace form
 				DrawShop(g);
 			}else if(type_ == TYPE_EXCURSION_RESULT) {
 				DrawExcursionResult(g);
+			}else if(type_ == 18 || type_ == 20 || type_ == 28 || type_ == 30 || type_ == 31 || type_ == TYPE_MOOD_TOP10 || type_ == TYPE_LODGING_GROUP_LIST || type_ == TYPE_LODGING_LIST) {
+				DrawList(g);
 			}
 		}
 

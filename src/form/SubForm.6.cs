@@ -32,6 +32,8 @@ namespace form
 				InitShop();
 			}else if(type_ == TYPE_EXCURSION_RESULT) {
 				InitExcursionResult();
+			}else {
+				InitList();
 			}
 			return true;
 		}

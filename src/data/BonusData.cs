@@ -131,6 +131,16 @@ namespace data
 				AppData apdat = AppData.GetInstance();
 				apdat.ExecuteScript(eventExec_);
 			}
+			// A theatre bonus found finds the programme of its dancer.
+			if(state == STATE_FINDED) {
+				AppData apdat = AppData.GetInstance();
+				for(int i = 0; i < apdat.itemData_.Length; ++i) {
+					ItemData item = apdat.itemData_[i];
+					if(item.specialSettingFacility_ == 138 && apdat.GetTheaterBonusFromDancerId(item.data_[0][0]) == id_) {
+						item.ChangeState(ItemData.STATE_FINDED);
+					}
+				}
+			}
 		}
 	}
 }

@@ -72,6 +72,10 @@ namespace data
 		public void ChangeState(int state)
 		{
 			state_ = state;
+			// A theatre programme found is new in the theatre dictionary (sysSave_.bins[7]) until seen.
+			if(state == STATE_FINDED && specialSettingFacility_ == 138 && AppData.GetInstance().sysSave_.bins[7][id_] == 0) {
+				AppData.GetInstance().sysSave_.bins[7][id_] = 1;
+			}
 		}
 
 		public int GetPurchaseCost()

@@ -91,6 +91,8 @@ namespace form
 		// the list below it by key id (SubForm.4.cs). An entry goes in once its screen works.
 		private static readonly (string label, int id)[] MENU_MAIN = {
 			("建設", TYPE_BUILD_LIST),
+			("ボーナス図鑑", TYPE_DICTIONARY),
+			("シアター辞典", TYPE_THEATER_DICTIONARY),
 		};
 		private static readonly (string label, int id)[] MENU_SORT = {
 			("品質", 22),
@@ -319,6 +321,8 @@ namespace form
 				DrawItemSelect(g);
 			}else if(type_ == TYPE_BUILD_LIST) {
 				DrawBuildList(g);
+			}else if(type_ == TYPE_DICTIONARY) {
+				DrawDictionary(g);
 			}
 		}
 

@@ -17,7 +17,7 @@ namespace form
 
 		/// <summary>
 		/// The set-up of the facility information (16) and the upgrade result (22), from the
-		/// chipModel_, mapchip_ and item_ their opener gives.
+		/// chipModel_, mapchip_ and item_ their opener gives, and of the dictionaries.
 		/// </summary>
 		public override bool Init()
 		{
@@ -26,6 +26,10 @@ namespace form
 				InitBuildInfo();
 			}else if(type_ == 22) {
 				InitUpgrade();
+			}else if(type_ == TYPE_DICTIONARY) {
+				InitDictionary();
+			}else if(type_ == TYPE_THEATER_DICTIONARY) {
+				InitTheaterDictionary();
 			}
 			return true;
 		}

@@ -216,9 +216,16 @@ namespace main
 			throw new NotImplementedException();
 		}
 
+		/// <summary>
+		/// The theatre (chip model 138) bonus whose locationGroup_ is the dancer: found, it finds
+		/// the dancer's programme. -1 when the programme is there from the start.
+		/// </summary>
 		public int GetTheaterBonusFromDancerId(int dancerId)
 		{
-			throw new NotImplementedException();
+			for(int i = 0; i < bonusData_.Length; ++i) {
+				if(bonusData_[i].locationGroup_ == dancerId && SearchInteger(bonusData_[i].facilities_, 138) != -1) { return i; }
+			}
+			return -1;
 		}
 
 		public void AttainEstimation(game.Human human)

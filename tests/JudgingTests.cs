@@ -48,5 +48,39 @@ namespace tests
 			Assert.False(bonus.new_);
 			apdat.NewGame();
 		}
+
+		[Fact]
+		public void TheJudgesVisitsScoreUpToEachCategorysHighestAndTheTotalGivesTheRank()
+		{
+			Run("wait 1");
+			AppData apdat = AppData.GetInstance();
+			apdat.NewGame();
+			apdat.DispatchJudgement(apdat.characters_[11]);
+			Map ship = apdat.maps_[0];
+			Building restaurant = (Building)ship.modelTable_[16].ElementAt(0);
+			Building shop = (Building)ship.modelTable_[4].ElementAt(0);
+			for(int i = 0; i < 10; i++) {
+				apdat.examLog_[0].Init(restaurant, null, 0, null, -1, false);
+				apdat.examLog_[0].item_ = new int[]{ 0, 1 };
+				apdat.examLog_[0].Init(shop, null, 0, null, 3, true);
+			}
+			// Quality 3 x (15 + 10) and price (50 - 15) + (50 - 5) a round stop at the highest
+			// scores of the cuisine section, 600 and 400; its judge does not judge company.
+			apdat.save_.ints[72] = apdat.save_.ints[1] + 1;
+			string shown = Run("wait 1", "key FIRE", "screen");
+			Assert.Contains(" ｸﾙｰｽﾞﾗﾝｷﾝｸﾞ 4月号", shown);
+			Assert.Contains(" 600点", shown);
+			Assert.Contains(" 400点", shown);
+			Assert.Contains(" 800点", shown);
+			Assert.Contains(" 審査の対象外でした", shown);
+			shown = Run("key FIRE", "key FIRE", "screen");
+			Assert.Contains(" 1800", shown);
+			Assert.Contains(" 伝説の豪華客船", shown);
+			shown = Run("key FIRE", "wait 1", "screen");
+			Assert.Contains(" 　特にショップが気に入りまし", shown);
+			Assert.Contains(" 　カレーライスが印象に残って", shown);
+			FormManager.GetInstance().Pop(FormManager.GetInstance().GetTopForm());
+			apdat.NewGame();
+		}
 	}
 }

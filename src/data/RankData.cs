@@ -12,6 +12,8 @@ namespace data
 		public int[][] finalScript_;
 		public int[][] hintScript_;
 		public int[][][] bonus_;
+		// The highest score of each exam category; 0 where the section does not judge it.
+		public int[] maxScore_;
 
 		public RankData(int id, string src)
 		{
@@ -28,6 +30,7 @@ namespace data
 			finalScript_	= EventData.ReadScript(line[i++]);
 			hintScript_		= EventData.ReadScript(line[i++]);
 			bonus_			= AppData.GetInt3Array(line[i++]);
+			maxScore_		= AppData.GetIntArray(line[i++]);
 		}
 	}
 }

@@ -183,6 +183,12 @@ namespace form
 			{
 				return this.UpdateBuild();
 			}
+			// The judge's stay is over (save_.ints[72], the month): the month's ranking shows.
+			if (this.apdat_.save_.ints[72] > 0)
+			{
+				this.apdat_.save_.ints[72] = -1;
+				return this.Push(new form.SubForm(form.SubForm.TYPE_GUIDEBOOK));
+			}
 			if (this.apdat_.IsPushSoftLabel(SOFTLABEL_MENU))
 			{
 				return this.Push(this.menu_);

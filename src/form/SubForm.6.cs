@@ -17,7 +17,7 @@ namespace form
 
 		/// <summary>
 		/// The set-up of the facility information (16) and the upgrade result (22), from the
-		/// chipModel_, mapchip_ and item_ their opener gives, and of the dictionaries.
+		/// chipModel_, mapchip_ and item_ their opener gives, of the dictionaries and the judging.
 		/// </summary>
 		public override bool Init()
 		{
@@ -30,6 +30,10 @@ namespace form
 				InitDictionary();
 			}else if(type_ == TYPE_THEATER_DICTIONARY) {
 				InitTheaterDictionary();
+			}else if(type_ == TYPE_GUIDEBOOK) {
+				InitGuidebook();
+			}else if(type_ == TYPE_DISPATCH_SELECT) {
+				InitDispatch();
 			}
 			return true;
 		}

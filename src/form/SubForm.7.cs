@@ -1,6 +1,7 @@
 using kairo.unity.ui;
 using main;
 using data;
+using game;
 using java.lang;
 using java.util;
 
@@ -78,6 +79,48 @@ namespace form
 			g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 			g.DrawString(bd.explain_, 120, GetBoxFooterY(box[WNDRET_BOX_BOTTOM]), 2);
 			list2_[list1_[page_]]++;
+		}
+
+		/// <summary>
+		/// The month's ranking: each category's points over the logged visits, up to its highest
+		/// score, into apdat_.examScore_. list1_ the scores as they count up (-1 not yet shown) with
+		/// the total last, list2_ their steps, value1_ the total and value3_ the rank it reaches.
+		/// </summary>
+		private void InitGuidebook()
+		{
+			int n = apdat_.examScore_.Length;
+			list1_ = new int[n + 1];
+			list2_ = new int[n + 1];
+			for(int c = 0; c <= n; ++c) {
+				list1_[c] = -1;
+				list2_[c] = -10;
+			}
+			value1_ = 0;
+			for(int c = 0; c < n; ++c) {
+				int score = 0;
+				foreach(ExamLog log in apdat_.examLog_) {
+					if(log.model_ != null) { score += log.GetScore(c); }
+				}
+				apdat_.examScore_[c] = AppData.ClampMax(score, apdat_.examMaxScore_[c]);
+				value1_ += apdat_.examScore_[c];
+			}
+			value3_ = 0;
+			while(value3_ + 1 < AppData.EXAM_RANK_PARAM.Length && AppData.EXAM_RANK_PARAM[value3_ + 1][2] <= value1_) {
+				value3_++;
+			}
+		}
+
+		/// <summary>
+		/// The judges to choose from (list1_) and the picture above them.
+		/// </summary>
+		private void InitDispatch()
+		{
+			Vector judges = new Vector();
+			for(int i = 0; i < apdat_.characters_.Length; ++i) {
+				if(apdat_.characters_[i].Check(Character.FLAG_JUDGE)) { judges.AddElement(new JInteger(i)); }
+			}
+			list1_ = apdat_.IntegerVectorToIntAry(judges);
+			resEvents_ = new ResourceManager[]{ new ResourceManager("dispatch", 1) };
 		}
 	}
 }

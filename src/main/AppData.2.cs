@@ -10,9 +10,19 @@ namespace main
 		// The four judges are the character rows 10 to 13, one per exam section.
 		public const int CHARA_JUDGEMENTS = 10;
 		public static bool p904_;
-		public static int[][] EXAM_RANK_PARAM;
-		public static string[] EXAM_RANK_TEXT;
-		public static int[] EXAM_RANK_PRIZE;
+		// Per exam rank: full stars, a half star (1), the lowest total score of the rank.
+		public static int[][] EXAM_RANK_PARAM = new int[][]{
+			new int[]{ 0, 0, 0 }, new int[]{ 0, 1, 100 }, new int[]{ 1, 0, 200 }, new int[]{ 1, 1, 350 },
+			new int[]{ 2, 0, 500 }, new int[]{ 2, 1, 650 }, new int[]{ 3, 0, 800 }, new int[]{ 3, 1, 1000 },
+			new int[]{ 4, 0, 1200 }, new int[]{ 4, 1, 1400 }, new int[]{ 5, 0, 1700 }
+		};
+		public static string[] EXAM_RANK_TEXT = new string[]{
+			"まだまだこれから", "期待の新星", "なかなかの船", "良い船旅", "快適な船旅", "人気の客船",
+			"一流の客船", "評判の豪華客船", "憧れの豪華客船", "世界屈指の客船", "伝説の豪華客船"
+		};
+		// The exam categories as the judge's report names them (ExamLog.GetScore).
+		private static readonly string[] EXAM_CATEGORY = { "施設の品質", "料金", "品揃え", "お客さま同士のふれあい" };
+		public static int[] EXAM_RANK_PRIZE = new int[]{ 0, 10000, 20000, 30000, 50000, 70000, 100000, 150000, 200000, 300000, 500000 };
 		public static int[][] BODY_PARAMS;
 		// Defaults of a new save record: the header, 100 int slots, 4 long slots (0 money), 2
 		// string slots (0 script argument, 1 "0&id" list) and 8 byte tables of 256 entries, one
@@ -196,24 +206,80 @@ namespace main
 			throw new NotImplementedException();
 		}
 
+		/// <summary>
+		/// Sends the judge: the exam of the judge's section starts with an empty log, and the judge
+		/// boards with the next guests.
+		/// </summary>
 		public void DispatchJudgement(data.Character judge)
 		{
-			throw new NotImplementedException();
+			examChara_ = judge.id_;
+			examSection_ = judge.id_ - CHARA_JUDGEMENTS;
+			examMaxScore_ = (int[])rankData_[examSection_].maxScore_.Clone();
+			// The log holds the visits of a stay, the latest first.
+			examLog_ = new game.ExamLog[64];
+			for(int i = 0; i < examLog_.Length; ++i) { examLog_[i] = new game.ExamLog(); }
+			save_.ints[72] = 0;
 		}
 
+		/// <summary>
+		/// The judge's impressions from the exam log: the facility visited most, the last items
+		/// served, the last guest met and the weakest category judged, signed.
+		/// </summary>
 		public string CreateJudgeReport()
 		{
-			throw new NotImplementedException();
+			data.Character judge = characters_[examChara_];
+			int[] visits = new int[chipModels_.Length];
+			int most = -1;
+			int[] item = null;
+			int partner = -1;
+			for(int i = examLog_.Length - 1; i >= 0; --i) {
+				game.ExamLog log = examLog_[i];
+				if(log.model_ == null) { continue; }
+				int id = log.model_.id_;
+				++visits[id];
+				if(most == -1 || visits[id] >= visits[most]) { most = id; }
+				item = log.item_ ?? item;
+				partner = (log.partner_ != -1) ? log.partner_ : partner;
+			}
+			string t = form.MyFormBase.LT("　<0>での船旅を楽しませていただきました。", save_.strs[0]);
+			if(most == -1) {
+				t += form.MyFormBase.LT("\n　ただ、利用できる施設がありませんでした。");
+			}
+			else {
+				t += form.MyFormBase.LT("\n　特に<0>が気に入りました。", chipModels_[most].name_);
+			}
+			if(item != null) {
+				t += form.MyFormBase.LT("\n　<0>が印象に残っています。", itemData_[item[0]].name_);
+			}
+			if(partner != -1) {
+				t += form.MyFormBase.LT("\n　<0>さんとの時間は良い思い出です。", characters_[partner].name_);
+			}
+			int weak = -1;
+			for(int c = 0; c < examScore_.Length; ++c) {
+				if(examMaxScore_[c] > 0 && (weak == -1 || examScore_[c] * examMaxScore_[weak] < examScore_[weak] * examMaxScore_[c])) { weak = c; }
+			}
+			t += form.MyFormBase.LT("\n　<0>にはもう一工夫欲しいですね。", EXAM_CATEGORY[weak]);
+			return t + "\n<co=3c64c8>" + kairo.unity.util.StringUtil.FormatString(judge.name_, 28) + "</co>";
 		}
 
+		/// <summary>
+		/// 10 for each point of the exam.
+		/// </summary>
 		public int GetPrizeBonus()
 		{
-			throw new NotImplementedException();
+			int sum = 0;
+			for(int i = 0; i < examScore_.Length; ++i) { sum += examScore_[i]; }
+			return sum * 10;
 		}
 
+		/// <summary>
+		/// The full stars of the best ranks of all sections.
+		/// </summary>
 		public int GetTotalStar()
 		{
-			throw new NotImplementedException();
+			int stars = 0;
+			for(int i = 0; i < greatestExamRank_.Length; ++i) { stars += EXAM_RANK_PARAM[greatestExamRank_[i]][0]; }
+			return stars;
 		}
 
 		/// <summary>
@@ -309,12 +375,13 @@ namespace main
 
 		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara)
 		{
-			throw new NotImplementedException();
+			this.DrawHuman(g, x, y, motion, frame, scale, chara, 0);
 		}
 
 		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara, int flags)
 		{
-			throw new NotImplementedException();
+			// The figure of a motion is one seb of resBody_; the stand-in cannot scale.
+			this.resBody_.DrawSeb(g, (float)x, (float)y, motion, frame);
 		}
 
 		// An item icon is a frame of seb 77 of resCom_.
@@ -325,7 +392,10 @@ namespace main
 
 		public void DrawBox(kairo.unity.ui.Graphics g, int left, int top, int right, int bottom)
 		{
-			throw new NotImplementedException();
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
+			g.FillRect(left, top, right - left, bottom - top);
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(133, 207, 242));
+			g.DrawRect(left, top, right - left - 1, bottom - top - 1);
 		}
 	}
 }

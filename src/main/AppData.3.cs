@@ -70,6 +70,14 @@ namespace main
 			destructSmokes_		= new Vector();
 			delayEvents_		= new Vector();
 			popupMessages_		= new Vector();
+			// No judge sent yet.
+			examChara_			= -1;
+			examScore_			= new int[4];
+			examMaxScore_		= new int[4];
+			greatestExamRank_	= new int[rankData_.Length];
+			greatestExamScore_	= new int[rankData_.Length];
+			sectionCount_		= new int[rankData_.Length];
+			sectionLatestExam_	= JTool.MakeArray<int[][]>(new int[]{ rankData_.Length, 4 });
 
 			for(int i = 0; i < characters_.Length; ++i) { characters_[i].NewGame(); }
 			for(int i = 0; i < areaData_.Length; ++i) { areaData_[i].NewGame(); }

@@ -82,5 +82,37 @@ namespace tests
 			FormManager.GetInstance().Pop(FormManager.GetInstance().GetTopForm());
 			apdat.NewGame();
 		}
+
+		// Frames run until the test holds.
+		private static void RunUntil(System.Func<bool> done)
+		{
+			for(int i = 0; i < 5000 && !done(); i++) {
+				Run("wait 1");
+			}
+			Assert.True(done());
+		}
+
+		[Fact]
+		public void TheJudgeSentBoardsWithTheNextGuestsAndLeavingBringsTheRanking()
+		{
+			Run("wait 1");
+			AppData apdat = AppData.GetInstance();
+			apdat.NewGame();
+			string shown = Open(SubForm.TYPE_DISPATCH_SELECT, "key RIGHT", "screen");
+			Assert.Contains(" 審査員の選択", shown);
+			Assert.Contains(" ヒノモト島", shown);
+			Assert.Contains(" 未審査", shown);
+			FormManager.GetInstance().Pop(FormManager.GetInstance().GetTopForm());
+			apdat.DispatchJudgement(apdat.characters_[11]);
+			java.util.Vector aboard = apdat.maps_[0].humans_[Human.TYPE_CUSTOMER];
+			RunUntil(() => aboard.Size() > 0 && ((Human)aboard.ElementAt(0)).state_ == Human.STATE_HOME);
+			Human judge = (Human)aboard.ElementAt(0);
+			Assert.Equal(11, judge.characterIndex_);
+			judge.lodgingDaysMax_ = 0;
+			RunUntil(() => FormManager.GetInstance().GetTopForm() != apdat.frmGame_);
+			Assert.Contains(" ｸﾙｰｽﾞﾗﾝｷﾝｸﾞ", Run("wait 1", "screen"));
+			FormManager.GetInstance().Pop(FormManager.GetInstance().GetTopForm());
+			apdat.NewGame();
+		}
 	}
 }

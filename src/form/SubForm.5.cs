@@ -91,6 +91,7 @@ namespace form
 		// the list below it by key id (SubForm.4.cs). An entry goes in once its screen works.
 		private static readonly (string label, int id)[] MENU_MAIN = {
 			("建設", TYPE_BUILD_LIST),
+			("審査員の派遣", TYPE_DISPATCH_SELECT),
 			("ボーナス図鑑", TYPE_DICTIONARY),
 			("シアター辞典", TYPE_THEATER_DICTIONARY),
 		};

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 using java.lang;
 using java.util;
@@ -23,7 +24,9 @@ namespace main
 		// The exam categories as the judge's report names them (ExamLog.GetScore).
 		private static readonly string[] EXAM_CATEGORY = { "施設の品質", "料金", "品揃え", "お客さま同士のふれあい" };
 		public static int[] EXAM_RANK_PRIZE = new int[]{ 0, 10000, 20000, 30000, 50000, 70000, 100000, 150000, 200000, 300000, 500000 };
-		public static int[][] BODY_PARAMS;
+		// Per body motion (seb of resBody_): frames per direction, ticks per frame. 0 walks, 1 sits
+		// in a cabin, 23 looks about (the judge chosen to send).
+		public static int[][] BODY_PARAMS = new int[][]{ new int[]{ 4, 6 }, new int[]{ 1, 1 } }.Concat(new int[21][]).Append(new int[]{ 4, 8 }).ToArray();
 		// Defaults of a new save record: the header, 100 int slots, 4 long slots (0 money), 2
 		// string slots (0 script argument, 1 "0&id" list) and 8 byte tables of 256 entries, one
 		// entry per id (0 found characters, 7 theater programmes seen).
@@ -222,6 +225,18 @@ namespace main
 		}
 
 		/// <summary>
+		/// The judge sent who is not yet aboard or on the way, or null.
+		/// </summary>
+		public data.Character GetWaitingJudge()
+		{
+			if(examChara_ == -1 || save_.ints[72] != 0) { return null; }
+			for(int i = 0; i < allHumans_.Size(); ++i) {
+				if(((game.Human)allHumans_.ElementAt(i)).characterIndex_ == examChara_) { return null; }
+			}
+			return characters_[examChara_];
+		}
+
+		/// <summary>
 		/// The judge's impressions from the exam log: the facility visited most, the last items
 		/// served, the last guest met and the weakest category judged, signed.
 		/// </summary>
@@ -326,7 +341,11 @@ namespace main
 
 		public game.Human SearchHumanId(game.Map map, int id)
 		{
-			throw new NotImplementedException();
+			for(int i = 0; i < map.allHumans_.Size(); ++i) {
+				game.Human human = (game.Human)map.allHumans_.ElementAt(i);
+				if(human.id_ == id) { return human; }
+			}
+			return null;
 		}
 
 		public game.Human GetNodeHuman(game.Building building, int node)

@@ -10,6 +10,14 @@ namespace tests
 {
 	public class JudgingTests
 	{
+		// A quiet new game from the tables, which other tests may have swapped.
+		private static AppData Start()
+		{
+			Run("wait 1");
+			AppData.GetInstance().LoadTables(System.IO.Path.Combine(System.AppContext.BaseDirectory, "res"));
+			return EventTests.QuietNewGame();
+		}
+
 		private static string Open(int type, params string[] commands)
 		{
 			AppData apdat = AppData.GetInstance();
@@ -20,9 +28,7 @@ namespace tests
 		[Fact]
 		public void ATheatreWithBenchesAroundFindsTheMagicShowAndTheDictionariesMarkItNewUntilSeen()
 		{
-			Run("wait 1");
-			AppData apdat = AppData.GetInstance();
-			apdat.NewGame();
+			AppData apdat = Start();
 			Map ship = apdat.maps_[0];
 			ship.Build(apdat.chipModels_[138], 2, 5, 5);
 			Assert.Equal(1, ship.FindBonus().Size());
@@ -46,15 +52,12 @@ namespace tests
 			Assert.True(bonus.new_);
 			Run("soft 3");
 			Assert.False(bonus.new_);
-			apdat.NewGame();
 		}
 
 		[Fact]
 		public void TheJudgesVisitsScoreUpToEachCategorysHighestAndTheTotalGivesTheRank()
 		{
-			Run("wait 1");
-			AppData apdat = AppData.GetInstance();
-			apdat.NewGame();
+			AppData apdat = Start();
 			apdat.DispatchJudgement(apdat.characters_[11]);
 			Map ship = apdat.maps_[0];
 			Building restaurant = (Building)ship.modelTable_[16].ElementAt(0);
@@ -79,8 +82,17 @@ namespace tests
 			shown = Run("key FIRE", "wait 1", "screen");
 			Assert.Contains(" 　特にショップが気に入りまし", shown);
 			Assert.Contains(" 　カレーライスが印象に残って", shown);
-			FormManager.GetInstance().Pop(FormManager.GetInstance().GetTopForm());
-			apdat.NewGame();
+
+			// The prize: 10 a point and the top rank's; the new best is kept with the scores.
+			long money = apdat.save_.lngs[0];
+			Assert.Contains(" 賞金\\518,000を獲得しました！", Run("key FIRE", "key FIRE", "wait 1", "screen"));
+			Assert.Equal(money + 518000, apdat.save_.lngs[0]);
+			Assert.Equal(10, apdat.greatestExamRank_[1]);
+			Assert.Equal(1800, apdat.greatestExamScore_[1]);
+			Assert.Equal(1, apdat.sectionCount_[1]);
+			Assert.Equal(new int[]{ 600, 400, 800, 0 }, apdat.sectionLatestExam_[1]);
+			Assert.Contains(" 料理部門で最高の評価を獲得し", Run("wait 1", "screen"));
+			EventTests.CloseForms();
 		}
 
 		// Frames run until the test holds.
@@ -95,15 +107,14 @@ namespace tests
 		[Fact]
 		public void TheJudgeSentBoardsWithTheNextGuestsAndLeavingBringsTheRanking()
 		{
-			Run("wait 1");
-			AppData apdat = AppData.GetInstance();
-			apdat.NewGame();
+			AppData apdat = Start();
 			string shown = Open(SubForm.TYPE_DISPATCH_SELECT, "key RIGHT", "screen");
 			Assert.Contains(" 審査員の選択", shown);
 			Assert.Contains(" ヒノモト島", shown);
 			Assert.Contains(" 未審査", shown);
-			FormManager.GetInstance().Pop(FormManager.GetInstance().GetTopForm());
-			apdat.DispatchJudgement(apdat.characters_[11]);
+			Assert.Contains(" 審査員ゴローさんを審査に派遣", Run("key FIRE", "wait 1", "screen"));
+			Assert.Equal(11, apdat.examChara_);
+			EventTests.CloseForms();
 			java.util.Vector aboard = apdat.maps_[0].humans_[Human.TYPE_CUSTOMER];
 			RunUntil(() => aboard.Size() > 0 && ((Human)aboard.ElementAt(0)).state_ == Human.STATE_HOME);
 			Human judge = (Human)aboard.ElementAt(0);
@@ -111,8 +122,7 @@ namespace tests
 			judge.lodgingDaysMax_ = 0;
 			RunUntil(() => FormManager.GetInstance().GetTopForm() != apdat.frmGame_);
 			Assert.Contains(" ｸﾙｰｽﾞﾗﾝｷﾝｸﾞ", Run("wait 1", "screen"));
-			FormManager.GetInstance().Pop(FormManager.GetInstance().GetTopForm());
-			apdat.NewGame();
+			EventTests.CloseForms();
 		}
 	}
 }

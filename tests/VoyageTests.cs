@@ -27,9 +27,8 @@ namespace tests
 		[Fact]
 		public void APortCallLandsGuestsWhoseStayIsOverAndBoardsNewOnesIntoCabins()
 		{
-			AppData apdat = AppData.GetInstance();
 			host_.Command("wait 1");
-			apdat.NewGame();
+			AppData apdat = EventTests.QuietNewGame();
 			Map ship = apdat.maps_[0];
 			Vector rooms = ship.modelTypeTable_[ChipModel.TYPE_ROOM];
 			apdat.cruisePlan_[1] = 1;

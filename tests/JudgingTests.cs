@@ -52,6 +52,7 @@ namespace tests
 			Assert.True(bonus.new_);
 			Run("soft 3");
 			Assert.False(bonus.new_);
+			EventTests.QuietNewGame();
 		}
 
 		[Fact]
@@ -92,7 +93,7 @@ namespace tests
 			Assert.Equal(1, apdat.sectionCount_[1]);
 			Assert.Equal(new int[]{ 600, 400, 800, 0 }, apdat.sectionLatestExam_[1]);
 			Assert.Contains(" 料理部門で最高の評価を獲得し", Run("wait 1", "screen"));
-			EventTests.CloseForms();
+			EventTests.QuietNewGame();
 		}
 
 		// Frames run until the test holds.
@@ -122,7 +123,7 @@ namespace tests
 			judge.lodgingDaysMax_ = 0;
 			RunUntil(() => FormManager.GetInstance().GetTopForm() != apdat.frmGame_);
 			Assert.Contains(" ｸﾙｰｽﾞﾗﾝｷﾝｸﾞ", Run("wait 1", "screen"));
-			EventTests.CloseForms();
+			EventTests.QuietNewGame();
 		}
 	}
 }

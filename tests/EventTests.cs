@@ -34,16 +34,15 @@ namespace tests
 		/// </summary>
 		internal static AppData QuietNewGame()
 		{
-			CloseForms();
-			AppData apdat = AppData.GetInstance();
-			apdat.NewGame();
+			AppData apdat = NewGame();
 			for(int i = 0; i < apdat.eventData_.Length; i++) {
 				if(apdat.eventData_[i].termScript_.Length > 0) { apdat.save_.bins[1][i] = 1; }
 			}
 			return apdat;
 		}
 
-		// A new game from the tables, the start event's talk left open.
+		// A new game from the tables (another test may have changed them), the start event's
+		// talk left open.
 		private static AppData NewGame()
 		{
 			CloseForms();
@@ -88,6 +87,7 @@ namespace tests
 			// Its terms still hold, but it ran.
 			Run("wait 200");
 			Assert.Same(apdat.frmGame_, Top());
+			QuietNewGame();
 		}
 
 		[Fact]
@@ -114,6 +114,7 @@ namespace tests
 			Assert.Equal(0, apdat.delayEvents_.Size());
 			Run("key FIRE", "wait 5");
 			Assert.Same(apdat.frmGame_, Top());
+			QuietNewGame();
 		}
 
 		[Fact]
@@ -143,6 +144,7 @@ namespace tests
 			Assert.Equal(10000000 - 1000, apdat.save_.lngs[0]);
 			Run("wait 100");
 			Assert.Equal(1, apdat.investData_[3].state_);
+			QuietNewGame();
 		}
 
 		[Fact]
@@ -165,6 +167,7 @@ namespace tests
 			// No visit in context fails even when negated.
 			apdat.scriptArgVisitMoney_ = -1;
 			Assert.False(apdat.CheckTermScript(new int[]{ 1, 32 }));
+			QuietNewGame();
 		}
 	}
 }

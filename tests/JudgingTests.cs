@@ -10,11 +10,9 @@ namespace tests
 {
 	public class JudgingTests
 	{
-		// A quiet new game from the tables, which other tests may have swapped.
 		private static AppData Start()
 		{
 			Run("wait 1");
-			AppData.GetInstance().LoadTables(System.IO.Path.Combine(System.AppContext.BaseDirectory, "res"));
 			return EventTests.QuietNewGame();
 		}
 

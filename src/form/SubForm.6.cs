@@ -26,6 +26,8 @@ namespace form
 				InitBuildInfo();
 			}else if(type_ == 22) {
 				InitUpgrade();
+			}else if(IsShop()) {
+				InitShop();
 			}else if(type_ == TYPE_DICTIONARY) {
 				InitDictionary();
 			}else if(type_ == TYPE_THEATER_DICTIONARY) {

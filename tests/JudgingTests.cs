@@ -123,5 +123,28 @@ namespace tests
 			Assert.Contains(" ｸﾙｰｽﾞﾗﾝｷﾝｸﾞ", Run("wait 1", "screen"));
 			EventTests.QuietNewGame();
 		}
+
+		[Fact]
+		public void ANewBestRankWithMoreStarsRunsItsEventsAndGivesTheSidePrizesUpToIt()
+		{
+			AppData apdat = Start();
+			apdat.DispatchJudgement(apdat.characters_[10]);
+			Building restaurant = (Building)apdat.maps_[0].modelTable_[16].ElementAt(0);
+			for(int i = 0; i < 5; i++) {
+				apdat.examLog_[0].Init(restaurant, null, 0, null, 3, true);
+			}
+			// 5 x (45 + 35 + 60) = 700 is rank 5, two stars and a half: the comfort section's side
+			// prize of rank 4 comes with it.
+			apdat.save_.ints[72] = 4;
+			Run("wait 1", "key FIRE", "key FIRE", "key FIRE", "key FIRE", "key FIRE");
+			string shown = Run("key FIRE", "wait 1", "screen");
+			Assert.Contains(" 賞金\\77,000を獲得しました！", shown);
+			Assert.Contains(" 快適さ部門の評価が二つ星にな", shown);
+			Assert.Contains(" 副賞も獲得しました！", shown);
+			Assert.Contains(" 副賞『客室』1個獲得", Run("key FIRE", "key FIRE", "key FIRE", "wait 1", "screen"));
+			Assert.Equal(5, apdat.greatestExamRank_[0]);
+			Assert.Equal(2, apdat.GetTotalStar());
+			EventTests.QuietNewGame();
+		}
 	}
 }

@@ -259,7 +259,7 @@ namespace main
 		{
 			examChara_ = judge.id_;
 			examSection_ = judge.id_ - CHARA_JUDGEMENTS;
-			examMaxScore_ = (int[])rankData_[examSection_].maxScore_.Clone();
+			examMaxScore_ = rankData_[examSection_].maxScore_;
 			// The log holds the visits of a stay, the latest first.
 			examLog_ = new game.ExamLog[64];
 			for(int i = 0; i < examLog_.Length; ++i) { examLog_[i] = new game.ExamLog(); }

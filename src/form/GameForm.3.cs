@@ -21,6 +21,8 @@ namespace form
 		private const int SOFTLABEL_MENU = 1;
 		// The cursor is kept this far inside the screen edges; closer, the camera follows it.
 		private const int CURSOR_MARGIN = 32;
+		// Frames the camera takes to reach what the lists caught.
+		private const int CATCH_FRAMES = 8;
 
 		/// <summary>
 		/// The game area in map pixels at the current zoom.
@@ -192,14 +194,75 @@ namespace form
 			return true;
 		}
 
+		/// <summary>
+		/// The cursor goes to the facility and the camera glides there over CATCH_FRAMES frames.
+		/// </summary>
 		public void StartCatch(game.MapChip mapChip)
 		{
-			throw new NotImplementedException();
+			this.catchMapChip_ = mapChip;
+			this.catchHuman_ = null;
+			this.catchFrame_ = 0;
+			this.ChangeState(STATE_CATCH);
+			this.FollowCatch();
 		}
 
+		/// <summary>
+		/// The cursor and the camera follow the guest until the cursor is moved or back is pushed.
+		/// </summary>
 		public void StartCatch(game.Human human)
 		{
-			throw new NotImplementedException();
+			this.catchHuman_ = human;
+			this.catchMapChip_ = null;
+			this.catchFrame_ = 0;
+			this.ChangeState(STATE_CATCH);
+			this.FollowCatch();
+		}
+
+		/// <summary>
+		/// STATE_CATCH: a cursor moved off the caught one, back, or a guest off the ship ends the
+		/// catch, and so does a facility's once the camera is there; FIRE on a guest shows it.
+		/// </summary>
+		private void UpdateCatch()
+		{
+			if (this.apdat_.save_.ints[4] != this.catchStartCursorX_ || this.apdat_.save_.ints[5] != this.catchStartCursorY_
+				|| this.apdat_.IsPushSoftLabel(3) || (this.catchHuman_ != null && this.catchHuman_.map_ != this.apdat_.maps_[0]))
+			{
+				this.catchHuman_ = null;
+				this.catchMapChip_ = null;
+				this.ChangeState(STATE_MAIN);
+				return;
+			}
+			this.FollowCatch();
+			if (this.catchHuman_ != null && this.canvas_.CheckKeyPulse(kairo.unity.ui.KAIROKeyPad.KEY_FIRE))
+			{
+				SubForm s = new SubForm(20);
+				s.human_ = this.catchHuman_;
+				this.Push(s);
+			}
+			else if (this.catchMapChip_ != null && this.catchFrame_ == CATCH_FRAMES)
+			{
+				this.catchMapChip_ = null;
+				this.ChangeState(STATE_MAIN);
+			}
+		}
+
+		/// <summary>
+		/// Puts the cursor on the caught facility's chip centre or the guest's feet and moves the
+		/// camera a step nearer to centring it; at CATCH_FRAMES it is centred.
+		/// </summary>
+		private void FollowCatch()
+		{
+			game.Map ship = this.apdat_.maps_[0];
+			int x = this.catchMapChip_ != null ? this.catchMapChip_.drawX_ + 22 : (int)this.catchHuman_.x_;
+			int y = this.catchMapChip_ != null ? this.catchMapChip_.drawY_ + 11 : (int)this.catchHuman_.y_ - ship.GetDeckHeight(this.catchHuman_.deck_);
+			this.SetCursor(x, y);
+			this.catchStartCursorX_ = this.apdat_.save_.ints[4];
+			this.catchStartCursorY_ = this.apdat_.save_.ints[5];
+			this.cursorHideWait_ = CURSOR_HIDE_WAIT;
+			this.catchFrame_ = Math.Min(this.catchFrame_ + 1, CATCH_FRAMES);
+			int camX = x - this.GetGameWidth() / 2;
+			int camY = y - (this.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR) / 2;
+			this.SetCameraPosition(this.camX_ + (camX - this.camX_) * this.catchFrame_ / CATCH_FRAMES, this.camY_ + (camY - this.camY_) * this.catchFrame_ / CATCH_FRAMES);
 		}
 
 		/// <summary>
@@ -209,7 +272,12 @@ namespace form
 		{
 			this.frame_++;
 			this.loopCounter_++;
+			int month = this.apdat_.save_.ints[1];
 			this.UpdateTime();
+			if (this.apdat_.save_.ints[1] != month)
+			{
+				this.CloseMonthProfits(month);
+			}
 			this.apdat_.UpdateVoyage();
 			this.apdat_.UpdateMaps();
 			this.apdat_.UpdateEffect();
@@ -223,6 +291,10 @@ namespace form
 			if (this.state_ == STATE_BUILD || this.state_ == STATE_BUILD_ROAD || this.state_ == STATE_DESTRUCT || this.state_ == STATE_REPLACE || this.state_ == STATE_DECK || this.state_ == STATE_BUILD_STAIRWAY)
 			{
 				return this.UpdateBuild();
+			}
+			if (this.state_ == STATE_CATCH)
+			{
+				this.UpdateCatch();
 			}
 			if (this.state_ == STATE_MAIN && this.script_.Size() > 0)
 			{
@@ -257,6 +329,39 @@ namespace form
 				return this.Push(info);
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// At the month's end each facility's takings recorded in the month, less its upkeep,
+		/// become its last month's profit, and what each character's guests paid its own.
+		/// </summary>
+		private void CloseMonthProfits(int month)
+		{
+			foreach (data.Character c in this.apdat_.characters_)
+			{
+				c.lastMonthProfit_ = 0;
+			}
+			java.util.Vector buildings = this.apdat_.maps_[0].buildings_;
+			for (int i = 0; i < buildings.Size(); i++)
+			{
+				game.Building b = (game.Building)buildings.ElementAt(i);
+				int profit = -b.model_.upkeep_;
+				bool inMonth = false;
+				for (int r = 0; r < b.visitorRecords_.Size(); r++)
+				{
+					int[] row = (int[])b.visitorRecords_.ElementAt(r);
+					if (row.Length == 1)
+					{
+						inMonth = row[0] == month;
+					}
+					else if (inMonth && row[1] > 0)
+					{
+						profit += row[1];
+						this.apdat_.characters_[row[0]].lastMonthProfit_ += row[1];
+					}
+				}
+				b.lastMonthProfit_ = profit;
+			}
 		}
 
 		/// <summary>

@@ -99,6 +99,8 @@ namespace form
 			("建設", TYPE_BUILD_LIST),
 			("ショップ", 21),
 			("投資", 26),
+			("リスト", 18),
+			("施設一覧", 30),
 			("審査員の派遣", TYPE_DISPATCH_SELECT),
 			("ボーナス図鑑", TYPE_DICTIONARY),
 			("シアター辞典", TYPE_THEATER_DICTIONARY),
@@ -366,6 +368,8 @@ namespace form
 				DrawBuildList(g);
 			}else if(IsShop()) {
 				DrawShop(g);
+			}else if(type_ == 18 || type_ == 20 || type_ == 28 || type_ == 30 || type_ == 31 || type_ == TYPE_MOOD_TOP10 || type_ == TYPE_LODGING_GROUP_LIST || type_ == TYPE_LODGING_LIST) {
+				DrawList(g);
 			}else if(type_ == TYPE_DICTIONARY) {
 				DrawDictionary(g);
 			}

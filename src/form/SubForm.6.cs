@@ -36,6 +36,8 @@ namespace form
 				InitGuidebook();
 			}else if(type_ == TYPE_DISPATCH_SELECT) {
 				InitDispatch();
+			}else {
+				InitList();
 			}
 			return true;
 		}

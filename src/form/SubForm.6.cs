@@ -17,7 +17,7 @@ namespace form
 
 		/// <summary>
 		/// The set-up of the facility information (16) and the upgrade result (22), from the
-		/// chipModel_, mapchip_ and item_ their opener gives.
+		/// chipModel_, mapchip_ and item_ their opener gives, of the dictionaries and the judging.
 		/// </summary>
 		public override bool Init()
 		{
@@ -32,6 +32,14 @@ namespace form
 				InitShop();
 			}else if(type_ == TYPE_EXCURSION_RESULT) {
 				InitExcursionResult();
+			}else if(type_ == TYPE_DICTIONARY) {
+				InitDictionary();
+			}else if(type_ == TYPE_THEATER_DICTIONARY) {
+				InitTheaterDictionary();
+			}else if(type_ == TYPE_GUIDEBOOK) {
+				InitGuidebook();
+			}else if(type_ == TYPE_DISPATCH_SELECT) {
+				InitDispatch();
 			}else {
 				InitList();
 			}

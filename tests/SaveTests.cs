@@ -24,7 +24,7 @@ namespace tests
 		private static void OpenSaveOrPhoto()
 		{
 			host_.Command("soft 1");
-			for(int i = 0; i < 9 && !Graphics.DrawnTexts.Exists(s => s.EndsWith(" セーブ") && Graphics.DrawnTexts.Contains("11 " + s.Split(' ')[1] + " ▶")); i++) {
+			for(int i = 0; i < 20 && !Graphics.DrawnTexts.Exists(s => s.EndsWith(" セーブ") && Graphics.DrawnTexts.Contains("11 " + s.Split(' ')[1] + " ▶")); i++) {
 				host_.Command("key DOWN");
 			}
 			host_.Command("key FIRE");
@@ -39,7 +39,8 @@ namespace tests
 			// As the ship screen's start leaves it.
 			apdat.save_.ints[18] = 1;
 			try {
-				// Guests board and visit; an item is stocked, a delay waits.
+				// Guests and the judge sent board and visit; an item is stocked, a delay waits.
+				apdat.DispatchJudgement(apdat.characters_[AppData.CHARA_JUDGEMENTS]);
 				apdat.cruisePlan_[1] = 1;
 				for(int i = 0; i < 3000 && apdat.save_.ints[45] != 0; i++) { host_.Command("wait 1"); }
 				host_.Command("wait 60");
@@ -64,6 +65,7 @@ namespace tests
 				Assert.Equal(money, apdat.save_.lngs[0]);
 				Assert.Equal(time, apdat.save_.ints[3]);
 				Assert.Equal(3, apdat.itemData_[0].stock_);
+				Assert.Equal(AppData.CHARA_JUDGEMENTS, apdat.examChara_);
 				DelayEvent delay = (DelayEvent)apdat.delayEvents_.ElementAt(apdat.delayEvents_.Size() - 1);
 				Assert.Equal("ひまわり号\tx", delay.args_);
 				Assert.Equal(new int[]{ 7 }, delay.argi_);

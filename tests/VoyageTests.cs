@@ -11,7 +11,7 @@ namespace tests
 {
 	public class VoyageTests
 	{
-		private static readonly Host host_ = new Host(new StringWriter());
+		private static readonly Host host_ = ShipScreenTests.NewHost(new StringWriter());
 
 		// Runs frames until the port state is reached, checking that the ship never holds more
 		// guests than cabins.
@@ -42,6 +42,8 @@ namespace tests
 				Assert.Equal(ChipModel.TYPE_ROOM, guest.home_.model_.type_);
 				Assert.Same(guest, guest.home_.humans_.ElementAt(0));
 				guest.lodgingDaysMax_ = 99;
+				// Without the fare nobody goes on the port's excursion.
+				guest.money_ = 0;
 			}
 			Human leaving = (Human)guests.ElementAt(0);
 			leaving.lodgingDaysMax_ = 0;

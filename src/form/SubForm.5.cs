@@ -10,9 +10,9 @@ namespace form
 	public partial class SubForm : form.MyFormBase
 	{
 		// The type ids fill 32..57 around the literal ids the forms already use (1, 2, 6, 8, 14,
-		// 16-18, 20-23, 25-31, 41). The same values serve as pixel offsets, frame counts and
-		// save slots in the drawing code: SPSET_LIST 40 and INDUSTRY_RESULT 57 make the type-22
-		// result show at frame 97, INDUSTRY_SELECT 42 is the port country slot (save_.ints[42]),
+		// 16-18, 20-23, 25-31, 41, 43). The same values serve as pixel offsets, frame counts and
+		// save slots in the drawing code: INDUSTRY_RESULT 43 (script command 36's screen) and
+		// SPSET_LIST 40 end the type-22 roll at 43+40+14, the frame 97 of its result, INDUSTRY_SELECT 42 is the port country slot (save_.ints[42]),
 		// OPEN_COUNTRY_SELECT 50 is a free save slot. The event ids 222, 223 and 228 are free
 		// event rows; 223 is also a red component.
 		public const int TYPE_SORT_MENU = 34;
@@ -25,7 +25,7 @@ namespace form
 		public const int TYPE_DICTIONARY = 44;
 		public const int TYPE_THEATER_DICTIONARY = 52;
 		public const int TYPE_INDUSTRY_SELECT = 42;
-		public const int TYPE_INDUSTRY_RESULT = 57;
+		public const int TYPE_INDUSTRY_RESULT = 43;
 		public const int TYPE_COUNTRY_LIST = 47;
 		public const int TYPE_COUNTRY = 36;
 		public const int TYPE_START_COUNTRY_SELECT = 37;
@@ -97,8 +97,17 @@ namespace form
 		// the list below it by key id (SubForm.4.cs). An entry goes in once its screen works.
 		private static readonly (string label, int id)[] MENU_MAIN = {
 			("建設", TYPE_BUILD_LIST),
+			("クルーズプラン", TYPE_CRUISE_PLAN),
+			("プラン変更", TYPE_CRUISE_PLAN_CHANGE),
+			("国一覧", TYPE_COUNTRY_LIST),
+			("国交を開く", TYPE_OPEN_COUNTRY_SELECT),
 			("ショップ", 21),
 			("投資", 26),
+			("リスト", 18),
+			("施設一覧", 30),
+			("審査員の派遣", TYPE_DISPATCH_SELECT),
+			("ボーナス図鑑", TYPE_DICTIONARY),
+			("シアター辞典", TYPE_THEATER_DICTIONARY),
 			("セーブ", TYPE_SAVE_OR_PHOTO),
 		};
 		private static readonly (string label, int id)[] MENU_SORT = {
@@ -362,10 +371,24 @@ namespace form
 				DrawItemSelect(g);
 			}else if(type_ == TYPE_BUILD_LIST) {
 				DrawBuildList(g);
+			}else if(type_ == TYPE_CRUISE_PLAN || type_ == TYPE_CRUISE_PLAN_CHANGE) {
+				DrawCruisePlan(g);
+			}else if(IsCountryList()) {
+				DrawCountryList(g);
+			}else if(IsCountryPage()) {
+				DrawCountryPage(g);
+			}else if(type_ == TYPE_PEOPLE) {
+				DrawPeople(g);
 			}else if(IsShop()) {
 				DrawShop(g);
 			}else if(type_ == 8) {
 				DrawSave(g);
+			}else if(type_ == TYPE_EXCURSION_RESULT) {
+				DrawExcursionResult(g);
+			}else if(type_ == 18 || type_ == 20 || type_ == 28 || type_ == 30 || type_ == 31 || type_ == TYPE_MOOD_TOP10 || type_ == TYPE_LODGING_GROUP_LIST || type_ == TYPE_LODGING_LIST) {
+				DrawList(g);
+			}else if(type_ == TYPE_DICTIONARY) {
+				DrawDictionary(g);
 			}
 		}
 

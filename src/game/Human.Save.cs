@@ -11,14 +11,15 @@ namespace game
 	{
 		/// <summary>
 		/// The human's fields; the buildings it uses as {map, index in the map's buildings}, the
-		/// humans it goes with by id. The drawn position is worked out again from x_, y_.
+		/// excursion's tour desk by its index on the ship, the humans it goes with by id. The
+		/// drawn position is worked out again from x_, y_.
 		/// </summary>
 		public void Serialize(java.io.OutputStream os)
 		{
 			int[] refs = new int[]{
 				GetBuildingMap(home_), GetBuildingIndex(home_), GetBuildingMap(workshop_), GetBuildingIndex(workshop_),
 				GetBuildingMap(visit_), GetBuildingIndex(visit_), GetBuildingMap(reserve_), GetBuildingIndex(reserve_),
-				(excursion_ == null) ? -1 : map_.buildings_.IndexOf(excursion_), (vehicle_ == null) ? -1 : vehicle_.id_, (follow_ == null) ? -1 : follow_.id_,
+				GetBuildingIndex(excursion_), (vehicle_ == null) ? -1 : vehicle_.id_, (follow_ == null) ? -1 : follow_.id_,
 			};
 			StreamUtil.WriteInts(os, new int[]{
 				id_, characterIndex_, type_, BitConverter.SingleToInt32Bits(x_), BitConverter.SingleToInt32Bits(y_), h_, deck_, dir_,
@@ -111,7 +112,7 @@ namespace game
 			workshop_ = GetBuilding(deserializeWorkshopMap_, deserializeWorkshop_);
 			visit_ = GetBuilding(deserializeVisitMap_, deserializeVisit_);
 			reserve_ = GetBuilding(deserializeReserveMap_, deserializeReserve_);
-			excursion_ = GetBuilding(map_.type_, deserializeExcursion_);
+			excursion_ = GetBuilding(0, deserializeExcursion_);
 			vehicle_ = SearchHuman(deserializeVehicle_);
 			follow_ = SearchHuman(deserializeFollow_);
 			if(deserializeFollowers_ != null) {

@@ -41,8 +41,8 @@ namespace main
 		}
 
 		/// <summary>
-		/// The save records, the tables' states, the plan, the report, the delayed events and
-		/// the held popups, then the maps with their buildings and humans.
+		/// The save records, the tables' states, the plan, the report, the exam, the delayed events
+		/// and the held popups, then the maps with their buildings and humans.
 		/// </summary>
 		public void Serialize(OutputStream os)
 		{
@@ -61,6 +61,16 @@ namespace main
 				for(int n = 0; n < report_[i].Length; ++n) { StreamUtil.WriteLong(os, report_[i][n]); }
 			}
 			StreamUtil.WriteInt(os, eventDay_);
+			// The exam: the judge sent and its scores, the sections' best and latest, the log.
+			StreamUtil.WriteInts(os, new int[]{ examSection_, examChara_ });
+			StreamUtil.WriteInts2(os, new int[][]{ examScore_, examMaxScore_, greatestExamRank_, greatestExamScore_, sectionCount_ });
+			StreamUtil.WriteInts2(os, sectionLatestExam_);
+			StreamUtil.WriteInt(os, (examLog_ == null) ? -1 : examLog_.Length);
+			for(int i = 0; examLog_ != null && i < examLog_.Length; ++i) {
+				ExamLog log = examLog_[i];
+				StreamUtil.WriteInts(os, new int[]{ (log.model_ == null) ? -1 : log.model_.id_, log.quality_, log.charge_, log.partner_ });
+				StreamUtil.WriteInts(os, log.item_);
+			}
 			StreamUtil.WriteInt(os, delayEvents_.Size());
 			for(int i = 0; i < delayEvents_.Size(); ++i) {
 				DelayEvent delay = (DelayEvent)delayEvents_.ElementAt(i);
@@ -115,6 +125,27 @@ namespace main
 				for(int n = 0; n < report_[i].Length; ++n) { report_[i][n] = StreamUtil.ReadLong(stream); }
 			}
 			eventDay_ = StreamUtil.ReadInt(stream);
+			int[] exam = StreamUtil.ReadInts(stream);
+			examSection_ = exam[0];
+			examChara_ = exam[1];
+			int[][] scores = StreamUtil.ReadInts2(stream);
+			examScore_ = scores[0];
+			examMaxScore_ = scores[1];
+			greatestExamRank_ = scores[2];
+			greatestExamScore_ = scores[3];
+			sectionCount_ = scores[4];
+			sectionLatestExam_ = StreamUtil.ReadInts2(stream);
+			int logs = StreamUtil.ReadInt(stream);
+			examLog_ = (logs == -1) ? null : new ExamLog[logs];
+			for(int i = 0; i < logs; ++i) {
+				int[] v = StreamUtil.ReadInts(stream);
+				examLog_[i] = new ExamLog();
+				examLog_[i].model_ = (v[0] == -1) ? null : chipModels_[v[0]];
+				examLog_[i].quality_ = v[1];
+				examLog_[i].charge_ = v[2];
+				examLog_[i].partner_ = v[3];
+				examLog_[i].item_ = StreamUtil.ReadInts(stream);
+			}
 			delayEvents_.RemoveAllElements();
 			for(int i = StreamUtil.ReadInt(stream); i > 0; --i) {
 				DelayEvent delay = new DelayEvent();

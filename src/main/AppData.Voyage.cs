@@ -51,8 +51,13 @@ namespace main
 				Vector guests = maps_[0].humans_[Human.TYPE_CUSTOMER];
 				for(int i = 0; i < guests.Size(); ++i) {
 					Human guest = (Human)guests.ElementAt(i);
-					if(guest.home_ != null && guest.lodgingDays_ >= guest.lodgingDaysMax_) { guest.ReturnExit(); }
+					if(guest.home_ != null && guest.lodgingDays_ >= guest.lodgingDaysMax_) {
+						// The judge sent leaving ends the exam (save_.ints[72], the month).
+						if(guest.characterIndex_ == examChara_) { ints[72] = ints[1] + 1; }
+						guest.ReturnExit();
+					}
 				}
+				StartExcursion();
 				break;
 			case 2:
 				// Boarding opens once those leaving have gone ashore.
@@ -72,7 +77,7 @@ namespace main
 				SetPortState(4);
 				break;
 			case 4:
-				if(ints[43] < DOCK_FRAME) { return; }
+				if(ints[43] < DOCK_FRAME || CheckExcursion()) { return; }
 				SetPortState(5);
 				break;
 			case 5:
@@ -110,8 +115,8 @@ namespace main
 		}
 
 		/// <summary>
-		/// When come is set, a found customer appears at the end of the quay with the cabin booked
-		/// and makes for the gangway. False when there is no customer to come.
+		/// When come is set, the judge sent or else a found customer appears at the end of the quay
+		/// with the cabin booked and makes for the gangway. False when there is no customer to come.
 		/// </summary>
 		private bool AddGuest(Building cabin, bool come)
 		{
@@ -119,9 +124,10 @@ namespace main
 			for(int i = 0; i < characters_.Length; ++i) {
 				if(characters_[i].CheckNormalCustomer() && characters_[i].state_ == Character.STATE_FINDED) { found.AddElement(characters_[i]); }
 			}
-			if(found.Size() == 0) { return false; }
+			Character judge = GetWaitingJudge();
+			if(found.Size() == 0 && judge == null) { return false; }
 			if(!come) { return true; }
-			Board(cabin, (Character)found.ElementAt(Random(found.Size())));
+			Board(cabin, judge ?? (Character)found.ElementAt(Random(found.Size())));
 			return true;
 		}
 

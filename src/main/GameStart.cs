@@ -11,6 +11,8 @@ namespace main
 	public class GameStart
 	{
 		private FormManager formMan_;
+		// The start country choice of the new game, until it has a result.
+		private SubForm countrySelect_;
 
 		public GameStart(int width, int height)
 		{
@@ -18,13 +20,19 @@ namespace main
 			AppData apdat = AppData.GetInstance();
 			apdat.LoadResources();
 			apdat.LoadTables(System.IO.Path.Combine(System.AppContext.BaseDirectory, "res"));
-			// A save in the program's folder is continued.
-			if(!apdat.LoadGame()) {
+			// A save in the program's folder is continued; a new game begins with the choice of its
+			// home country.
+			bool continued = apdat.LoadGame();
+			if(!continued) {
 				apdat.NewGame();
 			}
 			apdat.frmGame_ = new GameForm();
 			formMan_ = FormManager.GetInstance();
 			formMan_.Push(null, apdat.frmGame_);
+			if(!continued) {
+				countrySelect_ = new SubForm(SubForm.TYPE_START_COUNTRY_SELECT);
+				formMan_.Push(apdat.frmGame_, countrySelect_);
+			}
 		}
 
 		/// <summary>
@@ -33,6 +41,12 @@ namespace main
 		public void Frame(Graphics g)
 		{
 			formMan_.UpdateTopForm();
+			// The chosen country is the home port, the start of the cruise plan.
+			if(countrySelect_ != null && countrySelect_.result_ != -1) {
+				AppData apdat = AppData.GetInstance();
+				apdat.cruisePlan_[0] = apdat.save_.ints[42] = countrySelect_.result_;
+				countrySelect_ = null;
+			}
 			// The forms register their touch areas again as they draw.
 			surface.GameView.GetInstance().ClearTouchComponent();
 			formMan_.DrawAll(g);

@@ -48,22 +48,22 @@ namespace form
 		private void DrawShop(Graphics g)
 		{
 			if(type_ == 21) {
-				int[] box = DrawRows(g, LT("ショップ"), ary1_.Size(), 5, 0);
-				for(int i = scrollValue_; i < Math.Min(ary1_.Size(), scrollValue_ +5); i++) {
+				int[] box = DrawShopWindow(g, LT("ショップ"), 5, 0);
+				DrawRows(g, box, null, scrollValue_, ary1_.Size(), 5, true, i => {
 					ItemData item = apdat_.itemData_[((JInteger)ary1_.ElementAt(i)).IntValue()];
-					DrawRow(g, box, i, item.name_, YEN(item.GetPurchaseCost()), list2_[item.id_] > 0);
-				}
+					return new string[]{ NewMark(list2_[item.id_]) + item.name_, YEN(item.GetPurchaseCost()) };
+				});
 				if(ary1_.Size() > 0) {
 					ItemData item = apdat_.itemData_[((JInteger)ary1_.ElementAt(select_)).IntValue()];
 					g.DrawString(item.explain_, box[WNDRET_BOX_LEFT], GetBoxFooterY(box[WNDRET_BOX_BOTTOM]));
 					g.DrawString(LT("在庫<0>", (long)item.stock_), box[WNDRET_BOX_RIGHT], GetBoxFooterY(box[WNDRET_BOX_BOTTOM]) +16, 4);
 				}
 			}else if(type_ == 26) {
-				int[] box = DrawRows(g, LT("投資"), list1_.Length, 6, 0);
-				for(int i = scrollValue_; i < Math.Min(list1_.Length, scrollValue_ +6); i++) {
+				int[] box = DrawShopWindow(g, LT("投資"), 6, 0);
+				DrawRows(g, box, null, scrollValue_, list1_.Length, 6, true, i => {
 					InvestData invest = apdat_.investData_[list1_[i]];
-					DrawRow(g, box, i, invest.name_, InvestState(invest), list2_[invest.id_] > 0);
-				}
+					return new string[]{ NewMark(list2_[invest.id_]) + invest.name_, InvestState(invest) };
+				});
 			}else if(type_ == 27) {
 				InvestData invest = apdat_.investData_[list1_[page_]];
 				int[] box = DrawWindow(g, 220, 150, invest.name_, 8, 8, 30, 80, WNDFLAG_BOX | WNDFLAG_LEFT_ARW | WNDFLAG_RIGHT_ARW, page_, list1_.Length);
@@ -79,14 +79,14 @@ namespace form
 				DrawCommand(g, LT("投資する"), 120, GetBoxFooterY(box[WNDRET_BOX_BOTTOM]), 2, true, 0, true);
 			}else if(type_ == TYPE_INDUSTRY_SELECT) {
 				string[] heads = { LT("費用"), LT("景気"), LT("観光") };
-				int[] box = DrawRows(g, LT("投資先の国"), list1_.Length, 6, 3);
+				int[] box = DrawShopWindow(g, LT("投資先の国"), 6, 3);
 				g.DrawString(heads[page_], box[WNDRET_BOX_RIGHT] -8, GetBoxHeaderY(box[WNDRET_BOX_TOP]), 4);
-				for(int i = scrollValue_; i < Math.Min(list1_.Length, scrollValue_ +6); i++) {
+				DrawRows(g, box, null, scrollValue_, list1_.Length, 6, true, i => {
 					CountryData c = apdat_.countryData_[list1_[i]];
 					int cost = (invest_.id_ == 0) ? c.GetFinanceIndustryCost() : c.GetResortIndustryCost();
 					string[] values = { YEN(cost), apdat_.CommaSeparate(c.finance_), apdat_.CommaSeparate(c.resort_) };
-					DrawRow(g, box, i, c.name_, values[page_], false);
-				}
+					return new string[]{ c.name_, values[page_] };
+				});
 			}else {
 				CountryData c = apdat_.GetIndustryCountry(invest_);
 				int before = (invest_.id_ == 0) ? c.finance_ : c.resort_;
@@ -105,25 +105,15 @@ namespace form
 		}
 
 		// The window of a list with `visible` rows and, with pages, their count beside the title.
-		private int[] DrawRows(Graphics g, string title, int count, int visible, int pageNum)
+		private int[] DrawShopWindow(Graphics g, string title, int visible, int pageNum)
 		{
-			int[] box = DrawWindow(g, 220, visible*18 +56, title, 8, 20, 36, 80, WNDFLAG_BOX | ((pageNum > 0) ? WNDFLAG_LEFT_ARW | WNDFLAG_RIGHT_ARW : 0), page_, pageNum);
-			DrawScroll(g, box, count, visible, 0, -1);
-			return box;
+			return DrawWindow(g, 220, visible*18 +56, title, 8, 20, 36, 80, WNDFLAG_BOX | ((pageNum > 0) ? WNDFLAG_LEFT_ARW | WNDFLAG_RIGHT_ARW : 0), page_, pageNum);
 		}
 
-		// Row i of a list: the cursor, a NEW mark, the name and its value at the right.
-		private void DrawRow(Graphics g, int[] box, int i, string name, string value, bool isNew)
+		// A row's NEW mark.
+		private static string NewMark(int flag)
 		{
-			int y = box[WNDRET_BOX_TOP] +4 +(i -scrollValue_)*18;
-			if(i == select_) {
-				g.DrawString("▶", box[WNDRET_BOX_LEFT] +2, y);
-			}
-			if(isNew) {
-				g.DrawString("NEW", box[WNDRET_BOX_LEFT] +14, y);
-			}
-			g.DrawString(name, box[WNDRET_BOX_LEFT] +40, y);
-			g.DrawString(value, box[WNDRET_BOX_RIGHT] -10, y, 4);
+			return (flag > 0) ? "NEW " : string.Empty;
 		}
 
 		private string InvestState(InvestData invest)

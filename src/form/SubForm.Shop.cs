@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 
 using data;
@@ -31,7 +30,7 @@ namespace form
 				if(type_ == 26) {
 					list2_ = apdat_.investData_.Select(invest => invest.new_ ? 1 : 0).ToArray();
 				}else {
-					page_ = Array.IndexOf(list1_, invest_.id_);
+					page_ = main.AppData.SearchInteger(list1_, invest_.id_);
 				}
 			}else if(type_ == TYPE_INDUSTRY_SELECT) {
 				list1_ = Enumerable.Range(0, apdat_.countryData_.Length).Where(i => apdat_.countryData_[i].state_ == CountryData.STATE_OPEN).ToArray();

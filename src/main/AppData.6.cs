@@ -37,11 +37,11 @@ namespace main
 		{
 			bool newDay = (eventDay_ != save_.ints[2]);
 			eventDay_ = save_.ints[2];
-			for(int i = 0; i < delayEvents_.Size(); ++i) {
-				DelayEvent delay = (DelayEvent)delayEvents_.ElementAt(i);
-				if(newDay && delay.wait_ > 0) { delay.wait_--; }
-			}
 			if(newDay) {
+				for(int i = 0; i < delayEvents_.Size(); ++i) {
+					DelayEvent delay = (DelayEvent)delayEvents_.ElementAt(i);
+					if(delay.wait_ > 0) { delay.wait_--; }
+				}
 				UpdateInvest();
 			}
 			if(popupMessages_.Size() > 0) {

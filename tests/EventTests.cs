@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using form;
 using kairo.unity;
 using kairo.unity.ui;
@@ -49,6 +50,11 @@ namespace tests
 			AppData apdat = AppData.GetInstance();
 			apdat.LoadTables(Path.Combine(System.AppContext.BaseDirectory, "res"));
 			apdat.NewGame();
+			// The main menu keeps its cursor; it goes back to the top entry (a host not yet made
+			// has none).
+			if(apdat.frmGame_ != null) {
+				((SubForm)typeof(GameForm).GetField("menu_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(apdat.frmGame_)).select_ = 0;
+			}
 			return apdat;
 		}
 

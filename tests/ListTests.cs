@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using form;
 using game;
 using kairo.unity.ui;
@@ -23,8 +22,6 @@ namespace tests
 			Run("wait 1");
 			AppData apdat = EventTests.QuietNewGame();
 			apdat.frmGame_.ChangeState(GameForm.STATE_MAIN);
-			// The main menu keeps its cursor; it goes back to the top entry.
-			((SubForm)typeof(GameForm).GetField("menu_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(apdat.frmGame_)).select_ = 0;
 			Run("wait 1");
 			return apdat;
 		}

@@ -47,8 +47,10 @@ namespace tests
 			Assert.Same(apdat.maps_[1], guest.map_);
 			Assert.False(guest.Visible());
 
+			// Back aboard, the gauge's rise shows at the bottom right.
+			RunUntil(() => guest.excursion_ == null, 1000);
+			Assert.Matches(@"\n234 3\d\d \d+\r?\n", Run("screen"));
 			RunUntil(() => Top() != null, 1000);
-			Assert.Null(guest.excursion_);
 			Assert.Same(apdat.maps_[0], guest.map_);
 			Assert.True(apdat.countryData_[1].excursionGauge_ > 0);
 			SubForm result = Top();

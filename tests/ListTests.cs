@@ -73,7 +73,13 @@ namespace tests
 			}
 			ints[2] = 29;
 			ints[3] = 24 * 3600 - 60;
+			long money = apdat.save_.lngs[0];
 			Run("wait 1");
+			// The upkeep is paid and reported as a facility expense.
+			int upkeep = Enumerable.Range(0, ship.buildings_.Size()).Sum(i => ((Building)ship.buildings_.ElementAt(i)).model_.upkeep_);
+			Assert.True(upkeep > 0);
+			Assert.Equal(money - upkeep, apdat.save_.lngs[0]);
+			Assert.Equal(upkeep, apdat.report_[1][1]);
 			for(int i = 0; i < ship.buildings_.Size(); i++) {
 				Building b = (Building)ship.buildings_.ElementAt(i);
 				Assert.Equal(i % 4 * (i % 3 + 1) * 1000 - b.model_.upkeep_, b.lastMonthProfit_);
@@ -93,7 +99,20 @@ namespace tests
 			Assert.Equal(profits.OrderByDescending(p => p), profits);
 			Assert.True(facilities.All(i => top.list1_.Contains(i) || ((Building)ship.buildings_.ElementAt(i)).lastMonthProfit_ <= profits.Last()));
 
-			MapChip chip = ((Building)ship.buildings_.ElementAt(top.list1_[1])).mapchip_;
+			// A facility on the lowest deck, with the top deck shown: the jump opens its deck, and
+			// FIRE there opens its information.
+			int row = Array.FindIndex(top.list1_, i => ((Building)ship.buildings_.ElementAt(i)).mapchip_.deck_ == 0);
+			MapChip chip = ((Building)ship.buildings_.ElementAt(top.list1_[row])).mapchip_;
+			Assert.True(row >= 0 && ship.GetOpenDeck() > 0);
+			Choose(row);
+			Run("wait 8", "key FIRE");
+			Assert.Equal(0, ship.GetOpenDeck());
+			Assert.Same(chip, Top().mapchip_);
+			Run("soft 3");
+
+			OpenFromMenu("リスト");
+			Run("key FIRE");
+			chip = ((Building)ship.buildings_.ElementAt(Top().list1_[1])).mapchip_;
 			Run("key DOWN", "key FIRE");
 			Assert.Same(apdat.frmGame_, FormManager.GetInstance().GetTopForm());
 			Assert.Equal(GameForm.STATE_CATCH, apdat.frmGame_.state_);

@@ -37,14 +37,18 @@ namespace tests
 			Assert.Equal(1, apdat.GetNextPort());
 			Vector guests = ship.humans_[Human.TYPE_CUSTOMER];
 			Assert.Equal(rooms.Size(), guests.Size());
+			int[] stays = new int[apdat.characters_.Length];
 			for(int i = 0; i < guests.Size(); i++) {
 				Human guest = (Human)guests.ElementAt(i);
+				stays[guest.characterIndex_]++;
 				Assert.Equal(ChipModel.TYPE_ROOM, guest.home_.model_.type_);
 				Assert.Same(guest, guest.home_.humans_.ElementAt(0));
 				guest.lodgingDaysMax_ = 99;
 				// Without the fare nobody goes on the port's excursion.
 				guest.money_ = 0;
 			}
+			// Each guest who came aboard is a stay of its character.
+			Assert.Equal(stays, Array.ConvertAll(apdat.characters_, c => c.lodgingCount_));
 			Human leaving = (Human)guests.ElementAt(0);
 			leaving.lodgingDaysMax_ = 0;
 

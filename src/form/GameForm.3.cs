@@ -195,12 +195,14 @@ namespace form
 		}
 
 		/// <summary>
-		/// The cursor goes to the facility and the camera glides there over CATCH_FRAMES frames.
+		/// The cursor goes to the facility, its deck opens, and the camera glides there over
+		/// CATCH_FRAMES frames.
 		/// </summary>
 		public void StartCatch(game.MapChip mapChip)
 		{
 			this.catchMapChip_ = mapChip;
 			this.catchHuman_ = null;
+			this.apdat_.maps_[0].openDeck_ = mapChip.deck_;
 			this.catchFrame_ = 0;
 			this.ChangeState(STATE_CATCH);
 			this.FollowCatch();
@@ -333,10 +335,12 @@ namespace form
 
 		/// <summary>
 		/// At the month's end each facility's takings recorded in the month, less its upkeep,
-		/// become its last month's profit, and what each character's guests paid its own.
+		/// become its last month's profit, and what each character's guests paid its own; the
+		/// upkeep is paid, a facility expense of the money report.
 		/// </summary>
 		private void CloseMonthProfits(int month)
 		{
+			int upkeep = 0;
 			foreach (data.Character c in this.apdat_.characters_)
 			{
 				c.lastMonthProfit_ = 0;
@@ -346,6 +350,7 @@ namespace form
 			{
 				game.Building b = (game.Building)buildings.ElementAt(i);
 				int profit = -b.model_.upkeep_;
+				upkeep += b.model_.upkeep_;
 				bool inMonth = false;
 				for (int r = 0; r < b.visitorRecords_.Size(); r++)
 				{
@@ -362,6 +367,8 @@ namespace form
 				}
 				b.lastMonthProfit_ = profit;
 			}
+			this.apdat_.SubMoney(upkeep);
+			this.apdat_.AddReport(1, 1, upkeep);
 		}
 
 		/// <summary>
@@ -446,6 +453,7 @@ namespace form
 			this.offGameScreen_.Draw(g, 0f, 0f);
 			this.UpdateOffscreenTopBar(g);
 			this.UpdateOffscreenBottomBar(g);
+			this.apdat_.DrawEffect2(g);
 			if (this.state_ == STATE_MAP)
 			{
 				this.DrawMapMode(g);

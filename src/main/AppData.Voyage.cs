@@ -145,6 +145,7 @@ namespace main
 			guest.home_ = cabin;
 			cabin.humans_.AddElement(guest);
 			guest.lodgingDaysMax_ = 1 + Random(2);
+			chara.lodgingCount_++;
 			guest.estimationMax_ = chara.GetEstimationMax();
 			port.allHumans_.AddElement(guest);
 			port.humans_[Human.TYPE_CUSTOMER].AddElement(guest);

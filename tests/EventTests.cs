@@ -1,4 +1,5 @@
 using System.IO;
+using data;
 using System.Reflection;
 using form;
 using kairo.unity;
@@ -108,6 +109,9 @@ namespace tests
 			Run("key FIRE");
 			Assert.Equal(1, apdat.chipModels_[3].state_);
 			Assert.Equal(1, apdat.delayEvents_.Size());
+			// Summer brings the theatre to the shop and the gangway's busy events (bit 4).
+			Assert.Equal(ItemData.STATE_FINDED, apdat.itemData_[30].state_);
+			Assert.Equal(4, apdat.save_.ints[6] & 4);
 
 			int[] ints = apdat.save_.ints;
 			ints[3] = 18 * 3600 - 120;

@@ -66,6 +66,48 @@ namespace tests
 			Assert.Equal(apdat.GetStartPort(), apdat.GetNextPort());
 		}
 
+		[Fact]
+		public void EightQueuedAtTheGangwayFindTheBoardingPlanWhoseSuccessSpeedsBoardingThenSixteenTalk()
+		{
+			host_.Command("wait 1");
+			AppData apdat = EventTests.QuietNewGame();
+			Map ship = apdat.maps_[0];
+			// Cabins on every free 2x2 place of the ship.
+			for(int d = 0; d < ship.deck_.Length; d++) {
+				MapChip[][] chips = ship.deck_[d].mapchips_;
+				for(int yi = 1; yi < chips.Length; yi++) {
+					for(int xi = 1; xi < chips[yi].Length; xi++) {
+						MapChip[] cells = { chips[yi][xi], chips[yi - 1][xi], chips[yi][xi - 1], chips[yi - 1][xi - 1] };
+						if(Array.TrueForAll(cells, c => c != null && !c.IsEmptyChip() && c.GetBuilding() == null)) { ship.Build(apdat.chipModels_[2], d, xi, yi); }
+					}
+				}
+			}
+			apdat.save_.ints[6] |= 4;
+			for(int i = 0; i < 3000 && !apdat.CheckAlreadyEvent(236); i++) { host_.Command("wait 1"); }
+			// The talk pushed while the bottom bar draws shows from the next frame.
+			string shown = ShipScreenTests.Run("screen", "wait 1", "screen");
+			Assert.Contains("乗船  8人待ち", shown);
+			Assert.Contains(" 乗船を待つお客さまが増えてき", shown);
+			host_.Command("key FIRE");
+			InvestData plan = apdat.investData_[4];
+			Assert.Equal(InvestData.STATE_FINDED, plan.state_);
+
+			// A failure finds it again; success raises the boarding speed.
+			plan.state_ = InvestData.STATE_DONE;
+			apdat.ExecuteScript(plan.failureScript_);
+			// Its find waits behind the popups.
+			host_.Command("key FIRE");
+			host_.Command("wait 200");
+			Assert.Equal(InvestData.STATE_FINDED, plan.state_);
+			apdat.ExecuteScript(plan.successScript_);
+			host_.Command("key FIRE");
+			Assert.Equal(1, apdat.save_.ints[80]);
+			for(int i = 0; i < 3000 && !apdat.CheckAlreadyEvent(239); i++) { host_.Command("wait 1"); }
+			Assert.Contains(" 乗船口を広げても", ShipScreenTests.Run("wait 1", "screen"));
+			EventTests.CloseForms();
+			EventTests.QuietNewGame();
+		}
+
 		// A found customer staying in the first cabin of a new game's ship, set on visiting the
 		// model (its wait score far ahead).
 		private static Human NewGuest(int model)

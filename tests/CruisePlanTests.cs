@@ -96,6 +96,13 @@ namespace tests
 			Assert.Equal(0, apdat.save_.ints[45]);
 			Assert.Contains(" サクラ国", sailing);
 			Assert.DoesNotContain(" ヒノモト島", sailing);
+
+			// From a country no missing character comes from, the ride character stays.
+			apdat = EventTests.QuietNewGame();
+			apdat.characters_[3].hometown_ = 0;
+			FormManager.GetInstance().Push(apdat.frmGame_, new SubForm(SubForm.TYPE_START_COUNTRY_SELECT));
+			Assert.Contains(" ヒノモト島からサクラ国王さ", Run("wait 1", "key RIGHT", "key FIRE", "screen"));
+			Assert.Equal(0, apdat.save_.ints[8]);
 			EventTests.QuietNewGame();
 			Menu("建設");
 			Run("soft 3");

@@ -52,6 +52,14 @@ namespace tests
 			Assert.True(c.new_);
 			Assert.False(c.specialEventEnable_);
 			Assert.Equal(1, apdat.sysSave_.bins[0][0]);
+
+			// A found king with auto hope adds 5 to its first maximum for each found king, once.
+			Character king = new Character(1, GUEST.Substring(0, GUEST.Length - 1) + "519");
+			NewApp(c, king);
+			king.NewGame();
+			king.ChangeState(Character.STATE_FINDED);
+			king.ChangeState(Character.STATE_FINDED);
+			Assert.Equal(105, king.GetSatisfactionMax());
 		}
 
 		[Fact]

@@ -174,6 +174,9 @@ namespace tests
 			Assert.True(apdat.CheckTermScript(new int[]{ 1, 0 }));
 			Assert.False(apdat.CheckTermScript(new int[][]{ new int[]{ 0, 0 }, new int[]{ 1, 0 } }));
 			Assert.True(apdat.CheckTermScript(new int[0][]));
+			// A chance term passes at 100 percent and never at 0.
+			Assert.True(apdat.CheckTermScript(new int[]{ 0, 35, 100 }));
+			Assert.False(apdat.CheckTermScript(new int[]{ 0, 35, 0 }));
 			// No visit in context fails even when negated.
 			apdat.scriptArgVisitMoney_ = -1;
 			Assert.False(apdat.CheckTermScript(new int[]{ 1, 32 }));

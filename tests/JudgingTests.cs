@@ -144,6 +144,24 @@ namespace tests
 			Assert.Contains(" 副賞『客室』1個獲得", Run("key FIRE", "key FIRE", "key FIRE", "wait 1", "screen"));
 			Assert.Equal(5, apdat.greatestExamRank_[0]);
 			Assert.Equal(2, apdat.GetTotalStar());
+
+			// Over an old best of rank 4, whose side prize came with it, rank 5 gives none.
+			EventTests.CloseForms();
+			Run("wait 400");
+			int rooms = apdat.haveChipModels_[2];
+			apdat.greatestExamRank_[0] = 4;
+			apdat.DispatchJudgement(apdat.characters_[10]);
+			for(int i = 0; i < 5; i++) {
+				apdat.examLog_[0].Init(restaurant, null, 0, null, 3, true);
+			}
+			apdat.save_.ints[72] = 4;
+			Run("wait 1", "key FIRE", "key FIRE", "key FIRE", "key FIRE", "key FIRE");
+			shown = Run("key FIRE", "wait 1", "screen");
+			Assert.Contains(" 賞金\\77,000を獲得しました！", shown);
+			Assert.DoesNotContain("副賞", shown);
+			EventTests.CloseForms();
+			Run("wait 400");
+			Assert.Equal(rooms, apdat.haveChipModels_[2]);
 			EventTests.QuietNewGame();
 		}
 	}

@@ -221,9 +221,8 @@ namespace data
 						if(!chara.Check(FLAG_KING)) { continue; }
 						++cnt;
 					}
-					// Each found king adds 5 to the maximum, and the increase builds up on every
-					// state change rather than being reset here.
-					satisfactionMax_ += cnt * 5;
+					// Each found king adds 5 to the first maximum.
+					satisfactionMax_ = firstSatisfactionMax_ + cnt * 5;
 					hope_ += count / 7;
 				}
 				else {

@@ -534,9 +534,8 @@ namespace form
 						}
 					}
 				} 
-				else
+				else if (countryId != -1)
 				{
-					// countryId is used as an index here without the -1 check used above.
 					data.CountryData cnd = this.apdat_.countryData_[countryId];
 					float wkPlusX3 = sideBackWidth + 170f * wkPlus;
 					float wkPlusY2 = wkPlusY + 15f;

@@ -863,9 +863,8 @@ namespace form {
 							apdat_.save_ = new Property(AppData.defSaveP_, AppData.defSaveI_, AppData.defSaveL_, AppData.defSaveS_, AppData.defSaveB_);
 						}
 						
-						// ci stays -1 if no missing character comes from the chosen country, and
-						// the event text then indexes characters_ with it.
-						int ci = -1;
+						// The ride character stays as it is if no missing character comes from the chosen country.
+						int ci = apdat_.save_.ints[8];
 						for(int n=0; n < apdat_.characters_.Length; n++) {
 							// 行方不明者に出身地を持ってきておく
 							if(apdat_.characters_[n].Check(512) && apdat_.characters_[n].hometown_ == d.id_) {
@@ -1481,9 +1480,9 @@ namespace form {
 							int n2 = AppData.EXAM_RANK_PARAM[k][0];
 							
 							bool b2 = false;
-							// Bonuses are granted for every rank from the old best to the new one,
-							// both ends included.
-							for(int m=j; m <= k; m++) {
+							// Bonuses are granted for every rank above the old best up to the new one,
+							// the old best's having come with it.
+							for(int m=j+1; m <= k; m++) {
 								if(0 < apdat_.rankData_[apdat_.examSection_].bonus_[m].Length) {
 									b2 = true;
 									break;
@@ -1521,7 +1520,7 @@ namespace form {
 							
 							apdat_.save_.ints[72] = -1;
 							
-							for(int m=j; m <= k; m++) {
+							for(int m=j+1; m <= k; m++) {
 								for(int n_=0; n_ < apdat_.rankData_[apdat_.examSection_].bonus_[m].Length; n_++) {
 									int[] i2 = apdat_.rankData_[apdat_.examSection_].bonus_[m][n_];
 									apdat_.AddPopupScriptBuffer(new int[]{6, i2[0], i2[1]}, 0, LT("副賞『<co=000080><0></co>』<1>個獲得", apdat_.itemData_[i2[0]].name_+"\t"+i2[1]));

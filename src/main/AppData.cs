@@ -43,7 +43,7 @@ namespace main
 					// behind the popups already shown.
 					if (this.popupMessages_.Size() > 0)
 					{
-						if (command == 15 || (command == 6 && this.itemData_[scr[1]].category_ != 8 && (scr.Length <= 3 || scr[3] == 0)) || (command == 18 && (scr.Length <= 2 || scr[2] == 1)) || command == 13)
+						if (command == 15 || (command == 6 && this.itemData_[scr[1]].category_ != 8 && (scr.Length <= 3 || scr[3] == 0)) || (command == 18 && (scr.Length <= 2 || scr[2] != 1)) || command == 13)
 						{
 							AddPopupScriptBuffer(scr, -1, null);
 							continue;
@@ -313,7 +313,7 @@ namespace main
 					subForm = new SubForm(17);
 					subForm.chipModel_ = chipModel;
 					subForm.arg1_ = 1;
-					subForm.arg2_ = scr[3];
+					subForm.arg2_ = (3 < scr.Length) ? scr[3] : 1;
 					Push(subForm);
 				}
 				else if (scr.Length <= 2 || scr[2] == 1)
@@ -805,7 +805,7 @@ namespace main
 				value = (long)this.maps_[0].modelTable_[terms[index++]].Size();
 				break;
 			case 35:
-				result = (Random(100) < value);
+				result = (Random(100) < terms[index++]);
 				break;
 			case 36:
 				value = (long)this.scriptArgEstimation_;

@@ -1,4 +1,3 @@
-using kairo.unity.component;
 using kairo.unity.form;
 using kairo.unity.surface;
 using kairo.unity.ui;

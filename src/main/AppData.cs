@@ -1,6 +1,5 @@
 using kairo.common.cfg;
 using kairo.unity.graph;
-using kairo.unity.io;
 using kairo.unity.ui;
 using kairo.unity.util;
 using data;

@@ -5,7 +5,7 @@ namespace kairo.unity.ui
 {
 	public static class KAIROKeyPad
 	{
-		// LEFT/UP/RIGHT/DOWN follow the raw codes in GameForm.2.cs:44-47; FIRE is the next bit.
+		// FIRE is the bit after DOWN.
 		public const int KEY_LEFT	= 65536;
 		public const int KEY_UP		= 131072;
 		public const int KEY_RIGHT	= 262144;

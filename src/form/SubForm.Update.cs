@@ -14,7 +14,7 @@ namespace form {
 
 	public partial class SubForm : MyFormBase {
 
-		private bool Update2() {
+		private bool UpdateOtherWindows() {
 			if(type_ == 18) {
 				
 				if(dialog_ != null) {

@@ -18,7 +18,7 @@ namespace form
 
 public partial class SubForm : MyFormBase {
 
-	private void _draw3_2(Graphics g) {
+	private void DrawSaveJudgingTheater(Graphics g) {
 		if(type_ == TYPE_SAVE_OR_PHOTO) {
 			string s = "決定ｷｰでｹﾞｰﾑを保存します";
 			if(select_ == 1) {
@@ -482,7 +482,7 @@ public partial class SubForm : MyFormBase {
 			}
 			resEvents_ = null;
 		}
-		if(AppData.p904_ && makeChartResource_ && (apdat_.resChart_ != null)) {
+		if(AppData.releaseChartResource_ && makeChartResource_ && (apdat_.resChart_ != null)) {
 			apdat_.resChart_.Dispose();
 			apdat_.resChart_ = null;
 		}

@@ -13,7 +13,7 @@ namespace main
 	{
 		// The four judges are the character rows 10 to 13, one per exam section.
 		public const int CHARA_JUDGEMENTS = 10;
-		public static bool p904_;
+		public static bool releaseChartResource_;
 		// Per exam rank: full stars, a half star (1), the lowest total score of the rank.
 		public static int[][] EXAM_RANK_PARAM = new int[][]{
 			new int[]{ 0, 0, 0 }, new int[]{ 0, 1, 100 }, new int[]{ 1, 0, 200 }, new int[]{ 1, 1, 350 },

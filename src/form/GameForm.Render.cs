@@ -1,7 +1,5 @@
 using java.lang;
 
-using enums;
-using gamesystem;
 using kairo.unity.math;
 
 namespace form
@@ -41,10 +39,10 @@ namespace form
 				hSpeed = 12;
 				vSpeed = 10;
 			}
-			bool isUp = key && this.canvas_.CheckKeyState(131072);
-			bool isDown = key && this.canvas_.CheckKeyState(524288);
-			bool isLeft = key && this.canvas_.CheckKeyState(65536);
-			bool isRight = key && this.canvas_.CheckKeyState(262144);
+			bool isUp = key && this.canvas_.CheckKeyState(kairo.unity.ui.KAIROKeyPad.KEY_UP);
+			bool isDown = key && this.canvas_.CheckKeyState(kairo.unity.ui.KAIROKeyPad.KEY_DOWN);
+			bool isLeft = key && this.canvas_.CheckKeyState(kairo.unity.ui.KAIROKeyPad.KEY_LEFT);
+			bool isRight = key && this.canvas_.CheckKeyState(kairo.unity.ui.KAIROKeyPad.KEY_RIGHT);
 			bool autoScroll = false;
 			// Edge scrolling only runs when no key is held, so a key always wins over a touch near
 			// the screen edge.

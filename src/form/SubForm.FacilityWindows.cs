@@ -10,7 +10,7 @@ namespace form
 {
 	public partial class SubForm : MyFormBase
 	{
-		private void _draw_2(Graphics g)
+		private void DrawFacilityWindows(Graphics g)
 		{
 			if (this.type_ == 16)
 			{
@@ -959,7 +959,7 @@ namespace form
 			}
 			else
 			{
-				this._draw2(g);
+				this.DrawOtherWindows(g);
 			}
 		}
 	}

@@ -94,7 +94,7 @@ namespace form
 		public kairo.unity.ui.ResourceManager[] resEvents_;
 
 		// Menu entries {label, id}: the main menu opens the screen of type id, the sort menu sorts
-		// the list below it by key id (SubForm.4.cs). An entry goes in once its screen works.
+		// the list below it by key id (SubForm.Update.cs).
 		private static readonly (string label, int id)[] MENU_MAIN = {
 			("建設", TYPE_BUILD_LIST),
 			("クルーズプラン", TYPE_CRUISE_PLAN),
@@ -260,7 +260,7 @@ namespace form
 			if(type_ == TYPE_BUILD_LIST) {
 				return UpdateBuildList();
 			}
-			return Update2();
+			return UpdateOtherWindows();
 		}
 
 		private bool UpdateDialog()
@@ -346,14 +346,14 @@ namespace form
 		public void _draw(Graphics g)
 		{
 			if(type_ == TYPE_SAVE_OR_PHOTO || type_ == TYPE_GUIDEBOOK || type_ == TYPE_DISPATCH_SELECT || type_ == TYPE_THEATER_DICTIONARY) {
-				_draw3_2(g);
+				DrawSaveJudgingTheater(g);
 			}else {
-				_draw_2(g);
+				DrawFacilityWindows(g);
 			}
 		}
 
-		// The types _draw_2 leaves: the menus and the dialog.
-		public void _draw2(Graphics g)
+		// The types DrawFacilityWindows leaves: the menus, the dialog, the notices and the lists.
+		public void DrawOtherWindows(Graphics g)
 		{
 			if(IsMenu()) {
 				DrawMenu(g);

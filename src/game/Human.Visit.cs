@@ -24,14 +24,14 @@ public partial class Human {
 			data.ItemData itemData = apdat_.itemData_[itemId];
 			int waitTime = 40;
 			this.AddCommandWait(10);
-			if (itemData.category_ == 4) {
+			if (itemData.category_ == data.CategoryData.ID_FOOD) {
 				this.AddCommandSetVisitNodeArg(this.queueBaseNode_, 1, 0);
 				// Passing script[3] != -1 tells the eat command whether this visit has a charge
 				// step.
 				this.AddCommandEat(itemData.id_, script[3] != -1);
 				waitTime = 10;
 			} else {
-				if (itemData.category_ == 5) {
+				if (itemData.category_ == data.CategoryData.ID_DRINK) {
 					// The item slot is held at -1 while the drink runs. It is then restored to the
 					// same id, and slot 1 is cleared.
 					this.AddCommandSetVisitNodeArg(this.queueBaseNode_, 0, -1);
@@ -39,7 +39,7 @@ public partial class Human {
 					this.AddCommandSetVisitNodeArg(this.queueBaseNode_, 0, itemData.id_);
 					this.AddCommandSetVisitNodeArg(this.queueBaseNode_, 1, 0);
 				} else {
-					if (itemData.category_ == 7) {
+					if (itemData.category_ == data.CategoryData.ID_SMOKE) {
 						if (kairo.unity.util.Language.Japanese())
 						{
 							this.AddCommandSetVisitNodeArg(this.queueBaseNode_, 1, 0);
@@ -73,9 +73,9 @@ public partial class Human {
 					return true;
 				} else {
 					if (chipModel.id_ == 132) {
-						this.AddCommandRotate(0);
+						this.AddCommandRotate(DIR_UP);
 						this.AddCommandMove((int)this.x_ + 40, (int)this.y_ - 20, 0);
-						this.AddCommandRotate(2);
+						this.AddCommandRotate(DIR_DOWN);
 						this.AddCommandPayVisitSatisfaction();
 						this.AddCommandMove((int)this.x_, (int)this.y_, 0);
 						this.AddCommandPayVisitCharge();
@@ -103,7 +103,7 @@ public partial class Human {
 									if (chargeStep != -1 && script[1] == chargeStep) {
 										// This takes 20% of the character's money before ClampMin
 										// with 5000. For example, 30000 * 20 / 100 = 6000.
-										int money = main.AppData.ClampMin(this.GetCharacter().GetMoney() * 20 / 100, 5000);
+										int money = main.AppData.ClampMin(this.GetCharacter().GetMoney() * ATM_RATE / 100, ATM_MIN);
 										this.money_ += money;
 										int effectY = this.headTopY_ - 6;
 										// This lifts the effect 10 pixels higher while a speech
@@ -153,11 +153,11 @@ public partial class Human {
 								this.AddExchangePoint(300);
 							}
 							if (effect == 5) {
-								this.enchant_ = 0;
+								this.enchant_ = ENCHANT_MONEY;
 								this.enchantTime_ = 0;
 							}
 							if (effect == 6) {
-								this.enchant_ = 1;
+								this.enchant_ = ENCHANT_SPEEDUP;
 								this.enchantTime_ = 0;
 								this.auraLevel_ += 5;
 								this.auraTime_ = -1;
@@ -200,7 +200,7 @@ public partial class Human {
 			}
 			Human playTogether = this.VisitTalk();
 			data.Character character = this.GetCharacter();
-			if (character.Check(256)) {
+			if (character.Check(data.Character.FLAG_JUDGE)) {
 				apdat_.examLog_[0].Init(this.visit_, this, 0, null,
 					 (playTogether != null) ? playTogether.characterIndex_ : -1,
 					 playTogether != null);
@@ -228,7 +228,7 @@ public partial class Human {
 					int key = chipModel.registEnableItems_[i];
 					data.ItemData itemData = apdat_.itemData_[key];
 					if (chipModel.itemUseNum_[key] > 0) {
-						if (itemData.category_ == 4) {
+						if (itemData.category_ == data.CategoryData.ID_FOOD) {
 							foods.AddElement(new java.lang.JInteger(key));
 						} else {
 							others.AddElement(new java.lang.JInteger(key));
@@ -245,7 +245,7 @@ public partial class Human {
 					// disabled, so this order neither charges nor adds satisfaction through the
 					// step counter.
 					this.AddCommandVisit(int.MaxValue, int.MaxValue);
-					if (character.Check(256)) {
+					if (character.Check(data.Character.FLAG_JUDGE)) {
 						apdat_.examLog_[0].item_ = new int[]{item};
 					}
 				}
@@ -258,7 +258,7 @@ public partial class Human {
 					this.AddCommandWait(5);
 					this.AddCommandOrder(other);
 					this.AddCommandVisit(int.MaxValue, int.MaxValue);
-					if (character.Check(256)) {
+					if (character.Check(data.Character.FLAG_JUDGE)) {
 						apdat_.examLog_[0].item_ = new int[]{food, other};
 					}
 				}
@@ -277,20 +277,20 @@ public partial class Human {
 				this.AddCommandWait(5);
 				this.AddCommandOrder(item);
 				this.AddCommandVisit(int.MaxValue, int.MaxValue);
-				if (character.Check(256)) {
+				if (character.Check(data.Character.FLAG_JUDGE)) {
 					apdat_.examLog_[0].item_ = new int[]{item};
 				}
 			} else if (chipModel.id_ == 59) {
 				// The flag is cleared before the first order and set only around the second one,
 				// so the two rounds can be told apart.
-				this.flag_ = kairo.unity.util.BitUtil.Off(this.flag_, 2048);
+				this.flag_ = kairo.unity.util.BitUtil.Off(this.flag_, FLAG_POKER);
 				this.AddCommandWait(5);
 				this.AddCommandOrder(0);
 				this.AddCommandVisit(-1, -1);
-				this.AddCommandFlagOn(2048);
+				this.AddCommandFlagOn(FLAG_POKER);
 				this.AddCommandOrder(0);
 				this.AddCommandVisit(int.MaxValue, int.MaxValue);
-				this.AddCommandFlagOff(2048);
+				this.AddCommandFlagOff(FLAG_POKER);
 			} else if (chipModel.id_ == 60) {
 				this.AddCommandWait(5);
 				this.AddCommandVisit(-1, -1);
@@ -298,9 +298,9 @@ public partial class Human {
 				this.AddCommandWait(5);
 				this.AddCommandGetCommodity(0);
 				int[] node = chipModel.nodeTable_[1][0];
-				this.AddCommandState(0, false);
+				this.AddCommandState(STATE_NORMAL, false);
 				this.AddCommandStartNodeQueue(node[0]);
-				this.AddCommandState(3, false);
+				this.AddCommandState(STATE_VISIT, false);
 				this.AddCommandRegi(0);
 				this.AddCommandClearQueue();
 			} else if (chipModel.id_ == 76) {
@@ -313,7 +313,7 @@ public partial class Human {
 				}
 				int item = ((java.lang.JInteger)items.ElementAt(main.AppData.Random(items.Size()))).IntValue();
 				this.AddCommandVendor(item);
-				if (character.Check(256)) {
+				if (character.Check(data.Character.FLAG_JUDGE)) {
 					apdat_.examLog_[0].item_ = new int[]{item};
 				}
 			} else if (chipModel.id_ == 30) {
@@ -326,7 +326,7 @@ public partial class Human {
 				}
 				int item = ((java.lang.JInteger)items.ElementAt(main.AppData.Random(items.Size()))).IntValue();
 				this.AddCommandRead(item, true);
-				if (character.Check(256)) {
+				if (character.Check(data.Character.FLAG_JUDGE)) {
 					apdat_.examLog_[0].item_ = new int[]{item};
 				}
 			} else if (chipModel.id_ == 58) {
@@ -346,13 +346,13 @@ public partial class Human {
 				int partnerNode = (this.queueBaseNode_ + 1) % 2;
 				Human nodeHuman = apdat_.GetNodeHuman(this.visit_, partnerNode);
 				if (nodeHuman == null || nodeHuman.visitNode_ != partnerNode
-					 || nodeHuman.GetFirstScript() == null || nodeHuman.GetFirstScript()[0] != 40) {
+					 || nodeHuman.GetFirstScript() == null || nodeHuman.GetFirstScript()[0] != SCR_DANCE_SINGLE) {
 					this.AddCommandDanceSingle();
 				} else {
 					this.AddCommandDancePair();
 					nodeHuman.ClearScript();
 					nodeHuman.AddCommandDancePair();
-					if (character.Check(256)) {
+					if (character.Check(data.Character.FLAG_JUDGE)) {
 						apdat_.examLog_[0].partner_ = nodeHuman.characterIndex_;
 					}
 				}
@@ -365,13 +365,13 @@ public partial class Human {
 					int partnerNode = (this.queueBaseNode_ + 1) % 2;
 					Human nodeHuman = apdat_.GetNodeHuman(this.visit_, partnerNode);
 					if (nodeHuman == null || nodeHuman.visitNode_ != partnerNode
-						 || nodeHuman.GetFirstScript() == null || nodeHuman.GetFirstScript()[0] != 42) {
+						 || nodeHuman.GetFirstScript() == null || nodeHuman.GetFirstScript()[0] != SCR_TENNIS_SINGLE) {
 						this.AddCommandTennisSingle();
 					} else {
 						this.AddCommandTennisPair();
 						nodeHuman.ClearScript();
 						nodeHuman.AddCommandTennisPair();
-						if (character.Check(256)) {
+						if (character.Check(data.Character.FLAG_JUDGE)) {
 							apdat_.examLog_[0].partner_ = nodeHuman.characterIndex_;
 						}
 					}
@@ -382,7 +382,7 @@ public partial class Human {
 				chargeStep = chipModel.useTime_ - 10;
 				this.AddCommandVisit(chargeStep, -1);
 			} else if (chipModel.id_ == 138) {
-				if (character.Check(256)) {
+				if (character.Check(data.Character.FLAG_JUDGE)) {
 					apdat_.examLog_[0].item_ = new int[]{this.visit_.specialSetting_};
 				}
 				this.AddCommandVisit(chargeStep, satisfactionStep);
@@ -419,7 +419,7 @@ public partial class Human {
 	}
 	public bool Update(int index) {
 		this.overwriteSeb_ = -1;
-		if (this.type_ == 1 && this.followers_ != null && this.followers_.Size() > 0) {
+		if (this.type_ == TYPE_CUSTOMER && this.followers_ != null && this.followers_.Size() > 0) {
 			// This iterates backward so RemoveElement does not skip entries. The Size check covers
 			// removals made during the loop.
 			for (int i = this.followers_.Size() - 1; i >= 0; i--) {
@@ -435,7 +435,7 @@ public partial class Human {
 				this.traceRecords_ = null;
 			}
 		}
-		if (this.enchant_ == 1) {
+		if (this.enchant_ == ENCHANT_SPEEDUP) {
 			this.enchantTime_++;
 			// The enchant lasts 600 ticks and then becomes -1, which is different from 0.
 			if (this.enchantTime_ >= 600) {
@@ -459,37 +459,37 @@ public partial class Human {
 				this.auraTime_ = -1;
 			}
 		}
-		if (character.Check(256) && apdat_.examSection_ == 3 && this.lodgingDays_ >= 1
+		if (character.Check(data.Character.FLAG_JUDGE) && apdat_.examSection_ == 3 && this.lodgingDays_ >= 1
 			 && this.map_.type_ == 0 && this.follow_ == null) {
 			int hour = apdat_.GetTime() / 3600;
 			if (7 < hour && this.excursion_ == null && this.follow_ == null) {
 				if (this.visit_ == null || this.visit_.model_.id_ != 143) {
-					this.flag_ |= 128;
+					this.flag_ |= FLAG_RETURN;
 				}
 			}
 		}
-		if (this.state_ == 13) {
+		if (this.state_ == STATE_SHIP_WAIT) {
 			this.frame_++;
 		}
 		// If Script reports failure, the rest of the tick is skipped, including movement.
 		if (!this.Script()) {
 			return false;
 		}
-		if (this.state_ == 3 && this.visit_ != null) {
+		if (this.state_ == STATE_VISIT && this.visit_ != null) {
 			int modelId = this.visit_.model_.id_;
-			this.flag_ = kairo.unity.util.BitUtil.Off(this.flag_, 1);
+			this.flag_ = kairo.unity.util.BitUtil.Off(this.flag_, FLAG_SWIMSUIT);
 			this.clothingWait_ = 0;
 			if (modelId == 134 || modelId == 132 || modelId == 131) {
-				this.flag_ |= 1;
+				this.flag_ |= FLAG_SWIMSUIT;
 				this.clothingWait_ = 20;
 			}
 		}
 		// The clothing flag persists for 20 ticks after the guest leaves models 134, 132 or 131.
 		if (--this.clothingWait_ <= 0) {
-			this.flag_ = kairo.unity.util.BitUtil.Off(this.flag_, 1);
+			this.flag_ = kairo.unity.util.BitUtil.Off(this.flag_, FLAG_SWIMSUIT);
 			this.clothingWait_ = 0;
 		}
-		if (this.type_ == 2 && (this.vx_ != 0f || this.vy_ != 0f)) {
+		if (this.type_ == TYPE_VEHICLE && (this.vx_ != 0f || this.vy_ != 0f)) {
 			int[] position = apdat_.TransormTopView((int)this.x_, (int)this.y_);
 			int posX = position[0];
 			int posY = position[1];
@@ -500,12 +500,12 @@ public partial class Human {
 			// The collision box is 44 by 52 in top-view coordinates.
 			int height = 21 * 2 + 10;
 			int openDeck = this.map_.GetOpenDeck();
-			for (int i = 0; i < this.map_.humans_[2].Size(); i++) {
-				Human other = (Human)this.map_.humans_[2].ElementAt(i);
-				if (other == this || other.state_ == 11 || other.state_ == 1 || other.state_ == 18) {
+			for (int i = 0; i < this.map_.humans_[TYPE_VEHICLE].Size(); i++) {
+				Human other = (Human)this.map_.humans_[TYPE_VEHICLE].ElementAt(i);
+				if (other == this || other.state_ == STATE_EXCURSION_EXEC || other.state_ == STATE_HIDE || other.state_ == STATE_BUS_RETURN_READY) {
 					continue;
 				}
-				// Guests on different decks never block each other when either of them is on the
+				// Vehicles on different decks never block each other when either of them is on the
 				// open deck.
 				if ((this.deck_ == openDeck || other.deck_ == openDeck) && this.deck_ != other.deck_) {
 					continue;
@@ -519,8 +519,8 @@ public partial class Human {
 					 && nextY + height >= otherY) {
 					int currentDistance = (posX - otherX) * (posX - otherX) + (posY - otherY) * (posY - otherY);
 					int nextDistance = (nextX - otherX) * (nextX - otherX) + (nextY - otherY) * (nextY - otherY);
-					// The guest stops only if the step moves it closer. Guests that already
-					// overlap can still walk apart.
+					// The vehicle stops only if the step moves it closer. Vehicles that already
+					// overlap can still move apart.
 					if (nextDistance < currentDistance) {
 						this.vx_ = 0f;
 						this.vy_ = 0f;
@@ -532,34 +532,34 @@ public partial class Human {
 		int frameStep = 1;
 		// Following starts only once the leader has recorded more than (followIndex_ + 1) * 6
 		// points. Each follower trails 6 records further back.
-		if (this.follow_ != null && this.Check(64) && this.follow_.traceRecords_ != null
-			 && this.follow_.traceRecords_.Length > 0 && (this.followIndex_ + 1) * 6
+		if (this.follow_ != null && this.Check(FLAG_TRACE) && this.follow_.traceRecords_ != null
+			 && this.follow_.traceRecords_.Length > 0 && (this.followIndex_ + 1) * TRACEINTERVAL
 				< this.follow_.traceRecordNum_) {
 			// Adding Length keeps the index non-negative. For example, head 2, follower 0 and
 			// length 100 give (2 - 6 + 100) % 100 = 96.
-			int recordIndex = (this.follow_.traceRecordIndex_ - (this.followIndex_ + 1) * 6
+			int recordIndex = (this.follow_.traceRecordIndex_ - (this.followIndex_ + 1) * TRACEINTERVAL
 				 + this.follow_.traceRecords_.Length) % this.follow_.traceRecords_.Length;
 			int[] record = this.follow_.traceRecords_[recordIndex];
 			// On a deck or map change the follower teleports to the recorded point and does not
 			// walk there.
-			if (this.map_.type_ != record[0] || this.deck_ != record[1]) {
-				this.deck_ = record[1];
-				this.x_ = record[2];
-				this.y_ = record[3];
-				if (this.map_.type_ != record[0]) {
+			if (this.map_.type_ != record[TRACE_MAP] || this.deck_ != record[TRACE_DECK]) {
+				this.deck_ = record[TRACE_DECK];
+				this.x_ = record[TRACE_X];
+				this.y_ = record[TRACE_Y];
+				if (this.map_.type_ != record[TRACE_MAP]) {
 					// The guest is removed from the old map's lists before it is added to the new
 					// map, so it is never listed on both.
 					this.map_.allHumans_.RemoveElement(this);
 					this.map_.humans_[this.type_].RemoveElement(this);
-					this.map_ = apdat_.maps_[record[0]];
+					this.map_ = apdat_.maps_[record[TRACE_MAP]];
 					this.map_.allHumans_.AddElement(this);
 					this.map_.humans_[this.type_].AddElement(this);
 					this.positionListNum_ = 0;
 					this.RecordPosition();
 				}
 			} else {
-				this.vx_ = record[2] - (int)this.x_;
-				this.vy_ = record[3] - (int)this.y_;
+				this.vx_ = record[TRACE_X] - (int)this.x_;
+				this.vy_ = record[TRACE_Y] - (int)this.y_;
 				// The step is capped at 1.5 times the normal move speed so the follower can catch
 				// up without jumping.
 				float maxSpeed = this.GetMoveSpeed() * 1.5f;
@@ -571,20 +571,20 @@ public partial class Human {
 				}
 			}
 		}
-		if (this.state_ == 0) {
+		if (this.state_ == STATE_NORMAL) {
 			if (this.characterIndex_ == 9) {
 				// The modulo keeps the frame positive and short of int overflow.
 				this.frame_ = (this.frame_ + 1) % 1073741823;
 			} else if (this.vx_ != 0f || this.vy_ != 0f) {
 				this.frame_ = (this.frame_ + frameStep) % 1073741823;
 			}
-		} else if (this.state_ == 15) {
+		} else if (this.state_ == STATE_HOVERING) {
 			this.frame_ = (this.frame_ + 1) % 1073741823;
-		} else if (this.state_ == 2) {
+		} else if (this.state_ == STATE_WORKSHOP) {
 			this.frame_ = 0;
-		} else if (this.state_ == 12) {
+		} else if (this.state_ == STATE_EMBARK) {
 			this.frame_++;
-			if (this.type_ == 1 && this.frame_ == 30 && this.home_ != null) {
+			if (this.type_ == TYPE_CUSTOMER && this.frame_ == 30 && this.home_ != null) {
 				this.home_.checkInFrame_ = 0;
 				this.home_.map_.UpdateBuildingList(this.home_);
 			}
@@ -592,7 +592,7 @@ public partial class Human {
 			// the second increment may be the one that lands on 30.
 			if (apdat_.save_.ints[80] >= 1) {
 				this.frame_++;
-				if (this.type_ == 1 && this.frame_ == 30 && this.home_ != null) {
+				if (this.type_ == TYPE_CUSTOMER && this.frame_ == 30 && this.home_ != null) {
 					this.home_.checkInFrame_ = 0;
 					this.home_.map_.UpdateBuildingList(this.home_);
 				}
@@ -601,10 +601,10 @@ public partial class Human {
 			if (apdat_.save_.ints[80] >= 2 && 20 <= this.frame_ && this.frame_ < 40) {
 				this.frame_ += 20;
 			}
-		} else if (this.state_ == 3 && this.visit_ != null) {
+		} else if (this.state_ == STATE_VISIT && this.visit_ != null) {
 			this.frame_++;
-		} else if (this.state_ != 13) {
-			if (this.state_ == 14 || this.state_ == 7 || this.state_ == 17) {
+		} else if (this.state_ != STATE_SHIP_WAIT) {
+			if (this.state_ == STATE_SHIP_SEND_OFF || this.state_ == STATE_GANGWAYOFF_WAIT || this.state_ == STATE_HELI_WAIT) {
 				this.frame_++;
 			} else {
 				this.frame_ = 0;
@@ -619,15 +619,15 @@ public partial class Human {
 			float absAlong = (along >= 0f) ? along : (-along);
 			if (absAcross > absAlong) {
 				if (across < 0f) {
-					this.dir_ = 3;
+					this.dir_ = DIR_LEFT;
 				} else {
-					this.dir_ = 1;
+					this.dir_ = DIR_RIGHT;
 				}
 			} else if (absAcross < absAlong) {
 				if (along < 0f) {
-					this.dir_ = 0;
+					this.dir_ = DIR_UP;
 				} else {
-					this.dir_ = 2;
+					this.dir_ = DIR_DOWN;
 				}
 			}
 		}
@@ -639,8 +639,8 @@ public partial class Human {
 		if (this.characterIndex_ == 9 && this.followers_ != null) {
 			for (int i = 0; i < this.followers_.Size(); i++) {
 				Human follower = (Human)this.followers_.ElementAt(i);
-				// Followers flagged 1024 are carried along by this guest's own velocity.
-				if (follower.Check(1024)) {
+				// Followers in the helicopter's entrance are carried along by this guest's own velocity.
+				if (follower.Check(FLAG_CLIMB_HELI)) {
 					follower.x_ += this.vx_;
 					follower.y_ += this.vy_;
 				}
@@ -650,8 +650,8 @@ public partial class Human {
 			this.RecordTrace();
 		}
 		MapChip mapChip = this.map_.GetMapChip(this.deck_, this.x_, this.y_);
-		if (this.type_ == 1 && mapChip != lastMapChip && mapChip != null
-			 && mapChip.GetModelType() == 1) {
+		if (this.type_ == TYPE_CUSTOMER && mapChip != lastMapChip && mapChip != null
+			 && mapChip.GetModelType() == data.ChipModel.TYPE_EXCHANGE) {
 			this.AddExchangePoint(mapChip.exchange_);
 		}
 		// Velocity applies to a single tick and must be set again every tick.

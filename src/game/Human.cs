@@ -387,16 +387,16 @@ namespace game
 				// loop skips any value already held by a live human, so ids stay unique among
 				// allHumans_. If every id were taken this loop would never end.
 				apdat_.save_.ints[14] = (apdat_.save_.ints[14] + 1) % int.MaxValue;
-				bool flg = true;
+				bool unused = true;
 				// A linear scan per candidate: creating one human costs O(n) per try over all
 				// humans.
-				for (int p = 0; p < apdat_.allHumans_.Size() && flg; ++p){
+				for (int p = 0; p < apdat_.allHumans_.Size() && unused; ++p){
 					Human hum = (Human)apdat_.allHumans_.ElementAt(p);
 					if(hum.id_ == apdat_.save_.ints[14]){
-						flg = false;
+						unused = false;
 					}
 				}
-				if(flg){
+				if(unused){
 					break;
 				}
 			}

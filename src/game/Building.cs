@@ -245,10 +245,10 @@ namespace game
 		}
 
 		/// <summary>
-		/// The model's affinities, a level (5) up for each affinity a bonus here names; with flag the
-		/// other buildings too, whose combinations this one may change.
+		/// The model's affinities, a level (5) up for each affinity a bonus here names; with
+		/// alsoOthers the other buildings too, whose combinations this one may change.
 		/// </summary>
-		public void UpdateAffinity(bool flag)
+		public void UpdateAffinity(bool alsoOthers)
 		{
 			main.AppData apdat = main.AppData.GetInstance();
 			affinities_ = new int[model_.affinities_.Length];
@@ -260,20 +260,20 @@ namespace game
 					for(int n = 0; n < affinity.Length; ++n) { affinities_[affinity[n]] += 5; }
 				}
 			}
-			for(int i = 0; flag && i < map_.buildings_.Size(); ++i) {
+			for(int i = 0; alsoOthers && i < map_.buildings_.Size(); ++i) {
 				if(map_.buildings_.ElementAt(i) != this) { ((Building)map_.buildings_.ElementAt(i)).UpdateAffinity(false); }
 			}
 		}
 
 		/// <summary>
 		/// The model's attraction here plus the bonuses'; the location rank is the number of
-		/// location bonuses. With flag the other buildings too.
+		/// location bonuses. With alsoOthers the other buildings too.
 		/// </summary>
-		public void UpdateAttraction(bool flag)
+		public void UpdateAttraction(bool alsoOthers)
 		{
 			attraction_ = model_.GetAttraction(mapchip_.CheckIndoor()) + GetBonusSpeck(data.BonusData.SPEC_ATTRACTION);
 			locationRank_ = GetBonuses(data.BonusData.TYPE_LOCATION).Length;
-			for(int i = 0; flag && i < map_.buildings_.Size(); ++i) {
+			for(int i = 0; alsoOthers && i < map_.buildings_.Size(); ++i) {
 				if(map_.buildings_.ElementAt(i) != this) { ((Building)map_.buildings_.ElementAt(i)).UpdateAttraction(false); }
 			}
 		}

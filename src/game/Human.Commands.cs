@@ -379,9 +379,9 @@ namespace game
 			AddCommand(SCR_VENDOR, item, 1, 0);
 		}
 
-		public void AddCommandRead(int item, bool flag)
+		public void AddCommandRead(int item, bool charge)
 		{
-			AddCommand(SCR_READ, item, flag ? 1 : 0, 0);
+			AddCommand(SCR_READ, item, charge ? 1 : 0, 0);
 		}
 
 		public void AddCommandSlot()
@@ -389,9 +389,9 @@ namespace game
 			AddCommand(SCR_SLOT, 0, 1, 0);
 		}
 
-		public void AddCommandGolf(bool flag)
+		public void AddCommandGolf(bool charge)
 		{
-			AddCommand(SCR_GOLF, 0, flag ? 1 : 0, 0);
+			AddCommand(SCR_GOLF, 0, charge ? 1 : 0, 0);
 		}
 
 		public void AddCommandPoker(int arg, bool charge)
@@ -488,13 +488,13 @@ namespace game
 				return Walk(scr[1], scr[2]) ? SCRRET_END : SCRRET_WAIT;
 			case SCR_MOVE_ROUTE:
 				// {deck, x, y}: straight on the deck; to another deck one deck at a time by its
-				// stairway (model 108), arriving on the next deck's stairway if it has one.
+				// stairway, arriving on the next deck's stairway if it has one.
 				if(deck_ == scr[1]) {
 					return Walk(scr[2], scr[3]) ? SCRRET_END : SCRRET_WAIT;
 				}
 				int next = deck_ + ((deck_ < scr[1]) ? 1 : -1);
-				Building from = map_.GetGangway(108, deck_);
-				Building to = map_.GetGangway(108, next);
+				Building from = map_.GetGangway(form.GameForm.STAIRWAY_MODEL, deck_);
+				Building to = map_.GetGangway(form.GameForm.STAIRWAY_MODEL, next);
 				int[] stairs = (to != null) ? GetNodePosition(to, 0) : new int[]{ (int)x_, (int)y_ };
 				if(from != null) {
 					int[] pos = GetNodePosition(from, 0);
@@ -716,7 +716,7 @@ namespace game
 			for(int i = 0; i < model.registEnableItems_.Length; ++i) {
 				int item = model.registEnableItems_[i];
 				if(model.itemUseNum_[item] <= 0) { continue; }
-				if(apdat_.itemData_[item].category_ == 4) { ++foods; } else { ++others; }
+				if(apdat_.itemData_[item].category_ == data.CategoryData.ID_FOOD) { ++foods; } else { ++others; }
 			}
 			if(model.id_ == 16) { return foods > 0 && others > 0; }
 			if(model.id_ == 77) { return others > 0; }

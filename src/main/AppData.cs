@@ -42,7 +42,7 @@ namespace main
 					// behind the popups already shown.
 					if (this.popupMessages_.Size() > 0)
 					{
-						if (command == 15 || (command == 6 && this.itemData_[scr[1]].category_ != 8 && (scr.Length <= 3 || scr[3] == 0)) || (command == 18 && (scr.Length <= 2 || scr[2] != 1)) || command == 13)
+						if (command == 15 || (command == 6 && this.itemData_[scr[1]].category_ != CategoryData.ID_DANCER && (scr.Length <= 3 || scr[3] == 0)) || (command == 18 && (scr.Length <= 2 || scr[2] != 1)) || command == 13)
 						{
 							AddPopupScriptBuffer(scr, -1, null);
 							continue;
@@ -259,7 +259,7 @@ namespace main
 				}
 				// Category 2 items are chip models. The count goes to haveChipModels_ at the model
 				// id stored as the first argument of the item's purchase script.
-				if (this.itemData_[scr[1]].category_ == 2)
+				if (this.itemData_[scr[1]].category_ == CategoryData.ID_BUILD)
 				{
 					int[][] purchaseScript = this.itemData_[scr[1]].purchaseScript_;
 					this.haveChipModels_[purchaseScript[0][1]] += count;
@@ -270,16 +270,16 @@ namespace main
 					// shown.
 					if (this.itemData_[scr[1]].specialSettingFacility_ == 138)
 					{
-						if (this.itemData_[scr[1]].state_ == 0)
+						if (this.itemData_[scr[1]].state_ == ItemData.STATE_UNFINDED)
 						{
-							this.itemData_[scr[1]].ChangeState(1);
+							this.itemData_[scr[1]].ChangeState(ItemData.STATE_FINDED);
 						}
 						break;
 					}
 					this.itemData_[scr[1]].stock_ += count;
-					if (this.itemData_[scr[1]].state_ == 0)
+					if (this.itemData_[scr[1]].state_ == ItemData.STATE_UNFINDED)
 					{
-						this.itemData_[scr[1]].ChangeState(1);
+						this.itemData_[scr[1]].ChangeState(ItemData.STATE_FINDED);
 					}
 				}
 				if (3 < scr.Length && scr[3] == 1)
@@ -317,7 +317,7 @@ namespace main
 				}
 				else if (scr.Length <= 2 || scr[2] == 1)
 				{
-					if (this.chipModels_[scr[1]].state_ == 0)
+					if (this.chipModels_[scr[1]].state_ == ChipModel.STATE_LOCK)
 					{
 						ChipModel chipModel = this.chipModels_[scr[1]];
 						subForm = new SubForm(17);
@@ -325,9 +325,9 @@ namespace main
 						Push(subForm);
 					}
 				}
-				this.chipModels_[scr[1]].ChangeState(1);
+				this.chipModels_[scr[1]].ChangeState(ChipModel.STATE_UNLOCK);
 				// Event 190 fires once, on the first type-1 chip model obtained.
-				if (!CheckAlreadyEvent(190) && this.chipModels_[scr[1]].type_ == 1)
+				if (!CheckAlreadyEvent(190) && this.chipModels_[scr[1]].type_ == ChipModel.TYPE_EXCHANGE)
 				{
 					ExecEvent(190, this.chipModels_[scr[1]].name_, null);
 				}
@@ -351,8 +351,8 @@ namespace main
 				{
 					// noticeOff is overwritten on every pass, so the flag of the last listed
 					// character decides whether the notice appears.
-					noticeOff = this.characters_[scr[i]].Check(4096);
-					if (this.characters_[scr[i]].state_ == 0)
+					noticeOff = this.characters_[scr[i]].Check(Character.FLAG_UNIQUE);
+					if (this.characters_[scr[i]].state_ == Character.STATE_UNFINDED)
 					{
 						newCharacters.AddElement(new JInteger(scr[i]));
 					}
@@ -362,7 +362,7 @@ namespace main
 				for (int k = 0; k < newCharacters.Size(); k++)
 				{
 					int characterId = ((JInteger)newCharacters.ElementAt(k)).IntValue();
-					this.characters_[characterId].ChangeState(1);
+					this.characters_[characterId].ChangeState(Character.STATE_FINDED);
 				}
 				if (newCharacters.Size() > 0 && !noticeOff)
 				{
@@ -401,7 +401,7 @@ namespace main
 				{
 					this.itemData_[scr[1]].saleNum_ += scr[2];
 				}
-				if (this.itemData_[scr[1]].state_ == 0)
+				if (this.itemData_[scr[1]].state_ == ItemData.STATE_UNFINDED)
 				{
 					SetFindItem(scr[1], popup);
 				}
@@ -422,7 +422,7 @@ namespace main
 					{
 						continue;
 					}
-					if (character.state_ == 0)
+					if (character.state_ == Character.STATE_UNFINDED)
 					{
 						continue;
 					}
@@ -463,7 +463,7 @@ namespace main
 					{
 						// Only command 23 changes anything: fans rise by scr[2] and are capped at
 						// 100.
-						target.fan_ = ClampMax(target.fan_ + scr[2], 100);
+						target.fan_ = ClampMax(target.fan_ + scr[2], Character.POPULARITY_MAX);
 					}
 				}
 				break;
@@ -547,7 +547,7 @@ namespace main
 				{
 					this.scriptArgStrings_ += "\t";
 				}
-				this.scriptArgStrings_ += MyFormBase.YEN((long)money);
+				this.scriptArgStrings_ += MyFormBase.YEN(money);
 				this.scriptArgInts_ = new int[]
 				{
 					money
@@ -558,7 +558,7 @@ namespace main
 				subForm = DiplomaticRelations(this.countryData_[scr[1]]);
 				break;
 			case 36:
-				subForm = new SubForm(43);
+				subForm = new SubForm(SubForm.TYPE_INDUSTRY_RESULT);
 				subForm.invest_ = this.investData_[scr[1]];
 				Push(subForm);
 				break;
@@ -570,9 +570,9 @@ namespace main
 					for (int k = 0; k < this.countryData_.Length; k++)
 					{
 						CountryData countryData = this.countryData_[k];
-						if (countryData.state_ != 2)
+						if (countryData.state_ != CountryData.STATE_OPEN)
 						{
-							// Counts countries that are not in state 2 and whose relation with the
+							// Counts countries that are not open and whose relation with the
 							// current character's hometown is below 10. Any such country opens the
 							// relations screen and event 217. Otherwise events 218 to 220 run, one
 							// per call, in order.
@@ -602,9 +602,9 @@ namespace main
 				}
 				else if (scr[1] == 1)
 				{
-					subForm = new SubForm(41);
+					subForm = new SubForm(SubForm.TYPE_DIPLOMATIC_RELATIONS);
 					// Mode 1 always unlocks the last country in the table.
-					this.countryData_[this.countryData_.Length - 1].ChangeState(2);
+					this.countryData_[this.countryData_.Length - 1].ChangeState(CountryData.STATE_OPEN);
 					subForm.arg1_ = this.countryData_.Length - 1;
 					subForm.arg2_ = 1;
 					Push(subForm);
@@ -664,22 +664,22 @@ namespace main
 				result = CheckAlreadyEvent(terms[index++]);
 				break;
 			case 3:
-				value = (long)this.save_.ints[0] + 1L;
+				value = this.save_.ints[0] + 1L;
 				break;
 			case 4:
-				value = (long)this.save_.ints[1] + 1L;
+				value = this.save_.ints[1] + 1L;
 				break;
 			case 5:
-				value = (long)this.save_.ints[2] + 1L;
+				value = this.save_.ints[2] + 1L;
 				break;
 			case 6:
-				value = (long)(this.save_.ints[3] / 3600 + 1);
+				value = this.save_.ints[3] / 3600 + 1;
 				break;
 			case 7:
-				result = (this.itemData_[terms[index++]].state_ == 1);
+				result = (this.itemData_[terms[index++]].state_ == ItemData.STATE_FINDED);
 				break;
 			case 8:
-				result = (this.chipModels_[terms[index++]].state_ == 1);
+				result = (this.chipModels_[terms[index++]].state_ == ChipModel.STATE_UNLOCK);
 				break;
 			case 9:
 				value = 12L;
@@ -687,24 +687,24 @@ namespace main
 			case 10:
 				break;
 			case 11:
-				result = (this.investData_[terms[index++]].state_ == 3);
+				result = (this.investData_[terms[index++]].state_ == InvestData.STATE_DONE);
 				break;
 			case 12:
 			{
 				for (int i = 0; i < this.characters_.Length; i++)
 				{
 					character = this.characters_[i];
-					value += (long)character.fan_;
+					value += character.fan_;
 				}
 				break;
 			}
 			case 13:
 				character = this.characters_[terms[index++]];
-				value += (long)character.fan_;
+				value += character.fan_;
 				break;
 			case 14:
 				character = this.characters_[terms[index++]];
-				value += (long)character.fan_;
+				value += character.fan_;
 				break;
 			case 15:
 				value = 0L;
@@ -713,10 +713,10 @@ namespace main
 				break;
 			case 18:
 				character = this.characters_[terms[index++]];
-				value = (long)character.lodgingCount_;
+				value = character.lodgingCount_;
 				break;
 			case 19:
-				value = (long)this.chipModels_[terms[index++]].useNum_;
+				value = this.chipModels_[terms[index++]].useNum_;
 				break;
 			case 22:
 			{
@@ -725,7 +725,7 @@ namespace main
 				// one, any purchase at all passes.
 				if (index < terms.Length)
 				{
-					value = (long)buyNum;
+					value = buyNum;
 				}
 				else
 				{
@@ -734,14 +734,14 @@ namespace main
 				break;
 			}
 			case 23:
-				result = (this.characters_[terms[index++]].state_ == 1);
+				result = (this.characters_[terms[index++]].state_ == Character.STATE_FINDED);
 				break;
 			case 25:
 				break;
 			case 26:
 				break;
 			case 27:
-				value = (long)this.scriptArgMapChip_.GetModel().itemUseNum_[terms[index++]];
+				value = this.scriptArgMapChip_.GetModel().itemUseNum_[terms[index++]];
 				break;
 			case 30:
 			{
@@ -752,9 +752,9 @@ namespace main
 				if (1000 > target)
 				{
 					character = this.characters_[target];
-					if (character.state_ == 1)
+					if (character.state_ == Character.STATE_FINDED)
 					{
-						value = (long)character.fan_;
+						value = character.fan_;
 					}
 				}
 				else
@@ -763,13 +763,13 @@ namespace main
 					for (int j = 0; j < this.characters_.Length; j++)
 					{
 						character = this.characters_[j];
-						if (character.CheckNormalCustomer() && character.state_ != 0)
+						if (character.CheckNormalCustomer() && character.state_ != Character.STATE_UNFINDED)
 						{
 							if (target < 4000)
 							{
 								if (character.gender_ == gender)
 								{
-									value += (long)character.fan_;
+									value += character.fan_;
 								}
 							}
 						}
@@ -778,7 +778,7 @@ namespace main
 				break;
 			}
 			case 31:
-				value = (long)GetShipPopularity();
+				value = GetShipPopularity();
 				break;
 			case 32:
 				if (Config.DEBUG)
@@ -791,32 +791,32 @@ namespace main
 				{
 					return false;
 				}
-				value = (long)this.scriptArgVisitMoney_;
+				value = this.scriptArgVisitMoney_;
 				break;
 			case 33:
 				if (this.scriptArgVisitSatisfaction_ == -1)
 				{
 					return false;
 				}
-				value = (long)this.scriptArgVisitSatisfaction_;
+				value = this.scriptArgVisitSatisfaction_;
 				break;
 			case 34:
-				value = (long)this.maps_[0].modelTable_[terms[index++]].Size();
+				value = this.maps_[0].modelTable_[terms[index++]].Size();
 				break;
 			case 35:
 				result = (Random(100) < terms[index++]);
 				break;
 			case 36:
-				value = (long)this.scriptArgEstimation_;
+				value = this.scriptArgEstimation_;
 				break;
 			case 37:
-				value = (long)this.save_.ints[54];
+				value = this.save_.ints[54];
 				break;
 			case 38:
-				result = (this.countryData_[terms[index++]].state_ == 2);
+				result = (this.countryData_[terms[index++]].state_ == CountryData.STATE_OPEN);
 				break;
 			case 39:
-				value = (long)this.countryData_[terms[index++]].GetFans();
+				value = this.countryData_[terms[index++]].GetFans();
 				break;
 			case 40:
 			{
@@ -824,14 +824,14 @@ namespace main
 				for (int k = 0; k < this.countryData_.Length; k++)
 				{
 					CountryData countryData = this.countryData_[k];
-					if (countryData.area_ == areaData.id_ && countryData.state_ == 2)
+					if (countryData.area_ == areaData.id_ && countryData.state_ == CountryData.STATE_OPEN)
 					{
 						for (int l = 0; l < countryData.people_.Length; l++)
 						{
 							Character person = this.characters_[countryData.people_[l]];
-							if (person.state_ == 1)
+							if (person.state_ == Character.STATE_FINDED)
 							{
-								value += (long)person.fan_;
+								value += person.fan_;
 							}
 						}
 					}
@@ -842,16 +842,16 @@ namespace main
 				for (int m = 0; m < this.characters_.Length; m++)
 				{
 					Character member = this.characters_[m];
-					if (member.state_ == 1)
+					if (member.state_ == Character.STATE_FINDED)
 					{
-						value += (long)member.fan_;
+						value += member.fan_;
 					}
 				}
 				break;
 			case 42:
 				for (int n = 0; n < this.countryData_.Length; n++)
 				{
-					if (this.countryData_[n].state_ == 2)
+					if (this.countryData_[n].state_ == CountryData.STATE_OPEN)
 					{
 						value++;
 					}
@@ -879,7 +879,7 @@ namespace main
 			{
 				if (terms[index] <= value)
 				{
-					result = (terms.Length <= index + 1 || !(value > (long)terms[index + 1]));
+					result = (terms.Length <= index + 1 || !(value > terms[index + 1]));
 				}
 				else
 				{
@@ -1194,7 +1194,7 @@ namespace main
 							{
 								int drawX = human.drawX_ - camX;
 								int drawY = human.drawY_ - human.map_.GetDeckHeight(human.deck_) - camY - 4;
-								this.resCom_.DrawSeb(g, (float)drawX, (float)drawY, 91, effect[2]);
+								this.resCom_.DrawSeb(g, drawX, drawY, 91, effect[2]);
 							}
 						}
 					}
@@ -1213,7 +1213,7 @@ namespace main
 								{
 									int drawX = human.drawX_ - camX - 5;
 									int drawY = human.drawY_ - human.map_.GetDeckHeight(human.deck_) - Graph.Easing(2, 10, 4, effect[2], 100) - 18 - camY - 5;
-									this.resCom_.DrawSeb(g, (float)drawX, (float)drawY, 92, 1);
+									this.resCom_.DrawSeb(g, drawX, drawY, 92, 1);
 								}
 							}
 						}
@@ -1235,7 +1235,7 @@ namespace main
 										// timer of 0, reaches -10 (highest) at 10, and returns to
 										// 0 at 20.
 										int drawY = human.drawY_ - 22 - human.map_.GetDeckHeight(human.deck_) + ((effect[2] - 10) * (effect[2] - 10) - 100) / 10 - 10 - camY;
-										this.resCom_.DrawSeb(g, (float)drawX, (float)drawY, 47, 0);
+										this.resCom_.DrawSeb(g, drawX, drawY, 47, 0);
 									}
 								}
 							}
@@ -1316,15 +1316,15 @@ namespace main
 												text = StringEx.SubstringJ(text, 0, StringEx.Length(text) - cutLength);
 												if (Language.GetLanguageCode() != "ja-JP" && Language.GetLanguageCode() != "en-US")
 												{
-													this.resCom_.seb[59].DrawFrame(g, (float)(drawX + width + 1), (float)drawY, this.resCom_.img, 13, -1);
+													this.resCom_.seb[59].DrawFrame(g, drawX + width + 1, drawY, this.resCom_.img, 13, -1);
 												}
 												else if (this.sysSave_.ints[13] == 0)
 												{
-													this.resCom_.seb[59].DrawFrame(g, (float)drawX, (float)drawY, this.resCom_.img, 11, -1);
+													this.resCom_.seb[59].DrawFrame(g, drawX, drawY, this.resCom_.img, 11, -1);
 												}
 												else
 												{
-													this.resCom_.seb[59].DrawFrame(g, (float)drawX, (float)drawY, this.resCom_.img, 12, -1);
+													this.resCom_.seb[59].DrawFrame(g, drawX, drawY, this.resCom_.img, 12, -1);
 												}
 												drawX += 9;
 												bool comma = false;
@@ -1337,10 +1337,10 @@ namespace main
 													}
 													else
 													{
-														this.resCom_.seb[59].DrawFrame(g, (float)drawX, (float)drawY, this.resCom_.img, (int)(c - '0'), -1);
+														this.resCom_.seb[59].DrawFrame(g, drawX, drawY, this.resCom_.img, c - '0', -1);
 														if (comma)
 														{
-															this.resCom_.seb[59].DrawFrame(g, (float)(drawX - 2), (float)drawY, this.resCom_.img, 10, -1);
+															this.resCom_.seb[59].DrawFrame(g, drawX - 2, drawY, this.resCom_.img, 10, -1);
 															comma = false;
 														}
 														drawX += 8;
@@ -1348,7 +1348,7 @@ namespace main
 												}
 												if (unitIndex != -1)
 												{
-													this.resCom_.seb[60].DrawFrame(g, (float)drawX, (float)drawY, this.resCom_.img, unitIndex, -1);
+													this.resCom_.seb[60].DrawFrame(g, drawX, drawY, this.resCom_.img, unitIndex, -1);
 												}
 											}
 											else
@@ -1357,8 +1357,8 @@ namespace main
 												{
 													int drawX = effect[5] - camX;
 													int drawY = effect[6] - Graph.Easing(2, 10, 4, effect[7], 100) - 2 - camY;
-													this.resCom_.DrawSeb(g, (float)(drawX - 4 - 1), (float)(drawY + 6), 30, 0);
-													DrawNumImage(g, 11, (long)effect[8], drawX + 2, drawY);
+													this.resCom_.DrawSeb(g, drawX - 4 - 1, drawY + 6, 30, 0);
+													DrawNumImage(g, 11, effect[8], drawX + 2, drawY);
 												}
 												else
 												{
@@ -1366,7 +1366,7 @@ namespace main
 													{
 														int drawX = effect[5] / 1000 - camX;
 														int drawY = effect[6] / 1000 - camY;
-														this.resGame_.DrawSeb(g, (float)drawX, (float)drawY, 78, effect[8]);
+														this.resGame_.DrawSeb(g, drawX, drawY, 78, effect[8]);
 													}
 													else
 													{
@@ -1374,7 +1374,7 @@ namespace main
 														{
 															int drawX = effect[5] - camX;
 															int drawY = effect[6] - camY;
-															this.resGame_.DrawSeb(g, (float)drawX, (float)drawY, 81, effect[7] / 2);
+															this.resGame_.DrawSeb(g, drawX, drawY, 81, effect[7] / 2);
 														}
 													}
 												}

@@ -11,16 +11,16 @@ namespace analytics
 		}
 
 		public static void TrackPageViewId(bool packageName, string id, params string[] p) {
-			var sb = string.Empty;
+			var page = string.Empty;
 			for(var i = 0; i < p.Length; i++) {
 				// Segments are joined with "/" between them, so ["a","b"] becomes "a/b" and an
 				// empty array sends an empty page path.
-				if(i != 0) { sb += "/"; }
+				if(i != 0) { page += "/"; }
 				
-				sb += p[i];
+				page += p[i];
 			}
 			
-			kairo.unity.analytics.AnalyticsTracker.TrackPageView(packageName, id, sb);
+			kairo.unity.analytics.AnalyticsTracker.TrackPageView(packageName, id, page);
 		}
 
 		public static void DispatchPageView()

@@ -319,7 +319,7 @@ namespace data
 		{
 			// Only fans above 10 count, e.g. 40 fans gives a = 30 and 30 + 900*10/100 = 120.
 			int a = AppData.ClampMin(fan_ - 10, 0);
-			return 30 + (a * a * 10 / POPULARITY_MAX);
+			return 30 + (a * a * 10 / 100);
 		}
 
 		public bool CheckNormalCustomer()
@@ -332,8 +332,8 @@ namespace data
 			// ゼニ金じゃなかったら
 			if(money_ >= 1000 || hometown_ == -1) { return(money_); }
 
-			CountryData cnt = apdat_.countryData_[hometown_];
-			return(money_ * cnt.finance_ / POPULARITY_MAX);
+			CountryData country = apdat_.countryData_[hometown_];
+			return(money_ * country.finance_ / 100);
 		}
 
 		public bool IsChimpan()

@@ -102,7 +102,7 @@ namespace data
 			// An item found from the start is already served wherever it can be.
 			itemUseNum_			= new int[apdat.itemData_.Length];
 			for(int n = 0; n < registEnableItems_.Length; ++n) {
-				if(apdat.itemData_[registEnableItems_[n]].state_ != 0) { itemUseNum_[registEnableItems_[n]] = 1; }
+				if(apdat.itemData_[registEnableItems_[n]].state_ != ItemData.STATE_UNFINDED) { itemUseNum_[registEnableItems_[n]] = 1; }
 			}
 			ChangeState(STATE_LOCK);
 			if(Check(FLAG_INIT)) { ChangeState(STATE_UNLOCK); }

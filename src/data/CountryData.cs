@@ -99,7 +99,7 @@ namespace data
 			AppData apdat = AppData.GetInstance();
 			int fans = 0;
 			for(int i = 0; i < people_.Length; ++i) {
-				if(apdat.characters_[people_[i]].state_ != 0) { fans += apdat.characters_[people_[i]].fan_; }
+				if(apdat.characters_[people_[i]].state_ != Character.STATE_UNFINDED) { fans += apdat.characters_[people_[i]].fan_; }
 			}
 			return fans;
 		}

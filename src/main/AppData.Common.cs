@@ -298,25 +298,25 @@ namespace main
 				item = log.item_ ?? item;
 				partner = (log.partner_ != -1) ? log.partner_ : partner;
 			}
-			string t = form.MyFormBase.LT("　<0>での船旅を楽しませていただきました。", save_.strs[0]);
+			string report = form.MyFormBase.LT("　<0>での船旅を楽しませていただきました。", save_.strs[0]);
 			if(most == -1) {
-				t += form.MyFormBase.LT("\n　ただ、利用できる施設がありませんでした。");
+				report += form.MyFormBase.LT("\n　ただ、利用できる施設がありませんでした。");
 			}
 			else {
-				t += form.MyFormBase.LT("\n　特に<0>が気に入りました。", chipModels_[most].name_);
+				report += form.MyFormBase.LT("\n　特に<0>が気に入りました。", chipModels_[most].name_);
 			}
 			if(item != null) {
-				t += form.MyFormBase.LT("\n　<0>が印象に残っています。", itemData_[item[0]].name_);
+				report += form.MyFormBase.LT("\n　<0>が印象に残っています。", itemData_[item[0]].name_);
 			}
 			if(partner != -1) {
-				t += form.MyFormBase.LT("\n　<0>さんとの時間は良い思い出です。", characters_[partner].name_);
+				report += form.MyFormBase.LT("\n　<0>さんとの時間は良い思い出です。", characters_[partner].name_);
 			}
 			int weak = -1;
 			for(int c = 0; c < examScore_.Length; ++c) {
 				if(examMaxScore_[c] > 0 && (weak == -1 || examScore_[c] * examMaxScore_[weak] < examScore_[weak] * examMaxScore_[c])) { weak = c; }
 			}
-			t += form.MyFormBase.LT("\n　<0>にはもう一工夫欲しいですね。", EXAM_CATEGORY[weak]);
-			return t + "\n<co=3c64c8>" + kairo.unity.util.StringUtil.FormatString(judge.name_, 28) + "</co>";
+			report += form.MyFormBase.LT("\n　<0>にはもう一工夫欲しいですね。", EXAM_CATEGORY[weak]);
+			return report + "\n<co=3c64c8>" + kairo.unity.util.StringUtil.FormatString(judge.name_, 28) + "</co>";
 		}
 
 		/// <summary>
@@ -455,7 +455,7 @@ namespace main
 		{
 			this.DrawChipModel(g, this.chipModels_[138], x, y, a, frame, b);
 			if(program != -1) {
-				this.resGame_.DrawSeb(g, (float)x, (float)y, 139, counter / 10 % this.resGame_.seb[139].GetMaxFrame());
+				this.resGame_.DrawSeb(g, x, y, 139, counter / 10 % this.resGame_.seb[139].GetMaxFrame());
 			}
 		}
 
@@ -466,14 +466,14 @@ namespace main
 
 		public void DrawHuman(kairo.unity.ui.Graphics g, int x, int y, int motion, int frame, int scale, data.Character chara, int flags)
 		{
-			// The figure of a motion is one seb of resBody_; the stand-in cannot scale.
-			this.resBody_.DrawSeb(g, (float)x, (float)y, motion, frame);
+			// The figure of a motion is one seb of resBody_, drawn unscaled; flags are not applied.
+			this.resBody_.DrawSeb(g, x, y, motion, frame);
 		}
 
 		// An item icon is a frame of seb 77 of resCom_.
 		public void DrawIcon(kairo.unity.ui.Graphics g, int x, int y, int icon)
 		{
-			this.resCom_.DrawSeb(g, (float)x, (float)y, 77, icon);
+			this.resCom_.DrawSeb(g, x, y, 77, icon);
 		}
 
 		public void DrawBox(kairo.unity.ui.Graphics g, int left, int top, int right, int bottom)

@@ -93,7 +93,7 @@ namespace main
 					resource = this.resVehicle_;
 					break;
 				}
-				resource.DrawSeb(g, (float)o[6], (float)o[7], sebNo, o[5]);
+				resource.DrawSeb(g, o[6], o[7], sebNo, o[5]);
 			}
 		}
 
@@ -130,17 +130,17 @@ namespace main
 		}
 
 		/// <summary>
-		/// Every caller's seb is one of resGame_; the stand-in cannot scale, so it is drawn unscaled.
+		/// Every caller's seb is one of resGame_; it is drawn unscaled, w and h are not applied.
 		/// </summary>
 		public void DrawSebScale(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, int frame, int w, int h)
 		{
-			seb.DrawFrame(g, (float)x, (float)y, this.resGame_.img, frame, -1);
+			seb.DrawFrame(g, x, y, this.resGame_.img, frame, -1);
 		}
 
 		public void DrawChipModel(kairo.unity.ui.Graphics g, data.ChipModel model, int x, int y, bool a, int frame, bool b)
 		{
 			// The picture of chip model n is seb n of resGame_.
-			this.resGame_.DrawSeb(g, (float)x, (float)y, model.id_, frame);
+			this.resGame_.DrawSeb(g, x, y, model.id_, frame);
 		}
 
 		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, string text, int x, int y)
@@ -169,11 +169,11 @@ namespace main
 			int dx = ((arg & 4) != 0) ? x - width : x;
 			foreach(char c in text) {
 				if(c >= '0' && c <= '9') {
-					seb.DrawFrame(g, (float)dx, (float)y, this.resCom_.img, c - '0', -1);
+					seb.DrawFrame(g, dx, y, this.resCom_.img, c - '0', -1);
 					dx += seb.GetSprite(0, c - '0')[4];
 				}
 			}
-			g.DrawString(text, (float)x, (float)y, arg);
+			g.DrawString(text, x, y, arg);
 		}
 
 		public void DrawNumImage(kairo.unity.ui.Graphics g, int sebNo, long value, int x, int y)

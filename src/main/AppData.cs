@@ -155,8 +155,7 @@ namespace main
 						{
 							str += "\t";
 						}
-						string str2 = EventData.stringTable_[scr[j]];
-						str += StringUtil.Replace(str2, args);
+						str += StringUtil.Replace(EventData.stringTable_[scr[j]], args);
 					}
 					args = str;
 				}
@@ -173,8 +172,7 @@ namespace main
 						{
 							str += "\t";
 						}
-						string str2 = EventData.stringTable_[scr[j]];
-						str += StringUtil.Replace(str2, args);
+						str += StringUtil.Replace(EventData.stringTable_[scr[j]], args);
 					}
 					args = str;
 				}
@@ -242,8 +240,7 @@ namespace main
 						{
 							str += "\t";
 						}
-						string str2 = EventData.stringTable_[scr[j]];
-						str += StringUtil.Replace(str2, args);
+						str += StringUtil.Replace(EventData.stringTable_[scr[j]], args);
 					}
 					args = str;
 				}

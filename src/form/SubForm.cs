@@ -37,15 +37,14 @@ namespace form
                     baseX += (view_.GetGameWidth() - 240) / 2;
                     if (view_.GetGameHeight() > 240)
                     {
-                        // The offset shrinks as the height grows: at height 250 it is
-                        // TYPE_SPSET_LIST minus Clamp(60); from 310 upward it is the full
-                        // TYPE_SPSET_LIST.
-                        baseY += TYPE_SPSET_LIST - AppData.Clamp(310 - view_.GetGameHeight(), 0, TYPE_SPSET_LIST);
+                        // The offset grows with the height: 0 up to height 270, then a pixel
+                        // per pixel, the full 40 from 310 upward.
+                        baseY += 40 - AppData.Clamp(310 - view_.GetGameHeight(), 0, 40);
                     }
                 }
                 else if (parentId == 1 && view_.GetGameHeight() > 240)
                 {
-                    baseY += TYPE_SPSET_LIST;
+                    baseY += 40;
                 }
                 else if (type_ == 6)
                 {
@@ -78,7 +77,7 @@ namespace form
                 baseX += 25;
             }
 
-            g.SetSharpnessEnable(true, 1, TYPE_OPEN_COUNTRY_SELECT, TYPE_OPEN_COUNTRY_SELECT);
+            g.SetSharpnessEnable(true, 1, 50, 50);
             g.SetOrigin(baseX, baseY);
 
             // The finally block resets the origin and sharpness even when _draw throws, so later

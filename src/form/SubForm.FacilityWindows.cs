@@ -82,14 +82,14 @@ namespace form
 						if (chargeable)
 						{
 							y += 8;
-							int columnX = labelX + SubForm.TYPE_MOOD_TOP10;
+							int columnX = labelX + 33;
 							int frameWidth = box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - (labelX - 2) + 5;
-							int frameHeight = SubForm.TYPE_SAVE_OR_PHOTO;
+							int frameHeight = 49;
 							g.SetColor(Graphics.GetColorOfRGB(206, 187, 153));
 							g.DrawRect((float)(labelX - 5), (float)(y + 12 + 1), (float)(frameWidth - 1 + 2), 16f);
 							g.DrawRect((float)(labelX - 5), (float)(y + 12 + 1 + 16), (float)(frameWidth - 1 + 2), 16f);
-							g.DrawRect((float)(labelX + SubForm.TYPE_LODGING_GROUP_LIST), (float)(y - 3), 31f, (float)(frameHeight - 1));
-							g.DrawRect((float)(labelX + SubForm.TYPE_LODGING_GROUP_LIST + 31), (float)(y - 3), (float)(frameWidth - 67), (float)(frameHeight - 1));
+							g.DrawRect((float)(labelX + 32), (float)(y - 3), 31f, (float)(frameHeight - 1));
+							g.DrawRect((float)(labelX + 32 + 31), (float)(y - 3), (float)(frameWidth - 67), (float)(frameHeight - 1));
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 							g.DrawString(MyFormBase.LF("10,,+1"), "品質", (float)(columnX + 14), (float)y, 2);
 							g.DrawString(MyFormBase.LF("10,,+1"), "料金", (float)(columnX + 28 + (box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - (columnX + 28)) / 2 + 2), (float)y, 2);
@@ -136,7 +136,7 @@ namespace form
 						{
 							centerX = box[MyFormBase.WNDRET_BOX_LEFT] + (box[MyFormBase.WNDRET_BOX_RIGHT] - box[MyFormBase.WNDRET_BOX_LEFT]) / 2 - 22;
 							int shrink = 0;
-							if (this.chipModel_.GetAttraction(true) > 0 || this.chipModel_.GetEnergy(true) > 0 || this.chipModel_.type_ == 1)
+							if (this.chipModel_.GetAttraction(true) > 0 || this.chipModel_.GetEnergy(true) > 0 || this.chipModel_.type_ == ChipModel.TYPE_EXCHANGE)
 							{
 								if (!chargeable)
 								{
@@ -159,7 +159,7 @@ namespace form
 							chipFrame = this.mapchip_.GetFrame();
 						}
 						int drawX = centerX - (-widthNum + heightNum) * 22 / 2;
-						int drawY = y + SubForm.TYPE_DICTIONARY;
+						int drawY = y + 44;
 						ItemData setting = null;
 						if (building != null && building.specialSetting_ != -1)
 						{
@@ -172,7 +172,7 @@ namespace form
 						else
 						{
 							this.apdat_.DrawChipModel(g, this.chipModel_, drawX, drawY, true, chipFrame, true);
-							if (this.mapchip_ != null && this.mapchip_.GetModelType() == 0)
+							if (this.mapchip_ != null && this.mapchip_.GetModelType() == ChipModel.TYPE_ROOM)
 							{
 								Building placed = this.mapchip_.GetBuilding();
 								if (placed.humans_.Size() > 0)
@@ -184,13 +184,13 @@ namespace form
 							}
 						}
 						g.ClearClip();
-						if (this.chipModel_.GetAttraction(true) > 0 || this.chipModel_.GetEnergy(true) > 0 || this.chipModel_.type_ == 1)
+						if (this.chipModel_.GetAttraction(true) > 0 || this.chipModel_.GetEnergy(true) > 0 || this.chipModel_.type_ == ChipModel.TYPE_EXCHANGE)
 						{
 							if (!chargeable)
 							{
 								int rowLeft = box[MyFormBase.WNDRET_BOX_LEFT] + 10;
 								int rowRight = box[MyFormBase.WNDRET_BOX_RIGHT] - 10;
-								int rowY = box[MyFormBase.WNDRET_BOX_BOTTOM] - SubForm.TYPE_THEATER_DICTIONARY;
+								int rowY = box[MyFormBase.WNDRET_BOX_BOTTOM] - 52;
 								g.SetColor(Graphics.GetColorOfRGB(206, 187, 153));
 								g.DrawRect((float)rowLeft, (float)(rowY - 3), (float)(rowRight - rowLeft - 1), 16f);
 								g.DrawRect(120f, (float)(rowY - 3), 0f, 16f);
@@ -206,7 +206,7 @@ namespace form
 								}
 								else
 								{
-									if (this.chipModel_.type_ == 1)
+									if (this.chipModel_.type_ == ChipModel.TYPE_EXCHANGE)
 									{
 										energy = this.mapchip_.exchange_;
 									}
@@ -215,7 +215,7 @@ namespace form
 										energy = this.chipModel_.GetEnergy(this.mapchip_.CheckIndoor());
 									}
 								}
-								this.apdat_.DrawNumImage(g, 98, (this.chipModel_.type_ == 1) ? string.Empty : ":", (long)energy, string.Empty, rowRight - 10, rowY, 0, 4);
+								this.apdat_.DrawNumImage(g, 98, (this.chipModel_.type_ == ChipModel.TYPE_EXCHANGE) ? string.Empty : ":", (long)energy, string.Empty, rowRight - 10, rowY, 0, 4);
 							}
 						}
 						int explainY = box[MyFormBase.WNDRET_BOX_BOTTOM] - 5 - 28 - 2;
@@ -258,7 +258,7 @@ namespace form
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 						g.DrawString(MyFormBase.LF(",-5"), "立地", (float)left, (float)y);
-						g.DrawString(MyFormBase.LF(",+20"), "ランク", (float)(left + SubForm.TYPE_INDUSTRY_SELECT), (float)y);
+						g.DrawString(MyFormBase.LF(",+20"), "ランク", (float)(left + 42), (float)y);
 						int rankX = left + 24 + 6;
 						if (MyFormBase.Jp())
 						{
@@ -338,7 +338,7 @@ namespace form
 					{
 						int end = stageBottom - stageTop;
 						int now = line - stageTop;
-						int r = Graph.Easing(76, SubForm.TYPE_SAVE_OR_PHOTO, end, now, 0);
+						int r = Graph.Easing(76, 49, end, now, 0);
 						int g2 = Graph.Easing(57, 172, end, now, 0);
 						int b = Graph.Easing(237, 237, end, now, 0);
 						g.SetColor(Graphics.GetColorOfRGB(r, g2, b));
@@ -427,7 +427,7 @@ namespace form
 								int areaWidth = area[1] - area[0];
 								if (l == 0)
 								{
-									g.SetColor(Graphics.GetColorOfRGB(SubForm.EVENT_EXPL_CRUISEPLAN_TO, 255, 240));
+									g.SetColor(Graphics.GetColorOfRGB(223, 255, 240));
 									g.FillRect((float)area[0], (float)(rowY - 2), (float)areaWidth, (float)((AffinityData.GENDER_SEPARATE_LIST.Length - 1) * 20 + 15));
 									string gender;
 									if (m == 0)
@@ -653,7 +653,7 @@ namespace form
 						chipFrame = this.mapchip_.GetFrame();
 					}
 					int drawX = centerX - (-widthNum + heightNum) * 22 / 2;
-					int drawY = y + SubForm.TYPE_COUNTRY_LIST;
+					int drawY = y + 47;
 					if (this.chipModel_.GetWidthNum() * this.chipModel_.GetHeightNum() == 1)
 					{
 						drawY -= 10;
@@ -670,27 +670,27 @@ namespace form
 					{
 						this.apdat_.DrawChipModel(g, this.chipModel_, drawX, drawY, true, chipFrame, true);
 					}
-					if (0 <= this.frame_ && this.frame_ <= SubForm.TYPE_PEOPLE)
+					if (0 <= this.frame_ && this.frame_ <= 46)
 					{
-						if (this.frame_ < 29 || (this.frame_ - 29 + 2) % 4 != 0 || this.frame_ >= SubForm.TYPE_CRUISE_PLAN_CHANGE)
+						if (this.frame_ < 29 || (this.frame_ - 29 + 2) % 4 != 0 || this.frame_ >= 45)
 						{
-							this.apdat_.DrawIcon(g, 112, y + Graph.Easing(-10, SubForm.TYPE_SPSET_LIST, 30, this.frame_, SubForm.TYPE_GUIDEBOOK) - 8, this.item_.icon_);
+							this.apdat_.DrawIcon(g, 112, y + Graph.Easing(-10, 40, 30, this.frame_, 53) - 8, this.item_.icon_);
 						}
 					}
-					if (SubForm.TYPE_INDUSTRY_SELECT <= this.frame_)
+					if (42 <= this.frame_)
 					{
 						if (noEffect)
 						{
-							this.apdat_.resCom_.DrawSeb(g, 120f, (float)(y + SubForm.TYPE_SPSET_LIST - 4 + 12), 63, AppData.ClampMax(this.frame_ - SubForm.TYPE_INDUSTRY_SELECT, this.apdat_.resCom_.seb[63].GetMaxFrame() - 1));
+							this.apdat_.resCom_.DrawSeb(g, 120f, (float)(y + 40 - 4 + 12), 63, AppData.ClampMax(this.frame_ - 42, this.apdat_.resCom_.seb[63].GetMaxFrame() - 1));
 						}
 						else
 						{
-							this.apdat_.resCom_.DrawSeb(g, 120f, (float)(y + SubForm.TYPE_SPSET_LIST), 62, AppData.ClampMax(this.frame_ - SubForm.TYPE_INDUSTRY_SELECT, this.apdat_.resCom_.seb[62].GetMaxFrame() - 1));
+							this.apdat_.resCom_.DrawSeb(g, 120f, (float)(y + 40), 62, AppData.ClampMax(this.frame_ - 42, this.apdat_.resCom_.seb[62].GetMaxFrame() - 1));
 						}
 					}
 					g.ClearClip();
-					y = box[MyFormBase.WNDRET_BOX_BOTTOM] - 5 - SubForm.TYPE_LODGING_GROUP_LIST;
-					labelX = left + SubForm.TYPE_SORT_MENU;
+					y = box[MyFormBase.WNDRET_BOX_BOTTOM] - 5 - 32;
+					labelX = left + 34;
 					string[] labels = new string[]
 					{
 						"料金",
@@ -706,20 +706,20 @@ namespace form
 						this.list3_[2],
 						this.list3_[3]
 					};
-					int valueX = box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - SubForm.TYPE_SORT_MENU;
+					int valueX = box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - 34;
 					for (int idx = 0; idx < labels.Length; idx++)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 						g.DrawString(labels[idx], (float)labelX, (float)y);
-						if (SubForm.TYPE_INDUSTRY_RESULT <= this.frame_ && this.list1_[idx] != 0)
+						if (43 <= this.frame_ && this.list1_[idx] != 0)
 						{
-							int step = this.frame_ - SubForm.TYPE_INDUSTRY_RESULT;
+							int step = this.frame_ - 43;
 							string diff = (idx == 0) ? MyFormBase.YEN((long)this.list1_[idx], string.Empty, false) : JString.ValueOf(this.list1_[idx]);
 							if (this.list1_[idx] >= 0)
 							{
 								diff = "+" + diff;
 							}
-							if (step < SubForm.TYPE_SPSET_LIST && step % 14 >= 6)
+							if (step < 40 && step % 14 >= 6)
 							{
 								g.SetColor(Graphics.GetColorOfRGB(0, 0, 255));
 								if (this.list1_[idx] < 0)
@@ -728,14 +728,14 @@ namespace form
 								}
 								g.DrawString(diff, (float)(valueX + 10), (float)y);
 							}
-							if (step < SubForm.TYPE_SPSET_LIST)
+							if (step < 40)
 							{
 								g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 								g.DrawString((idx == 0) ? MyFormBase.YEN((long)before[idx]) : (JString.ValueOf(before[idx]) + "  "), (float)valueX, (float)y, 4);
 							}
 							else
 							{
-								step -= SubForm.TYPE_SPSET_LIST;
+								step -= 40;
 								g.SetClip(0f, (float)y, 240f, 12f);
 								g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 								g.DrawString((idx == 0) ? MyFormBase.YEN((long)before[idx]) : (JString.ValueOf(before[idx]) + "  "), (float)valueX, (float)(y - step), 4);
@@ -760,7 +760,7 @@ namespace form
 					y = MyFormBase.GetBoxFooterY(box[MyFormBase.WNDRET_BOX_BOTTOM]);
 					if (noEffect)
 					{
-						if (this.frame_ >= SubForm.TYPE_GUIDEBOOK)
+						if (this.frame_ >= 53)
 						{
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 							g.DrawString("効果がありませんでした…", 120f, (float)y, 2);
@@ -834,7 +834,7 @@ namespace form
 								int areaWidth = area[1] - area[0];
 								if (l == 0)
 								{
-									g.SetColor(Graphics.GetColorOfRGB(SubForm.EVENT_EXPL_CRUISEPLAN_TO, 255, 240));
+									g.SetColor(Graphics.GetColorOfRGB(223, 255, 240));
 									g.FillRect((float)area[0], (float)(rowY - 2), (float)areaWidth, (float)((AffinityData.GENDER_SEPARATE_LIST.Length - 1) * 20 + 15));
 									string gender;
 									if (m == 0)
@@ -864,15 +864,15 @@ namespace form
 								if (change != -99)
 								{
 									int step = this.frame_;
-									if (step < SubForm.TYPE_SPSET_LIST && step % 14 >= 6)
+									if (step < 40 && step % 14 >= 6)
 									{
 										int gain = (this.chipModel_.affinities_[affinityData.id_] + change) / 5 - level;
 										g.SetColor(Graphics.GetColorOfRGB(0, 0, 255));
 										g.DrawString("+" + gain, (float)area[1], (float)(rowY + 2 - 1), 4);
 									}
-									if (step >= SubForm.TYPE_SPSET_LIST)
+									if (step >= 40)
 									{
-										step -= SubForm.TYPE_SPSET_LIST;
+										step -= 40;
 										g.SetClip(0f, (float)markY, 240f, 13f);
 										clipped = true;
 										level = (this.chipModel_.affinities_[affinityData.id_] + change) / 5;
@@ -923,7 +923,7 @@ namespace form
 						{
 							chipFrame = this.mapchip_.GetFrame();
 						}
-						this.apdat_.DrawChipModel(g, this.chipModel_, centerX - (-widthNum + heightNum) * 22 / 2, y + SubForm.TYPE_DICTIONARY, true, chipFrame, true);
+						this.apdat_.DrawChipModel(g, this.chipModel_, centerX - (-widthNum + heightNum) * 22 / 2, y + 44, true, chipFrame, true);
 						g.ClearClip();
 						y = box[MyFormBase.WNDRET_BOX_BOTTOM] - 5 - 16 - 6;
 						int labelX = 90;
@@ -931,11 +931,11 @@ namespace form
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 						g.DrawString("魅力", (float)labelX, (float)y, 4);
 						string gainText = ":" + gain;
-						if (this.frame_ < SubForm.TYPE_SPSET_LIST && this.frame_ % 14 >= 6)
+						if (this.frame_ < 40 && this.frame_ % 14 >= 6)
 						{
-							this.apdat_.DrawNumImage(g, 74, gainText, valueX + SubForm.TYPE_SORT_MENU, y + 1, 0);
+							this.apdat_.DrawNumImage(g, 74, gainText, valueX + 34, y + 1, 0);
 						}
-						int scroll = AppData.ClampMin(this.frame_ - SubForm.TYPE_SPSET_LIST, 0);
+						int scroll = AppData.ClampMin(this.frame_ - 40, 0);
 						g.SetClip(0f, (float)y, 240f, 12f);
 						this.apdat_.DrawNumImage(g, 74, JString.ValueOf(this.chipModel_.GetAttraction((this.mapchip_ == null) ? true : this.mapchip_.CheckIndoor())), valueX, y + 1 - AppData.ClampMax(scroll, 14), 0);
 						this.apdat_.DrawNumImage(g, 74, JString.ValueOf(this.chipModel_.GetAttraction((this.mapchip_ == null) ? true : this.mapchip_.CheckIndoor()) + gain), valueX, y + 1 + 14 - AppData.ClampMax(scroll, 14), 0);

@@ -26,8 +26,7 @@ namespace form
 				if (chargeable)
 				{
 					windowFlags |= (SubForm.WNDFLAG_LEFT_ARW | SubForm.WNDFLAG_RIGHT_ARW);
-					string baseTitle = title;
-					title = baseTitle + " " + (this.page_ + 1) + "/" + this.buildInfoPages_.Length;
+					title = title + " " + (this.page_ + 1) + "/" + this.buildInfoPages_.Length;
 				}
 				if (this.buildInfoPages_[this.page_] == 2 && this.mode_ == 1)
 				{
@@ -57,7 +56,7 @@ namespace form
 							name = this.mapchip_.GetModelAndBuildingName();
 						}
 						g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-						g.DrawString(name, 120f, (float)y, 2);
+						g.DrawString(name, 120f, y, 2);
 						int labelX = left + 70;
 						y = box[MyFormBase.WNDRET_BOX_TOP] + 7;
 						y += 5;
@@ -74,9 +73,9 @@ namespace form
 						if (upkeep > 0)
 						{
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.DrawString(MyFormBase.LF("10,,+1"), "維持/月", (float)labelX, (float)y);
+							g.DrawString(MyFormBase.LF("10,,+1"), "維持/月", labelX, y);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN("\\", (long)upkeep), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN("\\", upkeep), box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 							y += 16;
 						}
 						if (chargeable)
@@ -86,28 +85,28 @@ namespace form
 							int frameWidth = box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - (labelX - 2) + 5;
 							int frameHeight = 49;
 							g.SetColor(Graphics.GetColorOfRGB(206, 187, 153));
-							g.DrawRect((float)(labelX - 5), (float)(y + 12 + 1), (float)(frameWidth - 1 + 2), 16f);
-							g.DrawRect((float)(labelX - 5), (float)(y + 12 + 1 + 16), (float)(frameWidth - 1 + 2), 16f);
-							g.DrawRect((float)(labelX + 32), (float)(y - 3), 31f, (float)(frameHeight - 1));
-							g.DrawRect((float)(labelX + 32 + 31), (float)(y - 3), (float)(frameWidth - 67), (float)(frameHeight - 1));
+							g.DrawRect(labelX - 5, y + 12 + 1, frameWidth - 1 + 2, 16f);
+							g.DrawRect(labelX - 5, y + 12 + 1 + 16, frameWidth - 1 + 2, 16f);
+							g.DrawRect(labelX + 32, y - 3, 31f, frameHeight - 1);
+							g.DrawRect(labelX + 32 + 31, y - 3, frameWidth - 67, frameHeight - 1);
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.DrawString(MyFormBase.LF("10,,+1"), "品質", (float)(columnX + 14), (float)y, 2);
-							g.DrawString(MyFormBase.LF("10,,+1"), "料金", (float)(columnX + 28 + (box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - (columnX + 28)) / 2 + 2), (float)y, 2);
+							g.DrawString(MyFormBase.LF("10,,+1"), "品質", columnX + 14, y, 2);
+							g.DrawString(MyFormBase.LF("10,,+1"), "料金", columnX + 28 + (box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - (columnX + 28)) / 2 + 2, y, 2);
 							y += 16;
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.DrawString(MyFormBase.LF("10,,+1"), "基本", (float)labelX, (float)y);
+							g.DrawString(MyFormBase.LF("10,,+1"), "基本", labelX, y);
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.DrawString(MyFormBase.LF("10,,+1"), JString.ValueOf(this.chipModel_.GetInitialQuality()), (float)(columnX + 28 - 2), (float)y, 4);
-							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN("\\", (long)this.chipModel_.GetInitialCharge()), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+							g.DrawString(MyFormBase.LF("10,,+1"), JString.ValueOf(this.chipModel_.GetInitialQuality()), columnX + 28 - 2, y, 4);
+							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN("\\", this.chipModel_.GetInitialCharge()), box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 							y += 16;
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.DrawString(MyFormBase.LF("10,,+1"), "ﾎﾞｰﾅｽ", (float)labelX, (float)y);
+							g.DrawString(MyFormBase.LF("10,,+1"), "ﾎﾞｰﾅｽ", labelX, y);
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.DrawString(MyFormBase.LF("10,,+1"), JString.ValueOf((building != null) ? building.GetQualityBonus() : this.chipModel_.extraQuality_), (float)(columnX + 28 - 2), (float)y, 4);
-							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN("\\", (long)((building != null) ? building.GetChargeBonus() : this.chipModel_.extraCharge_)), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+							g.DrawString(MyFormBase.LF("10,,+1"), JString.ValueOf((building != null) ? building.GetQualityBonus() : this.chipModel_.extraQuality_), columnX + 28 - 2, y, 4);
+							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN("\\", (building != null) ? building.GetChargeBonus() : this.chipModel_.extraCharge_), box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 							y += 20;
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.DrawString(MyFormBase.LF("10,,+1"), "合計", (float)labelX, (float)y);
+							g.DrawString(MyFormBase.LF("10,,+1"), "合計", labelX, y);
 							int quality = this.chipModel_.GetQuality();
 							int charge = this.chipModel_.GetCharge();
 							if (this.mapchip_ != null)
@@ -116,14 +115,14 @@ namespace form
 								charge = building.GetCharge();
 							}
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString(MyFormBase.LF("10,,+1"), JString.ValueOf(quality), (float)(columnX + 28 - 2), (float)y, 4);
-							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN("\\", (long)charge), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+							g.DrawString(MyFormBase.LF("10,,+1"), JString.ValueOf(quality), columnX + 28 - 2, y, 4);
+							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN("\\", charge), box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.DrawString(MyFormBase.LF("10,,+1"), "魅力", (float)(box[MyFormBase.WNDRET_BOX_LEFT] + 10), (float)y);
+							g.DrawString(MyFormBase.LF("10,,+1"), "魅力", box[MyFormBase.WNDRET_BOX_LEFT] + 10, y);
 							if (attraction == 0)
 							{
 								g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-								g.DrawString(MyFormBase.LF("10,,+1"), "--", (float)(labelX - 13), (float)y, 4);
+								g.DrawString(MyFormBase.LF("10,,+1"), "--", labelX - 13, y, 4);
 							}
 							else
 							{
@@ -143,12 +142,12 @@ namespace form
 									shrink = 18;
 								}
 							}
-							g.SetClip(0f, (float)(topY - 5 - 2), 240f, (float)(81 - shrink));
+							g.SetClip(0f, topY - 5 - 2, 240f, 81 - shrink);
 							topY -= shrink;
 						}
 						else
 						{
-							g.SetClip((float)(left - 2), (float)(topY - 5 - 2), 64f, 81f);
+							g.SetClip(left - 2, topY - 5 - 2, 64f, 81f);
 						}
 						y = topY - 5 + 12;
 						int widthNum = this.chipModel_.GetWidthNum() - 1;
@@ -192,13 +191,13 @@ namespace form
 								int rowRight = box[MyFormBase.WNDRET_BOX_RIGHT] - 10;
 								int rowY = box[MyFormBase.WNDRET_BOX_BOTTOM] - 52;
 								g.SetColor(Graphics.GetColorOfRGB(206, 187, 153));
-								g.DrawRect((float)rowLeft, (float)(rowY - 3), (float)(rowRight - rowLeft - 1), 16f);
-								g.DrawRect(120f, (float)(rowY - 3), 0f, 16f);
+								g.DrawRect(rowLeft, rowY - 3, rowRight - rowLeft - 1, 16f);
+								g.DrawRect(120f, rowY - 3, 0f, 16f);
 								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-								g.DrawString(MyFormBase.LF("10,,+1"), "魅力", (float)(rowLeft + 10), (float)rowY);
-								this.apdat_.DrawNumImage(g, 74, ":", (long)attraction, string.Empty, 110, rowY, 0, 4);
+								g.DrawString(MyFormBase.LF("10,,+1"), "魅力", rowLeft + 10, rowY);
+								this.apdat_.DrawNumImage(g, 74, ":", attraction, string.Empty, 110, rowY, 0, 4);
 								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-								g.DrawString(MyFormBase.LF("10,,+1"), "活力", 130f, (float)rowY);
+								g.DrawString(MyFormBase.LF("10,,+1"), "活力", 130f, rowY);
 								int energy = 0;
 								if (this.mapchip_ == null)
 								{
@@ -215,7 +214,7 @@ namespace form
 										energy = this.chipModel_.GetEnergy(this.mapchip_.CheckIndoor());
 									}
 								}
-								this.apdat_.DrawNumImage(g, 98, (this.chipModel_.type_ == ChipModel.TYPE_EXCHANGE) ? string.Empty : ":", (long)energy, string.Empty, rowRight - 10, rowY, 0, 4);
+								this.apdat_.DrawNumImage(g, 98, (this.chipModel_.type_ == ChipModel.TYPE_EXCHANGE) ? string.Empty : ":", energy, string.Empty, rowRight - 10, rowY, 0, 4);
 							}
 						}
 						int explainY = box[MyFormBase.WNDRET_BOX_BOTTOM] - 5 - 28 - 2;
@@ -230,11 +229,11 @@ namespace form
 							{
 								explainHeight = 12;
 							}
-							TextLayout.Draw(g, this.chipModel_.explain_, (float)(box[MyFormBase.WNDRET_BOX_LEFT] + 8), (float)explainY, (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - box[MyFormBase.WNDRET_BOX_LEFT] - 16), (float)explainHeight, Graphics.GetColorOfRGB(60, 100, 200), 4, 0);
+							TextLayout.Draw(g, this.chipModel_.explain_, box[MyFormBase.WNDRET_BOX_LEFT] + 8, explainY, box[MyFormBase.WNDRET_BOX_RIGHT] - box[MyFormBase.WNDRET_BOX_LEFT] - 16, explainHeight, Graphics.GetColorOfRGB(60, 100, 200), 4, 0);
 						}
 						else
 						{
-							TextLayout.Draw(g, "出入り口から辿りつけません", (float)(box[MyFormBase.WNDRET_BOX_LEFT] + 8), (float)explainY, (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - box[MyFormBase.WNDRET_BOX_LEFT] - 16), 28f, Graphics.GetColorOfRGB(255, 0, 0), 4, 2);
+							TextLayout.Draw(g, "出入り口から辿りつけません", box[MyFormBase.WNDRET_BOX_LEFT] + 8, explainY, box[MyFormBase.WNDRET_BOX_RIGHT] - box[MyFormBase.WNDRET_BOX_LEFT] - 16, 28f, Graphics.GetColorOfRGB(255, 0, 0), 4, 2);
 						}
 						y = MyFormBase.GetBoxFooterY(box[MyFormBase.WNDRET_BOX_BOTTOM]);
 						if (this.mapchip_ != null)
@@ -257,48 +256,48 @@ namespace form
 						int[] bonusIds = (int[])this.ary3_.ElementAt(this.scrollValue_);
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-						g.DrawString(MyFormBase.LF(",-5"), "立地", (float)left, (float)y);
-						g.DrawString(MyFormBase.LF(",+20"), "ランク", (float)(left + 42), (float)y);
+						g.DrawString(MyFormBase.LF(",-5"), "立地", left, y);
+						g.DrawString(MyFormBase.LF(",+20"), "ランク", left + 42, y);
 						int rankX = left + 24 + 6;
 						if (MyFormBase.Jp())
 						{
-							this.apdat_.resCom_.DrawSeb(g, (float)rankX, (float)y, 108, building.locationRank_);
+							this.apdat_.resCom_.DrawSeb(g, rankX, y, 108, building.locationRank_);
 						}
 						else
 						{
-							this.apdat_.resCom_.DrawSeb(g, (float)(rankX + 20), (float)y, 108, building.locationRank_);
+							this.apdat_.resCom_.DrawSeb(g, rankX + 20, y, 108, building.locationRank_);
 						}
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-						g.DrawString("魅力", (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+						g.DrawString("魅力", box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 						y = box[MyFormBase.WNDRET_BOX_TOP] + 7;
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 						if (bonusIds.Length == 0)
 						{
-							g.DrawString("何の変哲もない立地です", (float)left, (float)y);
+							g.DrawString("何の変哲もない立地です", left, y);
 						}
 						for (int i = 0; i < bonusIds.Length; i++)
 						{
 							BonusData bonusData = this.apdat_.bonusData_[bonusIds[i]];
 							int rowTop = y;
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.DrawString2(MyFormBase.LF("10,,+1"), bonusData.name_, (float)left, (float)y);
+							g.DrawString2(MyFormBase.LF("10,,+1"), bonusData.name_, left, y);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 							if (StringEx.Length(bonusData.explain_) == 0)
 							{
-								g.DrawString2(MyFormBase.LF("10,,+1"), "+" + bonusData.speck_[2], (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)rowTop, 4);
+								g.DrawString2(MyFormBase.LF("10,,+1"), "+" + bonusData.speck_[2], box[MyFormBase.WNDRET_BOX_RIGHT] - 10, rowTop, 4);
 							}
 							else
 							{
-								g.DrawString2(MyFormBase.LF("10,,+1"), bonusData.explain_, (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)rowTop, 4);
+								g.DrawString2(MyFormBase.LF("10,,+1"), bonusData.explain_, box[MyFormBase.WNDRET_BOX_RIGHT] - 10, rowTop, 4);
 							}
 							y += 16;
 							g.SetColor(Graphics.GetColorOfRGB(206, 187, 153));
-							g.DrawLine((float)(box[MyFormBase.WNDRET_BOX_LEFT] + 2), (float)(y - 3), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 3), (float)(y - 3), 1f);
+							g.DrawLine(box[MyFormBase.WNDRET_BOX_LEFT] + 2, y - 3, box[MyFormBase.WNDRET_BOX_RIGHT] - 3, y - 3, 1f);
 						}
 						y = MyFormBase.GetBoxFooterY(box[MyFormBase.WNDRET_BOX_BOTTOM]);
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-						this.apdat_.resCom_.DrawSeb(g, (float)left, (float)(y + 1), 76, 6);
-						g.DrawString("発生している立地効果", (float)(left + 20), (float)y);
+						this.apdat_.resCom_.DrawSeb(g, left, y + 1, 76, 6);
+						g.DrawString("発生している立地効果", left + 20, y);
 					}
 				}
 				else if (page == 2)
@@ -313,7 +312,7 @@ namespace form
 						program = this.apdat_.itemData_[this.list1_[this.select_]];
 					}
 					g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-					g.DrawString(this.chipModel_.specialSettingName_, (float)(box[MyFormBase.WNDRET_BOX_LEFT] + 5), (float)y);
+					g.DrawString(this.chipModel_.specialSettingName_, box[MyFormBase.WNDRET_BOX_LEFT] + 5, y);
 					string programName = (program == null) ? "未設定" : program.name_;
 					if (this.mode_ == 1)
 					{
@@ -321,19 +320,19 @@ namespace form
 						int[] rect = this.DrawCommand(g, string.Empty, commandX, y, box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - commandX, 2, true, true);
 						GameView.AddTouch(g, 2, rect[0], rect[1], rect[2], rect[3]);
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(programName, 130f, (float)y, 2);
+						g.DrawString(programName, 130f, y, 2);
 					}
 					else
 					{
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(programName, 130f, (float)y, 2);
+						g.DrawString(programName, 130f, y, 2);
 					}
 					int stageLeft = box[MyFormBase.WNDRET_BOX_LEFT] + 2 + 10;
 					int stageRight = box[MyFormBase.WNDRET_BOX_RIGHT] - 2 - 10;
 					int stageTop = box[MyFormBase.WNDRET_BOX_TOP] + 2 + 10;
 					int stageBottom = box[MyFormBase.WNDRET_BOX_TOP] + 65;
 					g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-					g.FillRect((float)(stageLeft - 1), (float)(stageTop - 1), (float)(stageRight - stageLeft + 2), (float)(stageBottom - stageTop + 2));
+					g.FillRect(stageLeft - 1, stageTop - 1, stageRight - stageLeft + 2, stageBottom - stageTop + 2);
 					for (int line = stageTop; line < stageBottom; line++)
 					{
 						int end = stageBottom - stageTop;
@@ -342,9 +341,9 @@ namespace form
 						int g2 = Graph.Easing(57, 172, end, now, 0);
 						int b = Graph.Easing(237, 237, end, now, 0);
 						g.SetColor(Graphics.GetColorOfRGB(r, g2, b));
-						g.DrawLine((float)stageLeft, (float)line, (float)(stageRight - 1), (float)line, 1f);
+						g.DrawLine(stageLeft, line, stageRight - 1, line, 1f);
 					}
-					g.SetClip((float)stageLeft, (float)stageTop, (float)(stageRight - stageLeft), (float)(stageBottom - stageTop));
+					g.SetClip(stageLeft, stageTop, stageRight - stageLeft, stageBottom - stageTop);
 					int theaterX = stageLeft + (stageRight - stageLeft) / 2 - 22;
 					int theaterY = stageBottom - 21 + 5;
 					if (this.chipModel_.id_ == 138)
@@ -357,7 +356,7 @@ namespace form
 					y = stageBottom + 8;
 					if (program != null)
 					{
-						TextLayout.Draw(g, MyFormBase.LT(program.explain_, MyFormBase.YEN((long)program.specialSettingPrice_)), (float)(box[MyFormBase.WNDRET_BOX_LEFT] + 10), (float)y, (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - (box[MyFormBase.WNDRET_BOX_LEFT] + 10)), 28f, Graphics.GetColorOfRGB(30, 30, 30), 4, 2);
+						TextLayout.Draw(g, MyFormBase.LT(program.explain_, MyFormBase.YEN(program.specialSettingPrice_)), box[MyFormBase.WNDRET_BOX_LEFT] + 10, y, box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - (box[MyFormBase.WNDRET_BOX_LEFT] + 10), 28f, Graphics.GetColorOfRGB(30, 30, 30), 4, 2);
 					}
 					y = box[MyFormBase.WNDRET_BOX_BOTTOM] - 5 - 12;
 					g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
@@ -381,16 +380,16 @@ namespace form
 						{
 							if (building.specialSetting_ != program.id_)
 							{
-								g.DrawString("設定出来ます", 120f, (float)y, 2);
+								g.DrawString("設定出来ます", 120f, y, 2);
 							}
 							else
 							{
-								g.DrawString("現在の演目です", 120f, (float)y, 2);
+								g.DrawString("現在の演目です", 120f, y, 2);
 							}
 						}
 						else
 						{
-							g.DrawString("他のｼｱﾀｰで設定済み", 120f, (float)y, 2);
+							g.DrawString("他のｼｱﾀｰで設定済み", 120f, y, 2);
 						}
 					}
 					y = MyFormBase.GetBoxFooterY(box[MyFormBase.WNDRET_BOX_BOTTOM]);
@@ -403,7 +402,7 @@ namespace form
 					else
 					{
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-						g.DrawString("決定ｷｰで演目を設定", 120f, (float)y, 2);
+						g.DrawString("決定ｷｰで演目を設定", 120f, y, 2);
 					}
 				}
 				else if (page == 3)
@@ -412,14 +411,14 @@ namespace form
 					if (this.scrollValue_ == 0)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString("相性によって品質と料金が更にｱｯﾌﾟ", 120f, (float)y, 2);
+						g.DrawString("相性によって品質と料金が更にｱｯﾌﾟ", 120f, y, 2);
 						y = box[MyFormBase.WNDRET_BOX_TOP] + 7 + 18;
 						for (int l = 0; l < AffinityData.GENDER_SEPARATE_LIST.Length; l++)
 						{
 							AffinityData affinityData = this.apdat_.affinityData_[AffinityData.GENDER_SEPARATE_LIST[l][0]];
 							int rowY = y + 4 + l * 20;
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString(MyFormBase.LF("10,-4,+1"), this.apdat_.areaData_[affinityData.area_].name_, (float)left, (float)rowY);
+							g.DrawString(MyFormBase.LF("10,-4,+1"), this.apdat_.areaData_[affinityData.area_].name_, left, rowY);
 							for (int m = 0; m < AffinityData.GENDER_SEPARATE_LIST[l].Length; m++)
 							{
 								affinityData = this.apdat_.affinityData_[AffinityData.GENDER_SEPARATE_LIST[l][m]];
@@ -428,7 +427,7 @@ namespace form
 								if (l == 0)
 								{
 									g.SetColor(Graphics.GetColorOfRGB(223, 255, 240));
-									g.FillRect((float)area[0], (float)(rowY - 2), (float)areaWidth, (float)((AffinityData.GENDER_SEPARATE_LIST.Length - 1) * 20 + 15));
+									g.FillRect(area[0], rowY - 2, areaWidth, (AffinityData.GENDER_SEPARATE_LIST.Length - 1) * 20 + 15);
 									string gender;
 									if (m == 0)
 									{
@@ -440,7 +439,7 @@ namespace form
 										g.SetColor(Graphics.GetColorOfRGB(255, 0, 0));
 										gender = "女性";
 									}
-									g.DrawString(gender, (float)(area[0] + areaWidth / 2), (float)(rowY - 18), 2);
+									g.DrawString(gender, area[0] + areaWidth / 2, rowY - 18, 2);
 								}
 								int baseLevel = this.chipModel_.affinities_[affinityData.id_] / 5;
 								int bonusLevel = 0;
@@ -456,35 +455,35 @@ namespace form
 									int markX = area[0] + mark / 2 * 14;
 									if (mark % 2 == 0)
 									{
-										this.apdat_.resCom_.DrawSeb(g, (float)markX, (float)(markY + 1), 76, 0);
+										this.apdat_.resCom_.DrawSeb(g, markX, markY + 1, 76, 0);
 									}
 									int markType = 2;
 									if (mark >= baseLevel)
 									{
 										markType = 4;
 									}
-									this.apdat_.resCom_.DrawSeb(g, (float)markX, (float)(markY + 1), 76, markType + mark % 2);
+									this.apdat_.resCom_.DrawSeb(g, markX, markY + 1, 76, markType + mark % 2);
 									mark++;
 								}
 							}
 						}
 						y = MyFormBase.GetBoxFooterY(box[MyFormBase.WNDRET_BOX_BOTTOM]);
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-						this.apdat_.resCom_.DrawSeb(g, (float)left, (float)(y + 1), 76, 1);
-						g.DrawString("基本の相性", (float)(left + 20), (float)y);
-						this.apdat_.resCom_.DrawSeb(g, 140f, (float)(y + 1), 76, 6);
-						g.DrawString("ボーナス", 160f, (float)y);
+						this.apdat_.resCom_.DrawSeb(g, left, y + 1, 76, 1);
+						g.DrawString("基本の相性", left + 20, y);
+						this.apdat_.resCom_.DrawSeb(g, 140f, y + 1, 76, 6);
+						g.DrawString("ボーナス", 160f, y);
 					}
 					else
 					{
 						int[] bonusIds = (int[])this.ary2_.ElementAt(this.scrollValue_);
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(this.chipModel_.name_ + MyFormBase.LT(" と "), (float)left, (float)y);
+						g.DrawString(this.chipModel_.name_ + MyFormBase.LT(" と "), left, y);
 						y = box[MyFormBase.WNDRET_BOX_TOP] + 7;
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 						if (bonusIds.Length == 0)
 						{
-							g.DrawString("影響のある物は周囲にありません", (float)left, (float)y);
+							g.DrawString("影響のある物は周囲にありません", left, y);
 						}
 						for (int n = 0; n < bonusIds.Length; n++)
 						{
@@ -495,7 +494,7 @@ namespace form
 								explainY += (AppData.ClampMin(bonus.aroundFacility_.Length - 2, 0) * 16 + 12) / 2;
 							}
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString2(MyFormBase.LF("10,,+1"), bonus.explain_, (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)explainY, 4);
+							g.DrawString2(MyFormBase.LF("10,,+1"), bonus.explain_, box[MyFormBase.WNDRET_BOX_RIGHT] - 10, explainY, 4);
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 							for (int f = 0; f < bonus.aroundFacility_.Length; f++)
 							{
@@ -504,24 +503,24 @@ namespace form
 								{
 									facilityId = bonus.facilities_[0];
 								}
-								g.DrawString(MyFormBase.LF("10,,+1"), this.apdat_.chipModels_[facilityId].name_ + ((bonus.aroundFacility_[f][1] > 1) ? ("x" + bonus.aroundFacility_[f][1]) : string.Empty) + ((f < bonus.aroundFacility_.Length - 1) ? MyFormBase.LT(" と") : string.Empty), (float)left, (float)y);
+								g.DrawString(MyFormBase.LF("10,,+1"), this.apdat_.chipModels_[facilityId].name_ + ((bonus.aroundFacility_[f][1] > 1) ? ("x" + bonus.aroundFacility_[f][1]) : string.Empty) + ((f < bonus.aroundFacility_.Length - 1) ? MyFormBase.LT(" と") : string.Empty), left, y);
 								y += 16;
 							}
 							g.SetColor(Graphics.GetColorOfRGB(206, 187, 153));
-							g.DrawLine((float)(box[MyFormBase.WNDRET_BOX_LEFT] + 2), (float)(y - 3), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 3), (float)(y - 3), 1f);
+							g.DrawLine(box[MyFormBase.WNDRET_BOX_LEFT] + 2, y - 3, box[MyFormBase.WNDRET_BOX_RIGHT] - 3, y - 3, 1f);
 						}
 						y = MyFormBase.GetBoxFooterY(box[MyFormBase.WNDRET_BOX_BOTTOM]);
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-						this.apdat_.resCom_.DrawSeb(g, (float)left, (float)(y + 1), 76, 6);
-						g.DrawString("発生している施設の影響効果", (float)(left + 20), (float)y);
+						this.apdat_.resCom_.DrawSeb(g, left, y + 1, 76, 6);
+						g.DrawString("発生している施設の影響効果", left + 20, y);
 					}
 				}
 				else if (page == 4)
 				{
 					g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-					g.DrawString("利用客の履歴", (float)left, (float)y);
-					g.DrawString(MyFormBase.LF("-1,+20"), "満足", (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 80), (float)y, 4);
-					g.DrawString("料金", (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+					g.DrawString("利用客の履歴", left, y);
+					g.DrawString(MyFormBase.LF("-1,+20"), "満足", box[MyFormBase.WNDRET_BOX_RIGHT] - 80, y, 4);
+					g.DrawString("料金", box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 					this.DrawScroll(g, box, this.ary1_.Size(), 6, 0, -1);
 					y = box[MyFormBase.WNDRET_BOX_TOP] + 7;
 					for (int row = this.scrollValue_; row < this.scrollValue_ + 6; row++)
@@ -534,30 +533,29 @@ namespace form
 						if (entry.Length == 1)
 						{
 							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-							g.FillRect((float)(left - 1), (float)(y - 1), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - left + 2), 14f);
+							g.FillRect(left - 1, y - 1, box[MyFormBase.WNDRET_BOX_RIGHT] - 10 - left + 2, 14f);
 							g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
-							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.LT("<0>月", (long)(entry[0] + 1)), (float)(left + 6), (float)y);
+							g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.LT("<0>月", entry[0] + 1), left + 6, y);
 						}
 						else
 						{
-							windowFlags = 0;
-							this.apdat_.DrawHuman(g, left + 6, y + 12, 0, 0, 1, this.apdat_.characters_[entry[0]], windowFlags);
+							this.apdat_.DrawHuman(g, left + 6, y + 12, 0, 0, 1, this.apdat_.characters_[entry[0]], 0);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString(MyFormBase.LF("10,,+1"), this.apdat_.characters_[entry[0]].name_, (float)(left + 15), (float)y);
+							g.DrawString(MyFormBase.LF("10,,+1"), this.apdat_.characters_[entry[0]].name_, left + 15, y);
 							if (entry[2] != -1)
 							{
-								g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.LT("<0>P", (long)entry[2]), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 80), (float)y, 4);
+								g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.LT("<0>P", entry[2]), box[MyFormBase.WNDRET_BOX_RIGHT] - 80, y, 4);
 							}
 							if (entry[1] != -1)
 							{
-								g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN((long)entry[1]), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+								g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.YEN(entry[1]), box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 							}
 						}
 						y += 16;
 					}
 					y = box[MyFormBase.WNDRET_BOX_BOTTOM] - 21;
 					g.SetColor(Graphics.GetColorOfRGB(133, 207, 242));
-					g.DrawLine((float)(box[MyFormBase.WNDRET_BOX_LEFT] + 2), (float)y, (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 3), (float)y, 1f);
+					g.DrawLine(box[MyFormBase.WNDRET_BOX_LEFT] + 2, y, box[MyFormBase.WNDRET_BOX_RIGHT] - 3, y, 1f);
 					y += 4;
 					int totalCharge = 0;
 					int totalSatisfaction = 0;
@@ -579,23 +577,23 @@ namespace form
 						}
 					}
 					g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-					g.DrawString("合計", (float)left, (float)y);
+					g.DrawString("合計", left, y);
 					g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-					g.DrawString(MyFormBase.LT("", (long)visitors), (float)(left + 60), (float)y, 4);
-					g.DrawString(MyFormBase.LT("", (long)totalSatisfaction), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 80), (float)y, 4);
-					g.DrawString(MyFormBase.YEN((long)totalCharge), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+					g.DrawString(MyFormBase.LT("", visitors), left + 60, y, 4);
+					g.DrawString(MyFormBase.LT("", totalSatisfaction), box[MyFormBase.WNDRET_BOX_RIGHT] - 80, y, 4);
+					g.DrawString(MyFormBase.YEN(totalCharge), box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 					y = MyFormBase.GetBoxFooterY(box[MyFormBase.WNDRET_BOX_BOTTOM]);
 					g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-					g.DrawString("過去最高記録", (float)left, (float)y);
+					g.DrawString("過去最高記録", left, y);
 					g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-					g.DrawString(MyFormBase.LT("<0>P", (long)building.highestQuality_), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 80), (float)y, 4);
-					g.DrawString(MyFormBase.YEN((long)building.highestCharge_), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+					g.DrawString(MyFormBase.LT("<0>P", building.highestQuality_), box[MyFormBase.WNDRET_BOX_RIGHT] - 80, y, 4);
+					g.DrawString(MyFormBase.YEN(building.highestCharge_), box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 				}
 				else if (page == 5)
 				{
 					g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-					g.DrawString("使用アイテム", (float)(left + 20), (float)y);
-					g.DrawString("回数", (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+					g.DrawString("使用アイテム", left + 20, y);
+					g.DrawString("回数", box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 					this.DrawScroll(g, box, this.list1_.Length, 7, 0, -1);
 					y = box[MyFormBase.WNDRET_BOX_TOP] + 7;
 					for (int row = this.scrollValue_; row < this.scrollValue_ + 7; row++)
@@ -607,16 +605,16 @@ namespace form
 						int itemId = this.list1_[row];
 						ItemData item = this.apdat_.itemData_[itemId];
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(MyFormBase.LF("10,,+1"), item.name_, (float)(left + 20), (float)y);
+						g.DrawString(MyFormBase.LF("10,,+1"), item.name_, left + 20, y);
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.LT("<0>個", (long)this.chipModel_.itemUseNum_[itemId]), (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 10), (float)y, 4);
+						g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.LT("<0>個", this.chipModel_.itemUseNum_[itemId]), box[MyFormBase.WNDRET_BOX_RIGHT] - 10, y, 4);
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 						this.apdat_.DrawIcon(g, left, y - 3, item.icon_);
 						y += 16;
 					}
 					y = MyFormBase.GetBoxFooterY(box[MyFormBase.WNDRET_BOX_BOTTOM]);
 					g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-					g.DrawString("この施設に使用したｱｲﾃﾑの履歴", 120f, (float)y, 2);
+					g.DrawString("この施設に使用したｱｲﾃﾑの履歴", 120f, y, 2);
 				}
 			}
 			else if (this.type_ == 22)
@@ -625,7 +623,7 @@ namespace form
 				int left = box[MyFormBase.WNDRET_BOX_LEFT] + 10;
 				int y = MyFormBase.GetBoxHeaderY(box[MyFormBase.WNDRET_BOX_TOP]);
 				g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-				g.DrawString(this.item_.name_, 120f, (float)y, 2);
+				g.DrawString(this.item_.name_, 120f, y, 2);
 				left = box[MyFormBase.WNDRET_BOX_LEFT] + 10;
 				y = box[MyFormBase.WNDRET_BOX_TOP] + 7;
 				if (this.page_ == 0)
@@ -643,7 +641,7 @@ namespace form
 					}
 					int centerX = left + 2;
 					centerX = box[MyFormBase.WNDRET_BOX_LEFT] + (box[MyFormBase.WNDRET_BOX_RIGHT] - box[MyFormBase.WNDRET_BOX_LEFT]) / 2 - 22;
-					g.SetClip(0f, (float)(topY - 2 + 5), 240f, 69f);
+					g.SetClip(0f, topY - 2 + 5, 240f, 69f);
 					y = topY + 5;
 					int widthNum = this.chipModel_.GetWidthNum() - 1;
 					int heightNum = this.chipModel_.GetHeightNum() - 1;
@@ -681,11 +679,11 @@ namespace form
 					{
 						if (noEffect)
 						{
-							this.apdat_.resCom_.DrawSeb(g, 120f, (float)(y + 40 - 4 + 12), 63, AppData.ClampMax(this.frame_ - 42, this.apdat_.resCom_.seb[63].GetMaxFrame() - 1));
+							this.apdat_.resCom_.DrawSeb(g, 120f, y + 40 - 4 + 12, 63, AppData.ClampMax(this.frame_ - 42, this.apdat_.resCom_.seb[63].GetMaxFrame() - 1));
 						}
 						else
 						{
-							this.apdat_.resCom_.DrawSeb(g, 120f, (float)(y + 40), 62, AppData.ClampMax(this.frame_ - 42, this.apdat_.resCom_.seb[62].GetMaxFrame() - 1));
+							this.apdat_.resCom_.DrawSeb(g, 120f, y + 40, 62, AppData.ClampMax(this.frame_ - 42, this.apdat_.resCom_.seb[62].GetMaxFrame() - 1));
 						}
 					}
 					g.ClearClip();
@@ -710,11 +708,11 @@ namespace form
 					for (int idx = 0; idx < labels.Length; idx++)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-						g.DrawString(labels[idx], (float)labelX, (float)y);
+						g.DrawString(labels[idx], labelX, y);
 						if (43 <= this.frame_ && this.list1_[idx] != 0)
 						{
 							int step = this.frame_ - 43;
-							string diff = (idx == 0) ? MyFormBase.YEN((long)this.list1_[idx], string.Empty, false) : JString.ValueOf(this.list1_[idx]);
+							string diff = (idx == 0) ? MyFormBase.YEN(this.list1_[idx], string.Empty, false) : JString.ValueOf(this.list1_[idx]);
 							if (this.list1_[idx] >= 0)
 							{
 								diff = "+" + diff;
@@ -726,34 +724,34 @@ namespace form
 								{
 									g.SetColor(Graphics.GetColorOfRGB(255, 0, 0));
 								}
-								g.DrawString(diff, (float)(valueX + 10), (float)y);
+								g.DrawString(diff, valueX + 10, y);
 							}
 							if (step < 40)
 							{
 								g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-								g.DrawString((idx == 0) ? MyFormBase.YEN((long)before[idx]) : (JString.ValueOf(before[idx]) + "  "), (float)valueX, (float)y, 4);
+								g.DrawString((idx == 0) ? MyFormBase.YEN(before[idx]) : (JString.ValueOf(before[idx]) + "  "), valueX, y, 4);
 							}
 							else
 							{
 								step -= 40;
-								g.SetClip(0f, (float)y, 240f, 12f);
+								g.SetClip(0f, y, 240f, 12f);
 								g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-								g.DrawString((idx == 0) ? MyFormBase.YEN((long)before[idx]) : (JString.ValueOf(before[idx]) + "  "), (float)valueX, (float)(y - step), 4);
+								g.DrawString((idx == 0) ? MyFormBase.YEN(before[idx]) : (JString.ValueOf(before[idx]) + "  "), valueX, y - step, 4);
 								g.SetColor(Graphics.GetColorOfRGB(0, 0, 255));
 								if (this.list1_[idx] < 0)
 								{
 									g.SetColor(Graphics.GetColorOfRGB(255, 0, 0));
 								}
-								g.DrawString(diff, (float)(valueX + 10), (float)(y - step));
+								g.DrawString(diff, valueX + 10, y - step);
 								g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-								g.DrawString((idx == 0) ? MyFormBase.YEN((long)after[idx]) : (JString.ValueOf(after[idx]) + "  "), (float)valueX, (float)(y + AppData.ClampMin(14 - step, 0)), 4);
+								g.DrawString((idx == 0) ? MyFormBase.YEN(after[idx]) : (JString.ValueOf(after[idx]) + "  "), valueX, y + AppData.ClampMin(14 - step, 0), 4);
 								g.ClearClip();
 							}
 						}
 						else
 						{
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString((idx == 0) ? MyFormBase.YEN((long)before[idx]) : (JString.ValueOf(before[idx]) + "  "), (float)valueX, (float)y, 4);
+							g.DrawString((idx == 0) ? MyFormBase.YEN(before[idx]) : (JString.ValueOf(before[idx]) + "  "), valueX, y, 4);
 						}
 						y += 16;
 					}
@@ -763,9 +761,9 @@ namespace form
 						if (this.frame_ >= 53)
 						{
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString("効果がありませんでした…", 120f, (float)y, 2);
+							g.DrawString("効果がありませんでした…", 120f, y, 2);
 							this.apdat_.resCom_.seb[8].Frame();
-							this.apdat_.resCom_.seb[8].Draw(g, (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 5), (float)(box[MyFormBase.WNDRET_BOTTOM] - 5), this.apdat_.resCom_.img, -1);
+							this.apdat_.resCom_.seb[8].Draw(g, box[MyFormBase.WNDRET_BOX_RIGHT] - 5, box[MyFormBase.WNDRET_BOTTOM] - 5, this.apdat_.resCom_.img, -1);
 						}
 					}
 					else
@@ -805,12 +803,12 @@ namespace form
 								message += MyFormBase.LT("大幅にｱｯﾌﾟしました!!");
 							}
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString(message, 120f, (float)y, 2);
+							g.DrawString(message, 120f, y, 2);
 						}
 						if (this.frame_ >= 103)
 						{
 							this.apdat_.resCom_.seb[8].Frame();
-							this.apdat_.resCom_.seb[8].Draw(g, (float)(box[MyFormBase.WNDRET_BOX_RIGHT] - 5), (float)(box[MyFormBase.WNDRET_BOTTOM] - 5), this.apdat_.resCom_.img, -1);
+							this.apdat_.resCom_.seb[8].Draw(g, box[MyFormBase.WNDRET_BOX_RIGHT] - 5, box[MyFormBase.WNDRET_BOTTOM] - 5, this.apdat_.resCom_.img, -1);
 						}
 					}
 				}
@@ -826,7 +824,7 @@ namespace form
 							AffinityData affinityData = this.apdat_.affinityData_[AffinityData.GENDER_SEPARATE_LIST[l][0]];
 							int rowY = y + 4 + l * 20;
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString(MyFormBase.LF("10,-4,+1"), this.apdat_.areaData_[affinityData.area_].name_, (float)left, (float)rowY);
+							g.DrawString(MyFormBase.LF("10,-4,+1"), this.apdat_.areaData_[affinityData.area_].name_, left, rowY);
 							for (int m = 0; m < AffinityData.GENDER_SEPARATE_LIST[l].Length; m++)
 							{
 								affinityData = this.apdat_.affinityData_[AffinityData.GENDER_SEPARATE_LIST[l][m]];
@@ -835,7 +833,7 @@ namespace form
 								if (l == 0)
 								{
 									g.SetColor(Graphics.GetColorOfRGB(223, 255, 240));
-									g.FillRect((float)area[0], (float)(rowY - 2), (float)areaWidth, (float)((AffinityData.GENDER_SEPARATE_LIST.Length - 1) * 20 + 15));
+									g.FillRect(area[0], rowY - 2, areaWidth, (AffinityData.GENDER_SEPARATE_LIST.Length - 1) * 20 + 15);
 									string gender;
 									if (m == 0)
 									{
@@ -847,7 +845,7 @@ namespace form
 										g.SetColor(Graphics.GetColorOfRGB(255, 0, 0));
 										gender = "女性";
 									}
-									g.DrawString(gender, (float)(area[0] + areaWidth / 2), (float)(rowY - 18), 2);
+									g.DrawString(gender, area[0] + areaWidth / 2, rowY - 18, 2);
 								}
 								int level = this.chipModel_.affinities_[affinityData.id_] / 5;
 								int extra = 0;
@@ -868,12 +866,12 @@ namespace form
 									{
 										int gain = (this.chipModel_.affinities_[affinityData.id_] + change) / 5 - level;
 										g.SetColor(Graphics.GetColorOfRGB(0, 0, 255));
-										g.DrawString("+" + gain, (float)area[1], (float)(rowY + 2 - 1), 4);
+										g.DrawString("+" + gain, area[1], rowY + 2 - 1, 4);
 									}
 									if (step >= 40)
 									{
 										step -= 40;
-										g.SetClip(0f, (float)markY, 240f, 13f);
+										g.SetClip(0f, markY, 240f, 13f);
 										clipped = true;
 										level = (this.chipModel_.affinities_[affinityData.id_] + change) / 5;
 										markY += AppData.ClampMin(14 - step, 0);
@@ -890,14 +888,14 @@ namespace form
 									int markX = area[0] + mark / 2 * 14;
 									if (mark % 2 == 0)
 									{
-										this.apdat_.resCom_.DrawSeb(g, (float)markX, (float)(markY + 1), 76, 0);
+										this.apdat_.resCom_.DrawSeb(g, markX, markY + 1, 76, 0);
 									}
 									int markType = 2;
 									if (mark >= level)
 									{
 										markType = 4;
 									}
-									this.apdat_.resCom_.DrawSeb(g, (float)markX, (float)(markY + 1), 76, markType + mark % 2);
+									this.apdat_.resCom_.DrawSeb(g, markX, markY + 1, 76, markType + mark % 2);
 									mark++;
 								}
 								if (clipped)
@@ -914,7 +912,7 @@ namespace form
 						int topY = y;
 						int centerX = left + 2;
 						centerX = box[MyFormBase.WNDRET_BOX_LEFT] + (box[MyFormBase.WNDRET_BOX_RIGHT] - box[MyFormBase.WNDRET_BOX_LEFT]) / 2 - 22;
-						g.SetClip(0f, (float)(topY - 2 + 5), 240f, 69f);
+						g.SetClip(0f, topY - 2 + 5, 240f, 69f);
 						y = topY + 5;
 						int widthNum = this.chipModel_.GetWidthNum() - 1;
 						int heightNum = this.chipModel_.GetHeightNum() - 1;
@@ -929,14 +927,14 @@ namespace form
 						int labelX = 90;
 						int valueX = 130;
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-						g.DrawString("魅力", (float)labelX, (float)y, 4);
+						g.DrawString("魅力", labelX, y, 4);
 						string gainText = ":" + gain;
 						if (this.frame_ < 40 && this.frame_ % 14 >= 6)
 						{
 							this.apdat_.DrawNumImage(g, 74, gainText, valueX + 34, y + 1, 0);
 						}
 						int scroll = AppData.ClampMin(this.frame_ - 40, 0);
-						g.SetClip(0f, (float)y, 240f, 12f);
+						g.SetClip(0f, y, 240f, 12f);
 						this.apdat_.DrawNumImage(g, 74, JString.ValueOf(this.chipModel_.GetAttraction((this.mapchip_ == null) ? true : this.mapchip_.CheckIndoor())), valueX, y + 1 - AppData.ClampMax(scroll, 14), 0);
 						this.apdat_.DrawNumImage(g, 74, JString.ValueOf(this.chipModel_.GetAttraction((this.mapchip_ == null) ? true : this.mapchip_.CheckIndoor()) + gain), valueX, y + 1 + 14 - AppData.ClampMax(scroll, 14), 0);
 						g.ClearClip();

@@ -24,7 +24,7 @@ public partial class SubForm : MyFormBase {
 			if(select_ == 1) {
 				s = "決定ｷｰで画面を撮影します";
 			}
-			int[] ret = DrawWindow(g, 218, TYPE_CRUISE_PLAN_CHANGE, s, 8, 24, 21, 80, 0);
+			int[] ret = DrawWindow(g, 218, 45, s, 8, 24, 21, 80, 0);
 
 			int y = ret[WNDRET_BOTTOM]-17;
 			g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
@@ -34,7 +34,7 @@ public partial class SubForm : MyFormBase {
 			GameView.AddTouch(g, 2, rect[0], rect[1], rect[2], rect[3], 131073);
 		}
 		else if(type_ == TYPE_GUIDEBOOK) {
-			string tt = LT("ｸﾙｰｽﾞﾗﾝｷﾝｸﾞ <0>月号", (long)(apdat_.save_.ints[1]+1));
+			string tt = LT("ｸﾙｰｽﾞﾗﾝｷﾝｸﾞ <0>月号", apdat_.save_.ints[1]+1);
 			int flag = WNDFLAG_BOX;
 			if((page_ == 0)) {
 				flag = 0;
@@ -53,28 +53,28 @@ public partial class SubForm : MyFormBase {
 			apdat_.resCom_.DrawSeb(g, x+20, y-4, 117);
 			g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 			if(page_ == 0) {
-				g.DrawString("私が採点しました。", x+TYPE_SPSET_LIST, y);
+				g.DrawString("私が採点しました。", x+40, y);
 			}
 			else if(page_ == 1) {
-				g.DrawString("今回の総合結果です。", x+TYPE_SPSET_LIST, y);
+				g.DrawString("今回の総合結果です。", x+40, y);
 			}
 			else {
-				g.DrawString("個人的な感想です。", x+TYPE_SPSET_LIST, y);
+				g.DrawString("個人的な感想です。", x+40, y);
 			}
 			y = ret2[WNDRET_BOX_TOP]+11;
 
 			if(page_ == 0) {
 				for(int i = 0; i < 4; i++) {
 					int yy = ret2[WNDRET_BOX_TOP]+30*i;
-					apdat_.DrawBox(g, ret2[WNDRET_BOX_LEFT], yy, ret2[WNDRET_BOX_RIGHT], yy+TYPE_LODGING_GROUP_LIST);
+					apdat_.DrawBox(g, ret2[WNDRET_BOX_LEFT], yy, ret2[WNDRET_BOX_RIGHT], yy+32);
 					// 採点項目名
 					apdat_.resCom_.DrawSeb(g, ret2[WNDRET_BOX_LEFT]+7, yy+3, 113, i);
 					// 破線
 					g.SetColor(Graphics.GetColorOfRGB(133, 207, 242));
-					g.DrawLine(ret2[WNDRET_BOX_LEFT]+TYPE_SPSET_LIST, yy+2, ret2[WNDRET_BOX_LEFT]+TYPE_SPSET_LIST, yy+29, 1);
+					g.DrawLine(ret2[WNDRET_BOX_LEFT]+40, yy+2, ret2[WNDRET_BOX_LEFT]+40, yy+29, 1);
 					// 採点バー
 					if(apdat_.examMaxScore_[i] > 0) {
-						int x1 = ret2[WNDRET_BOX_LEFT]+TYPE_COUNTRY_LIST;
+						int x1 = ret2[WNDRET_BOX_LEFT]+47;
 						int y1 = yy+4;
 						int w = apdat_.examMaxScore_[i]*129/1500;
 						apdat_.resCom_.DrawSeb(g, x1, y1, 119, 0);
@@ -102,25 +102,25 @@ public partial class SubForm : MyFormBase {
 						g.DrawString(LF("10,,+1"), "審査の対象外でした", ret2[WNDRET_BOX_RIGHT]-10, y2, 4);
 					}
 					else {
-						int x1 = ret2[WNDRET_BOX_LEFT]+TYPE_COUNTRY_LIST;
+						int x1 = ret2[WNDRET_BOX_LEFT]+47;
 						if(apdat_.sectionCount_[apdat_.examSection_] > 0) {
 							if(list2_[i] > 0) {
 								if(list1_[i] > apdat_.sectionLatestExam_[apdat_.examSection_][i]) {
 									//↑
-									apdat_.resCom_.DrawSeb(g, x1+2+10, y2+7+Graph.Easing(3, 0, 5, list2_[i]-1, TYPE_GUIDEBOOK), 124, 0);
+									apdat_.resCom_.DrawSeb(g, x1+2+10, y2+7+Graph.Easing(3, 0, 5, list2_[i]-1, 53), 124, 0);
 								}
 								else if(list1_[i] < apdat_.sectionLatestExam_[apdat_.examSection_][i]) {
 									//↓
-									apdat_.resCom_.DrawSeb(g, x1+2+10, y2+7+Graph.Easing(-3, 0, 5, list2_[i]-1, TYPE_GUIDEBOOK), 124, 1);
+									apdat_.resCom_.DrawSeb(g, x1+2+10, y2+7+Graph.Easing(-3, 0, 5, list2_[i]-1, 53), 124, 1);
 								}
 							}
 						}
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(LF("10,+6,+1"), (list1_[i] == -1)?"":LT("<0>点", (long)list1_[i]), x1+60, y2, 4);
+						g.DrawString(LF("10,+6,+1"), (list1_[i] == -1)?"":LT("<0>点", list1_[i]), x1+60, y2, 4);
 						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-						g.DrawString(LF("10,,+1"), "前回", ret2[WNDRET_BOX_RIGHT]-10-TYPE_INDUSTRY_SELECT, y2, 4);
+						g.DrawString(LF("10,,+1"), "前回", ret2[WNDRET_BOX_RIGHT]-10-42, y2, 4);
 						g.SetColor(Graphics.GetColorOfRGB(60, 60, 60));
-						g.DrawString(LF("10,,+1"), (apdat_.sectionCount_[apdat_.examSection_] > 0)?LT("<0>点", (long)apdat_.sectionLatestExam_[apdat_.examSection_][i]):LT(" - 点"), ret2[WNDRET_BOX_RIGHT]-10, y2, 4);
+						g.DrawString(LF("10,,+1"), (apdat_.sectionCount_[apdat_.examSection_] > 0)?LT("<0>点", apdat_.sectionLatestExam_[apdat_.examSection_][i]):LT(" - 点"), ret2[WNDRET_BOX_RIGHT]-10, y2, 4);
 					}
 				}
 			}
@@ -183,7 +183,7 @@ public partial class SubForm : MyFormBase {
 							apdat_.resCom_.DrawSeb(g, x, y2, 116, 1);
 							if(v >= 3) {
 								int[] sp = apdat_.resCom_.seb[116].GetSprite(1, 0);
-								int tx = -15+(frame_ % TYPE_SPSET_LIST)*2;
+								int tx = -15+(frame_ % 40)*2;
 								int ex = AppData.Clamp(tx+2, 0, sp[4]-1);
 								if(tx < 0) { tx = 0;}
 								int w = ex-tx;
@@ -194,7 +194,7 @@ public partial class SubForm : MyFormBase {
 								}
 								if(prevRanks[0] <= i) {
 									if((frame_/10%2 == 0) && (apdat_.sectionCount_[apdat_.examSection_] > 0)) {
-										apdat_.resCom_.DrawSeb(g, x-1, y-8, TYPE_COUNTRY_LIST);
+										apdat_.resCom_.DrawSeb(g, x-1, y-8, 47);
 									}
 								}
 							}
@@ -203,7 +203,7 @@ public partial class SubForm : MyFormBase {
 							apdat_.resCom_.DrawSeb(g, x, y2, 110, 0);
 							if(v >= 3) {
 								int[] sp = apdat_.resCom_.seb[110].GetSprite(0, 0);
-								int tx = -15+(frame_ % TYPE_SPSET_LIST)*2;
+								int tx = -15+(frame_ % 40)*2;
 								int ex = AppData.Clamp(tx+2, 0, sp[4]-1);
 								if(tx < 0) { tx = 0;}
 								int w = ex-tx;
@@ -214,7 +214,7 @@ public partial class SubForm : MyFormBase {
 								}
 								if(prevRanks[0] < ranks[0] || ((prevRanks[0] == ranks[0]) && (prevRanks[1] == 0))) {
 									if((frame_/10%2 == 0) && (apdat_.sectionCount_[apdat_.examSection_] > 0)) {
-										apdat_.resCom_.DrawSeb(g, x-1, y-8, TYPE_COUNTRY_LIST);
+										apdat_.resCom_.DrawSeb(g, x-1, y-8, 47);
 									}
 								}
 							}
@@ -346,7 +346,7 @@ public partial class SubForm : MyFormBase {
 				if(i < rank1) {
 					apdat_.resCom_.DrawSeb(g, x3, y2, 116, 1);
 					int[] sp = apdat_.resCom_.seb[116].GetSprite(1, 0);
-					int tx = -15+(loopCounter_ % TYPE_SPSET_LIST)*2;
+					int tx = -15+(loopCounter_ % 40)*2;
 					int ex = AppData.Clamp(tx+2, 0, sp[4]-1);
 					if(tx < 0) { tx = 0;}
 					int w = ex-tx;
@@ -363,7 +363,7 @@ public partial class SubForm : MyFormBase {
 					}
 					apdat_.resCom_.DrawSeb(g, x3, y2, 110, 0);
 					int[] sp = apdat_.resCom_.seb[110].GetSprite(0, 0);
-					int tx = -15+(loopCounter_ % TYPE_SPSET_LIST)*2;
+					int tx = -15+(loopCounter_ % 40)*2;
 					int ex = AppData.Clamp(tx+2, 0, sp[4]-1);
 					if(tx < 0) { tx = 0;}
 					int w = ex-tx;
@@ -417,7 +417,7 @@ public partial class SubForm : MyFormBase {
 			g.DrawString(infotext, 130, y, 2);
 
 			if(apdat_.sysSave_.bins[7][id.id_] == 1) {
-				apdat_.resCom_.DrawSeb(g, ret2[WNDRET_BOX_LEFT]+10, ret2[WNDRET_BOX_TOP]+5, TYPE_COUNTRY_LIST);
+				apdat_.resCom_.DrawSeb(g, ret2[WNDRET_BOX_LEFT]+10, ret2[WNDRET_BOX_TOP]+5, 47);
 			}
 
 			//演技描画
@@ -454,7 +454,7 @@ public partial class SubForm : MyFormBase {
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 				for(int j = 0; j < bd.aroundFacility_.Length; j++) {
 					if(bd.aroundFacility_[j][1] > 1) {
-						g.DrawString(LT("<0>個", (long)bd.aroundFacility_[j][1]), ret2[WNDRET_BOX_RIGHT]-10, y+j*16, 4);
+						g.DrawString(LT("<0>個", bd.aroundFacility_[j][1]), ret2[WNDRET_BOX_RIGHT]-10, y+j*16, 4);
 					}
 					g.DrawString(apdat_.chipModels_[bd.aroundFacility_[j][0]].name_, ret2[WNDRET_BOX_RIGHT]-65, y+j*16, 2);
 				}

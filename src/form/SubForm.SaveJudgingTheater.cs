@@ -281,7 +281,6 @@ public partial class SubForm : MyFormBase {
 			int x = ret2[WNDRET_BOX_LEFT]+10;
 			int y = GetBoxHeaderY(ret2[WNDRET_BOX_TOP]);
 			int x2 = ret2[WNDRET_BOX_LEFT]+2;
-			int x4 = ret2[WNDRET_BOX_RIGHT]-3;
 			y = GetBoxHeaderY(ret2[WNDRET_BOX_TOP]);
 			apdat_.DrawHuman(g, 40, y+14, 0, 0, 1, apdat_.characters_[16]);
 			g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
@@ -397,26 +396,26 @@ public partial class SubForm : MyFormBase {
 
 			int x = ret2[WNDRET_BOX_LEFT]+10;
 			int y = GetBoxHeaderY(ret2[WNDRET_BOX_TOP]);
-			data.ItemData id = apdat_.itemData_[list1_[page_]];
-			bool seen = (apdat_.sysSave_.bins[7][id.id_] != 0);
+			data.ItemData program = apdat_.itemData_[list1_[page_]];
+			bool seen = (apdat_.sysSave_.bins[7][program.id_] != 0);
 			data.BonusData bd = null;
 			int bdId = -1;
 			// 演目名
-			int prog_id = id.data_[0][0];
+			int prog_id = program.data_[0][0];
 			bdId = apdat_.GetTheaterBonusFromDancerId(prog_id);
 			if(bdId != -1) {
 				bd = apdat_.bonusData_[bdId];
 			}
 			g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 			g.DrawString(LT("演目")+(page_+1), ret2[WNDRET_BOX_LEFT]+5, y);
-			string infotext = id.name_;
+			string infotext = program.name_;
 			if(!seen) {
 				infotext = "--------";
 			}
 			g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 			g.DrawString(infotext, 130, y, 2);
 
-			if(apdat_.sysSave_.bins[7][id.id_] == 1) {
+			if(apdat_.sysSave_.bins[7][program.id_] == 1) {
 				apdat_.resCom_.DrawSeb(g, ret2[WNDRET_BOX_LEFT]+10, ret2[WNDRET_BOX_TOP]+5, 47);
 			}
 
@@ -427,7 +426,7 @@ public partial class SubForm : MyFormBase {
 				apdat_.DrawTheater(g, 56, y+58, true, 0, true, -1, loopCounter_);
 			}
 			else {
-				apdat_.DrawTheater(g, 56, y+58, true, 0, true, id.id_, loopCounter_);
+				apdat_.DrawTheater(g, 56, y+58, true, 0, true, program.id_, loopCounter_);
 			}
 			g.ClearClip();
 
@@ -467,7 +466,7 @@ public partial class SubForm : MyFormBase {
 			g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 			g.DrawString("発見したシアターの演目と条件", 120, y, 2);
 
-			list2_[id.id_]++;
+			list2_[program.id_]++;
 		}
 	}
 

@@ -56,12 +56,12 @@ namespace form
 			g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 			g.DrawString(bd.name_, 120, GetBoxHeaderY(box[WNDRET_BOX_TOP]), 2);
 			if(bd.new_) {
-				apdat_.resCom_.DrawSeb(g, left, box[WNDRET_BOX_TOP] + 5, TYPE_COUNTRY_LIST);
+				apdat_.resCom_.DrawSeb(g, left, box[WNDRET_BOX_TOP] + 5, 47);
 			}
 			int y = box[WNDRET_BOX_TOP] + 7;
 			if(value1_ != -1 && value1_ < bd.facilities_.Length) {
 				ChipModel model = apdat_.chipModels_[bd.facilities_[value1_]];
-				apdat_.DrawChipModel(g, model, left + 20, y + TYPE_DICTIONARY, true, 0, true);
+				apdat_.DrawChipModel(g, model, left + 20, y + 44, true, 0, true);
 				g.DrawString(model.name_, left + 42, y + 66, 2);
 			}
 			for(int j = 0; j < bd.aroundFacility_.Length; j++, y += 16) {

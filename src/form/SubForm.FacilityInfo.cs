@@ -11,7 +11,9 @@ namespace form
 	{
 		// The pages of the facility information (type 16): 0 overview, 2 programme, 3 affinity,
 		// 4 customer history, 5 items used.
+		private const int INFO_OVERVIEW = 0;
 		private const int INFO_PROGRAM = 2;
+		private const int INFO_AFFINITY = 3;
 		private const int INFO_HISTORY = 4;
 		private const int INFO_ITEMS = 5;
 
@@ -52,7 +54,7 @@ namespace form
 		{
 			Building building = (mapchip_ == null) ? null : mapchip_.GetBuilding();
 			Vector pages = new Vector();
-			pages.AddElement(new JInteger(0));
+			pages.AddElement(new JInteger(INFO_OVERVIEW));
 			// The overview and the affinity page scroll to the bonuses in force (entry 0 is the page).
 			ary3_.AddElement(new int[0]);
 			ary2_.AddElement(new int[0]);
@@ -67,7 +69,7 @@ namespace form
 				if(building != null && chipModel_.specialSettingName_.Length > 0) {
 					pages.AddElement(new JInteger(INFO_PROGRAM));
 				}
-				pages.AddElement(new JInteger(3));
+				pages.AddElement(new JInteger(INFO_AFFINITY));
 				if(building != null) {
 					pages.AddElement(new JInteger(INFO_HISTORY));
 				}
@@ -188,15 +190,15 @@ namespace form
 				}
 				return true;
 			}
-			int count = (page == 0) ? ary3_.Size() : (page == 3) ? ary2_.Size() : (page == INFO_HISTORY) ? ary1_.Size() -5 : (page == INFO_ITEMS) ? list1_.Length -6 : 1;
+			int count = (page == INFO_OVERVIEW) ? ary3_.Size() : (page == INFO_AFFINITY) ? ary2_.Size() : (page == INFO_HISTORY) ? ary1_.Size() -5 : (page == INFO_ITEMS) ? list1_.Length -6 : 1;
 			if(canvas_.CheckKeyRepeat(KAIROKeyPad.KEY_UP)) scrollValue_ = AppData.ClampMin(scrollValue_ -1, 0);
 			if(canvas_.CheckKeyRepeat(KAIROKeyPad.KEY_DOWN)) scrollValue_ = AppData.Clamp(scrollValue_ +1, 0, AppData.ClampMin(count -1, 0));
 			if(canvas_.CheckKeyPulse(KAIROKeyPad.KEY_FIRE)) {
-				if(page == 0 && scrollValue_ == 0 && building != null && chipModel_.Check(16384)) {
+				if(page == INFO_OVERVIEW && scrollValue_ == 0 && building != null && chipModel_.Check(16384)) {
 					Vector usable = new Vector();
 					for(int i = 0; i < apdat_.itemData_.Length; ++i) {
-						ItemData id = apdat_.itemData_[i];
-						if(id.state_ != ItemData.STATE_UNFINDED && (id.category_ == CategoryData.ID_ITEM || AppData.SearchInteger(chipModel_.registEnableItems_, i) != -1)) {
+						ItemData item = apdat_.itemData_[i];
+						if(item.state_ != ItemData.STATE_UNFINDED && (item.category_ == CategoryData.ID_ITEM || AppData.SearchInteger(chipModel_.registEnableItems_, i) != -1)) {
 							usable.AddElement(new JInteger(i));
 						}
 					}
@@ -262,7 +264,7 @@ namespace form
 					g.DrawString("▶", left -8, y);
 				}
 				DrawCommand(g, item.name_, left +20, y, 0, row == select_, 0, false);
-				g.DrawString(LT("<0>個", (long)item.stock_), box[WNDRET_BOX_RIGHT] -10, y, 4);
+				g.DrawString(LT("<0>個", item.stock_), box[WNDRET_BOX_RIGHT] -10, y, 4);
 			}
 			g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 			g.DrawString("決定ｷｰでｱｲﾃﾑを使う", 120, GetBoxFooterY(box[WNDRET_BOX_BOTTOM]), 2);

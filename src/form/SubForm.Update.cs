@@ -272,7 +272,7 @@ namespace form {
 							j = false;
 						}
 					}
-					if(frame_ == TYPE_SPSET_LIST) {
+					if(frame_ == 40) {
 						if(j == false) {
 							apdat_.PlaySe(10);
 						}else {
@@ -727,7 +727,7 @@ namespace form {
 					if(dialog_.type_ == 1) {
 						if(dialog_.result_ == 0) {
 							// 地図に出てくる国のデータを全部開放
-							apdat_.save_.ints[TYPE_OPEN_COUNTRY_SELECT] = apdat_.cruisePlan_.Length*2 -1;
+							apdat_.save_.ints[50] = apdat_.cruisePlan_.Length*2 -1;
 							apdat_.ExecEvent(221);
 							
 							return Pop();
@@ -1062,7 +1062,7 @@ namespace form {
 				frame_++;
 				
 				// 画面表示直後
-				if(value2_ == 0 && frame_ > TYPE_INDUSTRY_SELECT) {
+				if(value2_ == 0 && frame_ > 42) {
 					value2_ = 1;
 					frame_ = 0;
 				// 数字が変化し始まったときにSE鳴らす
@@ -1174,7 +1174,7 @@ namespace form {
 						((Vector)ary3_).AddElement(ed);
 						
 						apdat_.save_.ints[8] = c.id_;
-						apdat_.ExecuteScript(ed.execsScript_, false, apdat_.save_.strs[0]+"\t"+apdat_.countryData_[apdat_.save_.ints[TYPE_INDUSTRY_SELECT]].name_+"\t"+c.name_, null, 0);
+						apdat_.ExecuteScript(ed.execsScript_, false, apdat_.save_.strs[0]+"\t"+apdat_.countryData_[apdat_.save_.ints[42]].name_+"\t"+c.name_, null, 0);
 						
 						vh.excursionResult_ = null;
 						
@@ -1184,7 +1184,7 @@ namespace form {
 				}
 				
 				// 移動した演出もう終わったか
-				int ph = n0/2 - TYPE_SPSET_LIST;
+				int ph = n0/2 - 40;
 				// The last entry is tested because entries move left in step and the last one
 				// clears the threshold last; once it passes, the walk-off is over and pending
 				// money popups are dropped.
@@ -1243,7 +1243,7 @@ namespace form {
 						}
 					}
 					
-					CountryData vcd = apdat_.countryData_[apdat_.save_.ints[TYPE_INDUSTRY_SELECT]];
+					CountryData vcd = apdat_.countryData_[apdat_.save_.ints[42]];
 					
 					// 完全制覇
 					if(apdat_.CheckAlreadyEvent(EVENT_COMPLETE_TOUR) == false) {
@@ -1362,8 +1362,7 @@ namespace form {
 					}else if(list2_[select_] < 0) {
 						list2_[select_]++;
 					}else if(list2_[select_] == 0) {
-						int n = TYPE_CRUISE_PLAN_CHANGE;
-						list1_[select_] = AppData.ClampMax(list1_[select_] + n, apdat_.examScore_[select_]);
+						list1_[select_] = AppData.ClampMax(list1_[select_] + 45, apdat_.examScore_[select_]);
 						if(list1_[select_] == apdat_.examScore_[select_]){
 							list2_[select_] = 1;
 						}
@@ -1404,14 +1403,14 @@ namespace form {
 						}
 					}else if(list2_[n] == 0) {
 						// Larger totals count up over more frames: under 100 takes 5, under 500
-						// takes 20, and 1000 or more takes 60.
+						// takes 20, under 1000 takes 40, and 1000 or more takes 60.
 						int count = 60;						
 						if(value1_ < 100) {
 							count = 5;
 						}else if(value1_ < 500) {
 							count = 20;
 						}else if(value1_ < 1000) {
-							count = TYPE_SPSET_LIST;
+							count = 40;
 						}
 						
 						list1_[n] = Graph.Easing(0, value1_, count, frame_, 20*3);

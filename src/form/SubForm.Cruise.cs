@@ -59,7 +59,7 @@ namespace form
 				if(change && n == select_) {
 					g.DrawString("▶", left -8, y);
 				}
-				g.DrawString((n == 0) ? LT("出発") : LT("観光<0>", (long)n), left +4, y);
+				g.DrawString((n == 0) ? LT("出発") : LT("観光<0>", n), left +4, y);
 				g.DrawString(CountryName(plan[n]), left +70, y);
 			}
 			y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
@@ -94,10 +94,10 @@ namespace form
 				CountryData d = apdat_.countryData_[list1_[n]];
 				if(page_ == 0) {
 					g.DrawString(apdat_.areaData_[d.area_].name_, right -50, y, 4);
-					g.DrawString(LT("<0>%", (long)(d.excursionGauge_*100/d.excursionGaugeMax_)), right, y, 4);
+					g.DrawString(LT("<0>%", d.excursionGauge_*100/d.excursionGaugeMax_), right, y, 4);
 				}else {
-					g.DrawString(LT("財政<0>", (long)d.finance_), right -50, y, 4);
-					g.DrawString(LT("観光<0>", (long)d.resort_), right, y, 4);
+					g.DrawString(LT("財政<0>", d.finance_), right -50, y, 4);
+					g.DrawString(LT("観光<0>", d.resort_), right, y, 4);
 				}
 			}
 			DrawCommand(g, "国の情報", 120, GetBoxFooterY(box[WNDRET_BOX_BOTTOM]), 2, false, 0, true);
@@ -118,14 +118,14 @@ namespace form
 			g.DrawString(apdat_.areaData_[d.area_].name_, left, y += 18);
 			int known = 0;
 			for(int n=0; n < d.people_.Length; n++) {
-				if(apdat_.characters_[d.people_[n]].state_ != 0) {
+				if(apdat_.characters_[d.people_[n]].state_ != Character.STATE_UNFINDED) {
 					known++;
 				}
 			}
-			g.DrawString(LT("財政 <0>", (long)d.finance_), left, y += 18);
-			g.DrawString(LT("観光 <0>", (long)d.resort_), left, y += 18);
-			g.DrawString(LT("観光達成度 <0>%", (long)(d.excursionGauge_*100/d.excursionGaugeMax_)), left, y += 18);
-			g.DrawString(LT("知り合い <0>人", (long)known), left, y += 18);
+			g.DrawString(LT("財政 <0>", d.finance_), left, y += 18);
+			g.DrawString(LT("観光 <0>", d.resort_), left, y += 18);
+			g.DrawString(LT("観光達成度 <0>%", d.excursionGauge_*100/d.excursionGaugeMax_), left, y += 18);
+			g.DrawString(LT("知り合い <0>人", known), left, y += 18);
 			string fire = (type_ == TYPE_OPEN_COUNTRY_SELECT) ? "決定ｷｰでこの国と国交を開く" : (type_ == TYPE_START_COUNTRY_SELECT) ? "決定ｷｰでこの国から出発" : "決定ｷｰで知り合い一覧";
 			g.DrawString(fire, 120, GetBoxFooterY(box[WNDRET_BOX_BOTTOM]), 2);
 		}
@@ -165,7 +165,7 @@ namespace form
 		/// </summary>
 		private void DrawExcursionResult(Graphics g)
 		{
-			int[] box = DrawWindow(g, 218, 120, LT("<0>観光ツアー", apdat_.countryData_[apdat_.save_.ints[TYPE_INDUSTRY_SELECT]].name_), 8, 8, 28, 80, WNDFLAG_BOX);
+			int[] box = DrawWindow(g, 218, 120, LT("<0>観光ツアー", apdat_.countryData_[apdat_.save_.ints[42]].name_), 8, 8, 28, 80, WNDFLAG_BOX);
 			int y = box[WNDRET_BOX_TOP] +70;
 			for(int n=0; n < list1_.Length; n++) {
 				if(box[WNDRET_BOX_LEFT] < list1_[n] && list1_[n] < box[WNDRET_BOX_RIGHT]) {

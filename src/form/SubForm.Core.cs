@@ -10,11 +10,9 @@ namespace form
 	public partial class SubForm : form.MyFormBase
 	{
 		// The type ids fill 32..57 around the literal ids the forms already use (1, 2, 6, 8, 14,
-		// 16-18, 20-23, 25-31, 41, 43). The same values serve as pixel offsets, frame counts and
-		// save slots in the drawing code: INDUSTRY_RESULT 43 (script command 36's screen) and
-		// SPSET_LIST 40 end the type-22 roll at 43+40+14, the frame 97 of its result, INDUSTRY_SELECT 42 is the port country slot (save_.ints[42]),
-		// OPEN_COUNTRY_SELECT 50 is a free save slot. The event ids 222, 223 and 228 are free
-		// event rows; 223 is also a red component.
+		// 16-18, 20-23, 25-31, 41, 43); INDUSTRY_RESULT 43 is script command 36's screen and
+		// DIPLOMATIC_RELATIONS 41 the one shown when a country opens. The event ids 222, 223 and
+		// 228 are free event rows.
 		public const int TYPE_SORT_MENU = 34;
 		public const int TYPE_SPSET_LIST = 40;
 		public const int TYPE_OPEN_COUNTRY_SELECT = 50;
@@ -521,7 +519,7 @@ namespace form
 			int[] box = DrawWindow(g, 200, 120, LT("新しい施設"), 8, 8, 14, 80, WNDFLAG_BOX);
 			apdat_.DrawChipModel(g, chipModel_, 120, box[WNDRET_BOX_TOP] +50, false, 0, false);
 			g.DrawString(LT("『<0>』", chipModel_.name_), 120, box[WNDRET_BOX_TOP] +60, 2);
-			g.DrawString((arg1_ == 1) ? LT("を<0>個手に入れました", (long)arg2_) : LT("が建てられるようになりました"), 120, box[WNDRET_BOX_TOP] +78, 2);
+			g.DrawString((arg1_ == 1) ? LT("を<0>個手に入れました", arg2_) : LT("が建てられるようになりました"), 120, box[WNDRET_BOX_TOP] +78, 2);
 			DrawFireMarker(g, box);
 		}
 
@@ -554,7 +552,7 @@ namespace form
 				if(i != arg1_) {
 					y += 16;
 					g.DrawString(countries[i].name_, box[WNDRET_BOX_LEFT] +8, y);
-					g.DrawString(LT("友好度 <0>", (long)countries[arg1_].diplomaticRelations_[i]), box[WNDRET_BOX_RIGHT] -8, y, 4);
+					g.DrawString(LT("友好度 <0>", countries[arg1_].diplomaticRelations_[i]), box[WNDRET_BOX_RIGHT] -8, y, 4);
 				}
 			}
 			DrawFireMarker(g, box);

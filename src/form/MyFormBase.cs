@@ -108,23 +108,24 @@ namespace form
 			return boxBottom + 5;
 		}
 
-		public int[] DrawWindow(Graphics g, int w, int h, string title, int a, int x, int y, int b, int flags)
+		public int[] DrawWindow(Graphics g, int w, int h, string title, int inset, int insetTop, int insetBottom, int tabWidth, int flags)
 		{
-			return DrawWindow(g, w, h, title, a, x, y, b, flags, 0, 0);
+			return DrawWindow(g, w, h, title, inset, insetTop, insetBottom, tabWidth, flags, 0, 0);
 		}
 
 		/// <summary>
-		/// A w x h window centred in the 240 x 240 design area, its title on a tab at least b wide
-		/// above it; the inner box is a in from the sides, x below the top and y above the bottom.
+		/// A w x h window centred in the 240 x 240 design area, its title on a tab at least tabWidth
+		/// wide above it; the inner box is inset in from the sides, insetTop below the top and
+		/// insetBottom above the bottom.
 		/// A page count above 0 shows "page/pageNum" beside the title. Returns the window's left,
 		/// top, right and bottom, then the box's (WNDRET_*).
 		/// </summary>
-		public int[] DrawWindow(Graphics g, int w, int h, string title, int a, int x, int y, int b, int flags, int page, int pageNum)
+		public int[] DrawWindow(Graphics g, int w, int h, string title, int inset, int insetTop, int insetBottom, int tabWidth, int flags, int page, int pageNum)
 		{
 			int left = (240 - w) / 2;
 			int top = (240 - h) / 2;
-			DrawFrame(g, left, top, w, h, title, b);
-			int[] ret = { left, top, left + w, top + h, left + a, top + x, left + w - a, top + h - y };
+			DrawFrame(g, left, top, w, h, title, tabWidth);
+			int[] ret = { left, top, left + w, top + h, left + inset, top + insetTop, left + w - inset, top + h - insetBottom };
 			if((flags & WNDFLAG_BOX) != 0) {
 				g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
 				g.FillRect(ret[WNDRET_BOX_LEFT], ret[WNDRET_BOX_TOP], ret[WNDRET_BOX_RIGHT] - ret[WNDRET_BOX_LEFT], ret[WNDRET_BOX_BOTTOM] - ret[WNDRET_BOX_TOP]);

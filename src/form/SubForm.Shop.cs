@@ -55,7 +55,7 @@ namespace form
 				if(ary1_.Size() > 0) {
 					ItemData item = apdat_.itemData_[((JInteger)ary1_.ElementAt(select_)).IntValue()];
 					g.DrawString(item.explain_, box[WNDRET_BOX_LEFT], GetBoxFooterY(box[WNDRET_BOX_BOTTOM]));
-					g.DrawString(LT("在庫<0>", (long)item.stock_), box[WNDRET_BOX_RIGHT], GetBoxFooterY(box[WNDRET_BOX_BOTTOM]) +16, 4);
+					g.DrawString(LT("在庫<0>", item.stock_), box[WNDRET_BOX_RIGHT], GetBoxFooterY(box[WNDRET_BOX_BOTTOM]) +16, 4);
 				}
 			}else if(type_ == 26) {
 				int[] box = DrawShopWindow(g, LT("投資"), 6, 0);

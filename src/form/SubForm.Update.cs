@@ -222,7 +222,7 @@ namespace form {
 						for(int n=0; n < list1_.Length; n++) {
 							InvestData d = apdat_.investData_[list1_[n]];
 							
-							if(d.state_ == 2 || d.state_ == 4) {
+							if(d.state_ == InvestData.STATE_INVEST || d.state_ == InvestData.STATE_FINISH) {
 								nk++;
 							}
 						}
@@ -230,7 +230,7 @@ namespace form {
 						// country event.
 						InvestData wi = apdat_.investData_[list1_[select_]];
 						
-						if(wi.state_ == 1) {
+						if(wi.state_ == InvestData.STATE_FINDED) {
 							if(nk >= 3) {
 								return Push(MakeDialog("すでに三つ投資しています"));
 							}
@@ -241,7 +241,7 @@ namespace form {
 							// so later it indexes investData_ through list1_[page_].
 							dialog_.list2_ = list2_;
 							return Push(dialog_);
-						}else if(wi.state_ == 2 && wi.type_ == 3) {
+						}else if(wi.state_ == InvestData.STATE_INVEST && wi.type_ == 3) {
 							apdat_.ExecEvent(180, apdat_.GetIndustryCountry(wi).name_);
 							return true;
 						}
@@ -435,7 +435,7 @@ namespace form {
 					}
 					
 					int ns = d2.GetCost();
-					if(d2.state_ == 2 || d2.state_ == 4) {
+					if(d2.state_ == InvestData.STATE_INVEST || d2.state_ == InvestData.STATE_FINISH) {
 						return Push(MakeDialog("すでに投資を行いました"));
 					}else if(apdat_.save_.lngs[0] < ns) {
 						return Push(MakeDialog("お金が足りません"));
@@ -788,7 +788,7 @@ namespace form {
 					// 初めて案内を聞いた国のみ、表示する
 					for(int n=0; n < apdat_.countryData_.Length; n++) {
 						CountryData cd = apdat_.countryData_[n];
-						if(cd.state_ == 2) {
+						if(cd.state_ == CountryData.STATE_OPEN) {
 							if(apdat_.cruisePlan_[select_] == n) {
 								// 選択中の国番号にあれば、そのindexを記録しておく
 								// 初期選択のindex調整に使う
@@ -852,7 +852,7 @@ namespace form {
 					
 					if(type_ == TYPE_OPEN_COUNTRY_SELECT) {
 						SubForm s = new SubForm(TYPE_DIPLOMATIC_RELATIONS);
-						apdat_.countryData_[list1_[page_]].ChangeState(2);
+						apdat_.countryData_[list1_[page_]].ChangeState(CountryData.STATE_OPEN);
 						s.arg1_ = list1_[page_];
 						Push(s);
 						return Pop();
@@ -867,7 +867,7 @@ namespace form {
 						int ci = apdat_.save_.ints[8];
 						for(int n=0; n < apdat_.characters_.Length; n++) {
 							// 行方不明者に出身地を持ってきておく
-							if(apdat_.characters_[n].Check(512) && apdat_.characters_[n].hometown_ == d.id_) {
+							if(apdat_.characters_[n].Check(Character.FLAG_KING) && apdat_.characters_[n].hometown_ == d.id_) {
 								ci = n;
 								break;
 							}
@@ -884,7 +884,7 @@ namespace form {
 							// Characters in state 0 are left out, and the people screen opens only
 							// if at least one is left.
 							Character c = apdat_.characters_[d.people_[n]];
-							if(c.state_ == 0) {
+							if(c.state_ == Character.STATE_UNFINDED) {
 								continue;
 							}
 							v.AddElement(new JInteger(d.people_[n]));
@@ -1028,7 +1028,7 @@ namespace form {
 						
 						for(int n=0; n < apdat_.countryData_.Length; n++) {
 							CountryData d = apdat_.countryData_[n];
-							if(d.state_ == 2) {
+							if(d.state_ == CountryData.STATE_OPEN) {
 								// The browser gets only countries in state 2, opened on the one
 								// under the cursor.
 								if(list1_[select_] == n) {
@@ -1209,7 +1209,7 @@ namespace form {
 						h.excursionResult_ = null;
 						h.excursionParam_ = null;
 						
-						if(h.type_ == 1 && h.money_ == 0 && apdat_.CheckAlreadyEvent(126) == false) {
+						if(h.type_ == Human.TYPE_CUSTOMER && h.money_ == 0 && apdat_.CheckAlreadyEvent(126) == false) {
 							apdat_.ExecEvent(126, apdat_.save_.strs[0]+"\t"+h.GetCharacter().name_);
 						}
 					}
@@ -1226,11 +1226,11 @@ namespace form {
 							continue;
 						}
 						
-						for(int i=0; i < ((Vector)map.humans_[1]).Size(); i++) {
-							Human h = (Human)((Vector)map.humans_[1]).ElementAt(i);
+						for(int i=0; i < ((Vector)map.humans_[Human.TYPE_CUSTOMER]).Size(); i++) {
+							Human h = (Human)((Vector)map.humans_[Human.TYPE_CUSTOMER]).ElementAt(i);
 							Character c = h.GetCharacter();
 							
-							if(c.Check(256)) {
+							if(c.Check(Character.FLAG_JUDGE)) {
 							
 								if(apdat_.examSection_ == 3 && 1 <= h.lodgingDays_ && map.type_ == 1) {
 									apdat_.save_.ints[8] = c.id_;

@@ -121,13 +121,13 @@ namespace form {
 					if(((Vector)ary1_).Size() > 0) {
 						ItemData id = apdat_.itemData_[((JInteger)((Vector)ary1_).ElementAt(select_)).IntValue()];
 						
-						int ns = id.GetPurchaseCost();
-						if(apdat_.save_.lngs[0] < ns) {
+						int cost = id.GetPurchaseCost();
+						if(apdat_.save_.lngs[0] < cost) {
 							return Push(MakeDialog("お金が足りません"));
 						}
 						
-						apdat_.SubMoney(ns);
-						apdat_.AddReport(1, 0, ns);
+						apdat_.SubMoney(cost);
+						apdat_.AddReport(1, 0, cost);
 						id.buyNum_++;
 						if(id.saleNum_ > 0) {
 							id.saleNum_--;
@@ -172,19 +172,19 @@ namespace form {
 							
 							ScrollUpdate(((Vector)ary1_).Size(), 5);
 							
-							// bo is the total bought across every item; the events below fire at
+							// bought is the count of purchases of every item; the events below fire at
 							// the 55 and 150 thresholds, at most once each.
-							int bo = 0;
+							int bought = 0;
 							for(int n=0; n < apdat_.itemData_.Length; n++) {
 								if(0 < apdat_.itemData_[n].buyNum_) {
-									bo += apdat_.itemData_[n].buyNum_;
+									bought += apdat_.itemData_[n].buyNum_;
 								}
 							}
 							
-							if(apdat_.CheckAlreadyEvent(215) == false && 55 <= bo) {
+							if(apdat_.CheckAlreadyEvent(215) == false && 55 <= bought) {
 								apdat_.ExecEvent(215);
 							
-							}else if(apdat_.CheckAlreadyEvent(215) == true && apdat_.CheckAlreadyEvent(216) == false && 150 <= bo) {
+							}else if(apdat_.CheckAlreadyEvent(215) == true && apdat_.CheckAlreadyEvent(216) == false && 150 <= bought) {
 								if(c == null) {
 									apdat_.ExecEvent(216);
 								}
@@ -216,14 +216,14 @@ namespace form {
 				
 				if(canvas_.CheckKeyPulse(KAIROKeyPad.KEY_FIRE)){
 					if(list1_.Length > 0) {
-						// nk counts plans whose state is 2 or 4. These are treated as already
-						// invested, and at most three may be running at once.
-						int nk = 0;
+						// invested counts the plans invested in or finished (states 2 and 4); at most
+						// three may be running at once.
+						int invested = 0;
 						for(int n=0; n < list1_.Length; n++) {
 							InvestData d = apdat_.investData_[list1_[n]];
 							
 							if(d.state_ == InvestData.STATE_INVEST || d.state_ == InvestData.STATE_FINISH) {
-								nk++;
+								invested++;
 							}
 						}
 						// Only state 1 opens the plan screen; a state-2 type-3 plan only shows its
@@ -231,7 +231,7 @@ namespace form {
 						InvestData wi = apdat_.investData_[list1_[select_]];
 						
 						if(wi.state_ == InvestData.STATE_FINDED) {
-							if(nk >= 3) {
+							if(invested >= 3) {
 								return Push(MakeDialog("すでに三つ投資しています"));
 							}
 							
@@ -260,38 +260,38 @@ namespace form {
 				
 				frame_++;
 				
-				bool gb = false;
+				bool close = false;
 				
 				if(page_ == 0) {
 					// 正解発表
-					bool j = true;
-					// j stays true only when every entry of list1_ is zero, and that choice
+					bool allZero = true;
+					// allZero stays true only when every entry of list1_ is zero, and that choice
 					// decides both the sound and how long the reveal lasts.
 					for(int n=0; n < list1_.Length; n++) {
 						if(list1_[n] != 0) {
-							j = false;
+							allZero = false;
 						}
 					}
 					if(frame_ == 40) {
-						if(j == false) {
+						if(allZero == false) {
 							apdat_.PlaySe(10);
 						}else {
 							apdat_.PlaySe(11);
 						}
 					}
-					if(j == true) {
+					if(allZero == true) {
 						if(55 <= frame_) {
 							if(((Vector)ary1_).Size() > 0) {
 								page_ = 1;
 								frame_ = 0;
 							}else if(canvas_.CheckKeyPulse(KAIROKeyPad.KEY_FIRE)){
-								gb = true;
+								close = true;
 							}
 						}
 					}else {
 						if(103 <= frame_ && canvas_.CheckKeyPulse(KAIROKeyPad.KEY_FIRE)) {
 							if(((Vector)ary1_).Size() == 0) {
-								gb = true;
+								close = true;
 							}else {
 								page_ = 1;
 								frame_ = 0;
@@ -341,7 +341,7 @@ namespace form {
 					frame_ = 0;
 				}
 				
-				if(gb == true) {
+				if(close == true) {
 					return Pop();
 				}
 				
@@ -434,16 +434,16 @@ namespace form {
 						return Pop();
 					}
 					
-					int ns = d2.GetCost();
+					int cost = d2.GetCost();
 					if(d2.state_ == InvestData.STATE_INVEST || d2.state_ == InvestData.STATE_FINISH) {
 						return Push(MakeDialog("すでに投資を行いました"));
-					}else if(apdat_.save_.lngs[0] < ns) {
+					}else if(apdat_.save_.lngs[0] < cost) {
 						return Push(MakeDialog("お金が足りません"));
 					}
 					
 					// The dialog text's <0> and <1> are filled from the tab-separated name and
 					// price.
-					dialog_ = MakeDialog(LT("『<0>』計画へ\n<1>を投資します", d2.name_+"\t"+YEN(ns)), BUTTONSTR_HAI_IIE);
+					dialog_ = MakeDialog(LT("『<0>』計画へ\n<1>を投資します", d2.name_+"\t"+YEN(cost)), BUTTONSTR_HAI_IIE);
 					
 					if(d2.inviteChara_ == -1) {
 						// 誘い無し
@@ -914,16 +914,16 @@ namespace form {
 						dialog_ = null;
 						CountryData d = apdat_.countryData_[list1_[select_]];
 						
-						int ns = 0;
+						int cost = 0;
 						if(invest_.id_ == 0) {
-							ns = d.GetFinanceIndustryCost();
+							cost = d.GetFinanceIndustryCost();
 						}else {
-							ns = d.GetResortIndustryCost();
+							cost = d.GetResortIndustryCost();
 						}
 						// Money is taken only after the "yes" answer, and the chosen country is
 						// recorded in slot 59 or 60 by investment id.
-						apdat_.SubMoney(ns);
-						apdat_.AddReport(1, 4, ns);
+						apdat_.SubMoney(cost);
+						apdat_.AddReport(1, 4, cost);
 						
 						if(invest_.id_ == 0) {
 							apdat_.save_.ints[59] = d.id_;
@@ -1123,19 +1123,19 @@ namespace form {
 						int v0 = n0/2 + 20;
 						if(list1_[n] <= v0 && v0 < n2) {
 							Human h = (Human)((Vector)ary1_).ElementAt(n);
-							int v1 = h.GetVisitCharge(apdat_.chipModels_[143], h.excursionParam_[1], h.excursionParam_[2]);
+							int charge = h.GetVisitCharge(apdat_.chipModels_[143], h.excursionParam_[1], h.excursionParam_[2]);
 							// チケットの料金はメニューが安くなると高くならないように
-							v1 = AppData.ClampMin(v1, apdat_.chipModels_[143].GetInitialCharge());
+							charge = AppData.ClampMin(charge, apdat_.chipModels_[143].GetInitialCharge());
 							if(((Vector)apdat_.maps_[0].modelTable_[143]).Size() > 0) {
 								Building b = (Building)((Vector)apdat_.maps_[0].modelTable_[143]).FirstElement();
-								b.AddVisitorRecord(h, v1, -1);
+								b.AddVisitorRecord(h, charge, -1);
 							}
-							h.money_ = AppData.ClampMin(h.money_ - v1, 0);
+							h.money_ = AppData.ClampMin(h.money_ - charge, 0);
 							
 							// 収支メッセージ
-							((Vector)ary2_).AddElement(new int[]{0, 0, 0, 0, 0, (v0 +10), -25, 0, v1});
+							((Vector)ary2_).AddElement(new int[]{0, 0, 0, 0, 0, (v0 +10), -25, 0, charge});
 							
-							value1_ += v1;
+							value1_ += charge;
 							
 							// A result whose event slot is -1 carries no event, so it is cleared
 							// here and the event check a few lines down skips it.
@@ -1297,7 +1297,7 @@ namespace form {
 						
 						try {
 							GameForm frmGame = apdat_.frmGame_;
-							bool temp = frmGame.sceneMode_;
+							bool sceneMode = frmGame.sceneMode_;
 							
 							// The game form is drawn in scene mode into a screen-sized image, and
 							// the old mode is put back right after.
@@ -1306,7 +1306,7 @@ namespace form {
 							
 							frmGame.sceneMode_ = true;
 							frmGame.Draw(g);
-							frmGame.sceneMode_ = temp;
+							frmGame.sceneMode_ = sceneMode;
 							
 							// 画像を保存
 							g.Dispose(false);
@@ -1465,35 +1465,35 @@ namespace form {
 					}
 					
 					if(b == true) {
-						int i = apdat_.GetPrizeBonus() + AppData.EXAM_RANK_PRIZE[value3_];
+						int prize = apdat_.GetPrizeBonus() + AppData.EXAM_RANK_PRIZE[value3_];
 						
-						apdat_.ExecEvent(116, YEN(i), new int[]{i});
+						apdat_.ExecEvent(116, YEN(prize), new int[]{prize});
 						
-						int j = apdat_.greatestExamRank_[apdat_.examSection_];
-						int k = value3_;
+						int oldBest = apdat_.greatestExamRank_[apdat_.examSection_];
+						int newRank = value3_;
 						// 新記録
-						if(j < k) {
+						if(oldBest < newRank) {
 							// The star counts at the old best rank and the new rank decide between
 							// the star event and the final-rank script.
-							int n = AppData.EXAM_RANK_PARAM[j][0];
-							int n2 = AppData.EXAM_RANK_PARAM[k][0];
+							int oldStars = AppData.EXAM_RANK_PARAM[oldBest][0];
+							int newStars = AppData.EXAM_RANK_PARAM[newRank][0];
 							
-							bool b2 = false;
+							bool hasBonus = false;
 							// Bonuses are granted for every rank above the old best up to the new one,
 							// the old best's having come with it.
-							for(int m=j+1; m <= k; m++) {
+							for(int m=oldBest+1; m <= newRank; m++) {
 								if(0 < apdat_.rankData_[apdat_.examSection_].bonus_[m].Length) {
-									b2 = true;
+									hasBonus = true;
 									break;
 								}
 							}
 							
 							// 最終ランクが上がった
-							if(k == AppData.EXAM_RANK_PARAM.Length -1) {
+							if(newRank == AppData.EXAM_RANK_PARAM.Length -1) {
 								apdat_.ExecuteScript(apdat_.rankData_[apdat_.examSection_].finalScript_, true, apdat_.rankData_[apdat_.examSection_].name_, null, 0);
 							// 〇つ星が上がった
-							}else if(n < n2) {
-								int stars = AppData.EXAM_RANK_PARAM[k][0];
+							}else if(oldStars < newStars) {
+								int stars = AppData.EXAM_RANK_PARAM[newRank][0];
 								string stars2 = string.Empty;
 								if(stars == 1) {
 									stars2 = LT("一つ星");
@@ -1507,11 +1507,11 @@ namespace form {
 									stars2 = LT("五つ星");
 								}
 								
-								stars2 = apdat_.rankData_[apdat_.examSection_].name_+"\t"+stars2+"\t"+(apdat_.GetTotalStar()+n2-n);
+								stars2 = apdat_.rankData_[apdat_.examSection_].name_+"\t"+stars2+"\t"+(apdat_.GetTotalStar()+newStars-oldStars);
 								apdat_.ExecEvent(210, stars2);
 								
 								// 中ランクまで副賞獲得
-								if(b2 == true) {
+								if(hasBonus == true) {
 									// 211が出力されるのは、アイテムを獲得時
 									apdat_.ExecEvent(211, stars2);
 								}
@@ -1519,7 +1519,7 @@ namespace form {
 							
 							apdat_.save_.ints[72] = -1;
 							
-							for(int m=j+1; m <= k; m++) {
+							for(int m=oldBest+1; m <= newRank; m++) {
 								for(int n_=0; n_ < apdat_.rankData_[apdat_.examSection_].bonus_[m].Length; n_++) {
 									int[] i2 = apdat_.rankData_[apdat_.examSection_].bonus_[m][n_];
 									apdat_.AddPopupScriptBuffer(new int[]{6, i2[0], i2[1]}, 0, LT("副賞『<co=000080><0></co>』<1>個獲得", apdat_.itemData_[i2[0]].name_+"\t"+i2[1]));

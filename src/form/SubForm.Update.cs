@@ -304,12 +304,12 @@ namespace form {
 					int n = ((JInteger)((Vector)ary1_).ElementAt(0)).IntValue();
 					// ary1_ holds pairs of entries: a reward kind, then its rows of {key, amount}.
 					// Both are removed after each reward, so index 0 is always the next pair.
-					int[][] y = (int[][])((Vector)ary1_).ElementAt(1);
+					int[][] rows = (int[][])((Vector)ary1_).ElementAt(1);
 					
 					// 投資書の適合率アップ
 					if(n == 3) {
-						for(int m=0; m < y.Length; m++) {
-							chipModel_.affinities_[y[m][0]] += (short)y[m][1];
+						for(int m=0; m < rows.Length; m++) {
+							chipModel_.affinities_[rows[m][0]] += (short)rows[m][1];
 						}
 						// Every building placed from this model is recomputed so the changed
 						// affinity takes effect right away.
@@ -322,7 +322,7 @@ namespace form {
 					}else if(n == 6) {
 						// Extra attraction never drops below zero, even when the reward amount is
 						// negative.
-						chipModel_.extraAttraction_ = AppData.ClampMin(chipModel_.extraAttraction_ + y[0][1], 0);
+						chipModel_.extraAttraction_ = AppData.ClampMin(chipModel_.extraAttraction_ + rows[0][1], 0);
 						for(int m=0; m < ((Vector)apdat_.maps_[0].modelTable_[chipModel_.id_]).Size(); m++) {
 							game.Building b = (game.Building)((Vector)apdat_.maps_[0].modelTable_[chipModel_.id_]).ElementAt(m);
 							b.UpdateAttraction(false);
@@ -1494,26 +1494,26 @@ namespace form {
 							// 〇つ星が上がった
 							}else if(oldStars < newStars) {
 								int stars = AppData.EXAM_RANK_PARAM[newRank][0];
-								string stars2 = string.Empty;
+								string starText = string.Empty;
 								if(stars == 1) {
-									stars2 = LT("一つ星");
+									starText = LT("一つ星");
 								}else if(stars == 2) {
-									stars2 = LT("二つ星");
+									starText = LT("二つ星");
 								}else if(stars == 3) {
-									stars2 = LT("三つ星");
+									starText = LT("三つ星");
 								}else if(stars == 4) {
-									stars2 = LT("四つ星");
+									starText = LT("四つ星");
 								}else if(stars == 5) {
-									stars2 = LT("五つ星");
+									starText = LT("五つ星");
 								}
 								
-								stars2 = apdat_.rankData_[apdat_.examSection_].name_+"\t"+stars2+"\t"+(apdat_.GetTotalStar()+newStars-oldStars);
-								apdat_.ExecEvent(210, stars2);
+								starText = apdat_.rankData_[apdat_.examSection_].name_+"\t"+starText+"\t"+(apdat_.GetTotalStar()+newStars-oldStars);
+								apdat_.ExecEvent(210, starText);
 								
 								// 中ランクまで副賞獲得
 								if(hasBonus == true) {
 									// 211が出力されるのは、アイテムを獲得時
-									apdat_.ExecEvent(211, stars2);
+									apdat_.ExecEvent(211, starText);
 								}
 							}
 							

@@ -678,9 +678,9 @@ public partial class Human {
 				this.satisfaction_ = main.AppData.ClampMin(this.satisfaction_ + step, 0);
 				if (character.CheckNormalCustomer()) {
 					this.estimation_ = main.AppData.ClampMin(this.estimation_ + step, 0);
-					// At a fan value of 100 or more, estimation is capped. Below that, reaching
+					// At the fans' maximum, estimation is capped. Below that, reaching
 					// the maximum triggers a level-up and drops the remaining satisfaction.
-					if (character.fan_ >= 100) {
+					if (character.fan_ >= data.Character.POPULARITY_MAX) {
 						this.estimation_ = main.AppData.ClampMax(this.estimation_, this.estimationMax_);
 					} else if (this.estimation_ >= this.estimationMax_) {
 						apdat_.AddEffectLevelUp(this);

@@ -419,7 +419,7 @@ namespace form
 		{
 			game.Map map = this.apdat_.maps_[0];
 			g.SetColor(Graphics.GetColorOfRGB(20, 40, 90));
-			g.FillRect(0f, (float)VIEW_Y, (float)VIEW_W, (float)(VIEW_H - BOTTOM_INFO_BAR));
+			g.FillRect(0f, VIEW_Y, VIEW_W, VIEW_H - BOTTOM_INFO_BAR);
 			game.MapChip[][] chips = map.deck_[this.mapModeDeck_].mapchips_;
 			game.MapChip cursor = chips[this.mapModeCursorY_][this.mapModeCursorX_];
 			for (int y = 0; y < chips.Length; y++)
@@ -432,11 +432,11 @@ namespace form
 					}
 					int type = chips[y][x].GetModelType();
 					g.SetColor(chips[y][x] == cursor ? Graphics.GetColorOfRGB(255, 80, 80) : type == data.ChipModel.TYPE_FLOOR ? Graphics.GetColorOfRGB(200, 200, 200) : Graphics.GetColorOfRGB(60 * type, 160, 80));
-					g.FillRect((float)(this.mapModeOffsstX_ + (x - y) * MINI_STEP_X), (float)(this.mapModeOffsstY_ + (x + y) * MINI_STEP_Y), (float)MINI_SIZE_W, (float)MINI_SIZE_H);
+					g.FillRect(this.mapModeOffsstX_ + (x - y) * MINI_STEP_X, this.mapModeOffsstY_ + (x + y) * MINI_STEP_Y, MINI_SIZE_W, MINI_SIZE_H);
 				}
 			}
 			g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
-			g.DrawString(LT("全体図 <0>階", (long)(this.mapModeDeck_ + 1)), MINI_MAP_X, VIEW_Y + MINI_MAP_Y);
+			g.DrawString(LT("全体図 <0>階", this.mapModeDeck_ + 1), MINI_MAP_X, VIEW_Y + MINI_MAP_Y);
 			if (cursor != null && !cursor.IsEmptyChip())
 			{
 				g.DrawString(cursor.GetModelAndBuildingName(), MINI_MAP_X + 100, VIEW_Y + MINI_MAP_Y);

@@ -50,7 +50,7 @@ namespace form
 			{
 				// In these states an active build drag near an edge scrolls both the cursor and
 				// the camera. A drag that is building track never does.
-				if ((state_ == 6 || state_ == 1 || state_ == 2 || state_ == 3 || state_ == 7 || state_ == 4) && view_.CheckFirstTouch(17) && !isBuildTrack_
+				if ((state_ == STATE_DECK || state_ == STATE_BUILD || state_ == STATE_BUILD_ROAD || state_ == STATE_DESTRUCT || state_ == STATE_GUIDE_ROOM || state_ == STATE_REPLACE) && view_.CheckFirstTouch(17) && !isBuildTrack_
 				    && touchBuildDrag_)
 				{
 					int touchViewX = view_.lastTouchX;
@@ -63,19 +63,16 @@ namespace form
 					{
 						isUp = true;
 					}
-					// VIEW_Y also serves as the width of the right, bottom and left edge zones.
-					// The top zone uses a fixed 48.
-					if (touchViewX > viewW - VIEW_Y)
+					// The right, bottom and left edge zones are 24 wide; the top zone is 48.
+					if (touchViewX > viewW - 24)
 					{
 						isRight = true;
 					}
-					// VIEW_Y + viewH - VIEW_Y reduces to viewH, so the bottom zone starts where
-					// the info bar begins.
-					if (touchViewY > VIEW_Y + viewH - VIEW_Y)
+					if (touchViewY > VIEW_Y + viewH - 24)
 					{
 						isDown = true;
 					}
-					if (touchViewX < VIEW_Y)
+					if (touchViewX < 24)
 					{
 						isLeft = true;
 					}
@@ -154,10 +151,10 @@ namespace form
 					// below 1.
 					dx = (int)this.touchCameraDecimal_.GetX();
 					dy = (int)this.touchCameraDecimal_.GetZ();
-					this.touchCameraDecimal_.Add((float)(-dx), 0f, (float)(-dy));
+					this.touchCameraDecimal_.Add(-dx, 0f, -dy);
 					// In cursor states the inertia moves the cursor. In all other states it pans
 					// the camera directly.
-					if (state_ == 6 || state_ == 1 || state_ == 2 || state_ == 3 || state_ == 7 || state_ == 4)
+					if (state_ == STATE_DECK || state_ == STATE_BUILD || state_ == STATE_BUILD_ROAD || state_ == STATE_DESTRUCT || state_ == STATE_GUIDE_ROOM || state_ == STATE_REPLACE)
 					{
 						this.SetCursor(this.apdat_.save_.ints[4] + dx, this.apdat_.save_.ints[5] + dy);
 					} 
@@ -169,9 +166,9 @@ namespace form
 					// While it is still gliding in these states, the cursor is hidden.
 					if (this.touchCameraSpeed_.GetX() == 0f && this.touchCameraSpeed_.GetZ() == 0f)
 					{
-						this.cursorHideWait_ = 40;
+						this.cursorHideWait_ = CURSOR_HIDE_WAIT;
 					}
-					else if (state_ == 0 || state_ == 5 || state_ == 7 || state_ == 9)
+					else if (state_ == STATE_MAIN || state_ == STATE_CATCH || state_ == STATE_GUIDE_ROOM || state_ == STATE_MAP)
 					{
 						this.cursorHideWait_ = 0;
 					}
@@ -209,7 +206,7 @@ namespace form
 			bool moved = oldCX != this.apdat_.save_.ints[4] || oldCY != this.apdat_.save_.ints[5];
 			if (moved)
 			{
-				this.cursorHideWait_ = 40;
+				this.cursorHideWait_ = CURSOR_HIDE_WAIT;
 			} 
 			else
 			{
@@ -248,38 +245,38 @@ namespace form
 				// Each tile is clamped to at least 1 so the loop always makes progress, and to the
 				// remaining width so the last tile doesn't overrun.
 				int width = main.AppData.Clamp(vTopRect[4] - 2 - 26, 1, this.view_.GetGameWidth() - ii1);
-				g.DrawImage(vImage, (float)ii1, 0f, 26, 0, width, vTopRect[5]);
+				g.DrawImage(vImage, ii1, 0f, 26, 0, width, vTopRect[5]);
 				ii1 += width;
 			}
-			g.DrawImage(vImage, (float)(this.view_.GetGameWidth() - 2), 0f, vTopRect[4] - 2, 0, 2, vTopRect[5]);
+			g.DrawImage(vImage, this.view_.GetGameWidth() - 2, 0f, vTopRect[4] - 2, 0, 2, vTopRect[5]);
 			int caX = sax2;
-			// Outside Japanese, once the year display reaches DLGID_TESTLIMIT or more, the
+			// Outside Japanese, once the year display reaches 100 or more, the
 			// calendar block moves right 10px to fit a wider year number.
-			if (!Jp() && (DLGID_TESTLIMIT <= this.apdat_.save_.ints[0] + 1))
+			if (!Jp() && (100 <= this.apdat_.save_.ints[0] + 1))
 			{
 				caX = 10 + sax2;
 			}
 			
 			if (kairo.unity.util.Language.IsJapaneseStyleCalendar())
 			{
-				this.apdat_.resCom_.seb[25].DrawFrame(g, (float)(49 + sax2), 7f, this.apdat_.resCom_.img, 0, -1);
-				this.apdat_.DrawNumImage(g, VIEW_Y, "", this.apdat_.save_.ints[0] + 1, "", 46 + sax2, 7, 0, 4);
+				this.apdat_.resCom_.seb[25].DrawFrame(g, 49 + sax2, 7f, this.apdat_.resCom_.img, 0, -1);
+				this.apdat_.DrawNumImage(g, 24, "", this.apdat_.save_.ints[0] + 1, "", 46 + sax2, 7, 0, 4);
 			}
 			else
 			{
-				this.apdat_.resCom_.seb[25].DrawFrame(g, (float)(28 + sax2), 7f, this.apdat_.resCom_.img, 0, -1);
-				this.apdat_.DrawNumImage(g, VIEW_Y, (this.apdat_.save_.ints[0] + 1).ToString(), caX + 60, 7, 0, 4);
+				this.apdat_.resCom_.seb[25].DrawFrame(g, 28 + sax2, 7f, this.apdat_.resCom_.img, 0, -1);
+				this.apdat_.DrawNumImage(g, 24, (this.apdat_.save_.ints[0] + 1).ToString(), caX + 60, 7, 0, 4);
 			}
 			
 			if (kairo.unity.util.Language.IsJapaneseStyleCalendar())
 			{
-				this.apdat_.resCom_.seb[25].DrawFrame(g, (float)(83 + sax2), 7f, this.apdat_.resCom_.img, 1, -1);
-				this.apdat_.DrawNumImage(g, VIEW_Y, "", this.apdat_.save_.ints[1] + 1, "", 80 + sax2, 7, 0, 4);
+				this.apdat_.resCom_.seb[25].DrawFrame(g, 83 + sax2, 7f, this.apdat_.resCom_.img, 1, -1);
+				this.apdat_.DrawNumImage(g, 24, "", this.apdat_.save_.ints[1] + 1, "", 80 + sax2, 7, 0, 4);
 			}
 			else
 			{
-				this.apdat_.resCom_.seb[25].DrawFrame(g, (float)(caX + 66), 7f, this.apdat_.resCom_.img, 1, -1);
-				this.apdat_.DrawNumImage(g, VIEW_Y, (this.apdat_.save_.ints[1] + 1).ToString(), caX + 98, 7, 0, 4);
+				this.apdat_.resCom_.seb[25].DrawFrame(g, caX + 66, 7f, this.apdat_.resCom_.img, 1, -1);
+				this.apdat_.DrawNumImage(g, 24, (this.apdat_.save_.ints[1] + 1).ToString(), caX + 98, 7, 0, 4);
 			}
 			int sec = this.apdat_.GetTime();
 			// GetTime returns seconds since midnight. amPm is 0 before 43200 (noon). hour % 12
@@ -290,11 +287,11 @@ namespace form
 			{
 				amPm = 0;
 			}
-			this.apdat_.resCom_.seb[27].DrawFrame(g, (float)(caX + DLGID_TESTLIMIT), 3f, this.apdat_.resCom_.img, amPm, -1);
+			this.apdat_.resCom_.seb[27].DrawFrame(g, caX + 100, 3f, this.apdat_.resCom_.img, amPm, -1);
 			int wk = hour % 12;
 			this.apdat_.DrawNumImage(g, 29, "", wk, "", caX + 115, 12, 0, 4);
 			this.apdat_.DrawNumImage(g, 29, "00", caX + 119, 12);
-			this.apdat_.resCom_.seb[29].DrawFrame(g, (float)(caX + 115), 12f, this.apdat_.resCom_.img, 10, -1);
+			this.apdat_.resCom_.seb[29].DrawFrame(g, caX + 115, 12f, this.apdat_.resCom_.img, 10, -1);
 			// int.MaxValue in seasonFrame_ means no transition is running, so the current icon is
 			// drawn once. Night always shows icon 4.
 			if (this.seasonFrame_ == int.MaxValue)
@@ -304,7 +301,7 @@ namespace form
 				{
 					season = 4;
 				}
-				this.apdat_.resCom_.seb[37].DrawFrame(g, (float)dx, 0f, this.apdat_.resCom_.img, season, -1);
+				this.apdat_.resCom_.seb[37].DrawFrame(g, dx, 0f, this.apdat_.resCom_.img, season, -1);
 			}
 			else
 			{
@@ -326,11 +323,11 @@ namespace form
 				}
 				g.SetClip(dx, 1f, 24f, 21f);
 				this.seasonFrame_++;
-				// The slide eases from 0 to VIEW_Y over 15 frames. After the last frame the
+				// The slide eases from 0 to 24 over 15 frames. After the last frame the
 				// sentinel is restored, so the transition runs only once.
-				int y = kairo.unity.graph.Graph.Easing(0, VIEW_Y, 15, this.seasonFrame_, 50);
-				this.apdat_.resCom_.seb[37].DrawFrame(g, (float)dx, (float)(y - VIEW_Y), this.apdat_.resCom_.img, seasons[0], -1);
-				this.apdat_.resCom_.seb[37].DrawFrame(g, (float)dx, (float)y, this.apdat_.resCom_.img, seasons[1], -1);
+				int y = kairo.unity.graph.Graph.Easing(0, 24, 15, this.seasonFrame_, 50);
+				this.apdat_.resCom_.seb[37].DrawFrame(g, dx, y - 24, this.apdat_.resCom_.img, seasons[0], -1);
+				this.apdat_.resCom_.seb[37].DrawFrame(g, dx, y, this.apdat_.resCom_.img, seasons[1], -1);
 				if (this.seasonFrame_ >= 15)
 				{
 					this.seasonFrame_ = int.MaxValue;
@@ -367,8 +364,8 @@ namespace form
 			if (wkState != 0)
 			{
 				// The special bar is shown for every non-zero port state, except state 1 once
-				// ints[43] has reached DLGID_TESTLIMIT.
-				if (wkState != 1 || apdat_.save_.ints[43] < DLGID_TESTLIMIT)
+				// ints[43] has reached 100.
+				if (wkState != 1 || apdat_.save_.ints[43] < 100)
 				{
 					isSpecialInfoBar = true;
 				}
@@ -437,7 +434,7 @@ namespace form
 			// 480 inner pixels gives 2.0, so every x offset below is multiplied by it.
 			float wkPlus = (gameWidth - sideBackWidth * 2) / 240f;
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(0, 4, 43));
-			g.DrawRect((float)sideBackWidth, (float)(this.view_.GetGameHeight() - 22), (float)(gameWidth - sideBackWidth * 2 - 1), 21f);
+			g.DrawRect(sideBackWidth, this.view_.GetGameHeight() - 22, gameWidth - sideBackWidth * 2 - 1, 21f);
 			if (isSpecialInfoBar)
 			{
 				this.apdat_.DrawSebScale(g, sideBackWidth + (int)(37f * wkPlus), this.view_.GetGameHeight() - 22, this.apdat_.resGame_.seb[125], homePort ? 0 : 1, gameWidth - sideBackWidth * 2 - (int)(37f * wkPlus), -1);
@@ -486,7 +483,7 @@ namespace form
 					if (countryId != -1)
 					{
 						g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
-						g.DrawStringBold(LF("10,,+1"), this.apdat_.countryData_[countryId].name_, wkPlusX + 25f * wkPlus, wkPlusY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(60, DLGID_TESTLIMIT, 200), 2);
+						g.DrawStringBold(LF("10,,+1"), this.apdat_.countryData_[countryId].name_, wkPlusX + 25f * wkPlus, wkPlusY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200), 2);
 					}
 				} 
 				else
@@ -559,7 +556,7 @@ namespace form
 				if (countryId != -1)
 				{
 					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
-					g.DrawStringBold(LF("10,-7,+1"), this.apdat_.countryData_[countryId].name_, wkPlusX + 33f * wkPlus, wkPlusY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(60, DLGID_TESTLIMIT, 200), 2);
+					g.DrawStringBold(LF("10,-7,+1"), this.apdat_.countryData_[countryId].name_, wkPlusX + 33f * wkPlus, wkPlusY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200), 2);
 					this.apdat_.resCom_.DrawSeb(g, gameWidth - sideBackWidth - 26f * wkPlus - 2f * wkPlus, wkPlusY + 2f, 101, this.apdat_.countryData_[countryId].island_);
 				}
 			}
@@ -652,15 +649,15 @@ namespace form
 								// Depth packs map type (1e9 steps) and deck (5e7 steps). It is
 								// placed near the top of the deck's band so bubbles sort above
 								// that deck's objects.
-								this.apdat_.InsertGameObject(0, 0, 0, mapChip.map_.type_ * 1000000000 + mapChip.deck_ * 50000000 + 50000000 - DLGID_TESTLIMIT, 4, building.drawFukidashiNo_, mapX + 22, mapY + 21 + offsetY, 0, building.drawFukidashiTime_);
+								this.apdat_.InsertGameObject(0, 0, 0, mapChip.map_.type_ * 1000000000 + mapChip.deck_ * 50000000 + 50000000 - 100, 4, building.drawFukidashiNo_, mapX + 22, mapY + 21 + offsetY, 0, building.drawFukidashiTime_);
 							}
 						} 
-						else if (this.state_ == 0 && building.fukidashiNo_ != -1)
+						else if (this.state_ == STATE_MAIN && building.fukidashiNo_ != -1)
 						{
 							int[] wkRect = this.apdat_.GetBRectSeb(this.apdat_.resGame_.seb[4], mapX + 22, mapY + 21 + offsetY, building.fukidashiNo_);
 							if (KairoMath.CheckHitRect(0, VIEW_Y, VIEW_W, VIEW_H, wkRect[0], wkRect[1], wkRect[2], wkRect[3]))
 							{
-								this.apdat_.InsertGameObject(0, 0, 0, mapChip.map_.type_ * 1000000000 + mapChip.deck_ * 50000000 + 50000000 - DLGID_TESTLIMIT, 4, building.fukidashiNo_, mapX + 22, mapY + 21 + offsetY, 0, building.fukidashiTime_);
+								this.apdat_.InsertGameObject(0, 0, 0, mapChip.map_.type_ * 1000000000 + mapChip.deck_ * 50000000 + 50000000 - 100, 4, building.fukidashiNo_, mapX + 22, mapY + 21 + offsetY, 0, building.fukidashiTime_);
 							}
 						}
 					}
@@ -803,14 +800,14 @@ namespace form
 									if (night)
 									{
 										// At night a human is lit only when standing off any chip
-										// or on a chip with flag 0x200 and without 8192. State 5
-										// is always lit when time effects are on.
+										// or on a chip with flag 0x200 and without 8192. A sleeping
+										// human is always lit when time effects are on.
 										if (underMapChip == null || ((underMapChip.viewFlag_ & 0x200) != 0 && !underMapChip.Check(8192)))
 										{
 											lightSide = 1;
 										}
 									}
-									if (this.apdat_.IsTimeEffectEnable() && human.state_ == 5)
+									if (this.apdat_.IsTimeEffectEnable() && human.state_ == game.Human.STATE_SLEEP)
 									{
 										lightSide = 1;
 									}
@@ -832,11 +829,11 @@ namespace form
 					underMapChip = map.GetMapChip(human.deck_, human.x_, human.y_);
 					if (!this.sceneMode_)
 					{
-						if ((human.Check(512) || (underMapChip != null && (underMapChip.viewFlag_ & 1024) != 0)))
+						if ((human.Check(game.Human.FLAG_FLY) || (underMapChip != null && (underMapChip.viewFlag_ & 1024) != 0)))
 						{
 						    // When the like/hate icon shows, the bubble moves up 5px so the two
 						    // don't overlap.
-						    bool hateOrLikeIconEnable = ((human.addSatisfactionFrame_ > 0 || this.focus_ == human) && !human.GetCharacter().Check(288));
+						    bool hateOrLikeIconEnable = ((human.addSatisfactionFrame_ > 0 || this.focus_ == human) && !human.GetCharacter().Check(data.Character.FLAG_JUDGE | data.Character.FLAG_KFAMILY));
 						    if (human.drawFukidashiNo_  != -1)
 						    {
 						        int wkx = human.headCenterX_ + cx;
@@ -859,7 +856,7 @@ namespace form
 						            human.drawFukidashiNo_ = -1;
 						        }
 						    }
-						    else if (human.fukidashiNo_ != -1 && human.fukidashiDelay_ <= 0 && this.state_ == 0 && normalViewMode)
+						    else if (human.fukidashiNo_ != -1 && human.fukidashiDelay_ <= 0 && this.state_ == STATE_MAIN && normalViewMode)
 						    {
 						        int wkx = human.headCenterX_ + cx;
 						        int wky = human.headTopY_ + cy - 2;
@@ -888,11 +885,11 @@ namespace form
 						    }
 						}
 					}
-					if (human.type_ == 0)
+					if (human.type_ == game.Human.TYPE_WORKER)
 					{
-						// Dock lamps are drawn only for type-0 humans in states 12 or 6. They are
+						// Dock lamps are drawn only for workers embarking or waiting to embark. They are
 						// culled against frontClips, which must be non-null for them to appear.
-						if (human.state_ == 12 || human.state_ == 6)
+						if (human.state_ == game.Human.STATE_EMBARK || human.state_ == game.Human.STATE_EMBARK_WAIT)
 						{
 							int[] wkLoc = human.map_.GetCellLocation((int)human.x_, (int)human.y_);
 							int[] mapOff = human.map_.GetOffset();
@@ -920,10 +917,10 @@ namespace form
 								x = wkPos[0] + mapOff[0] + cx;
 								y = wkPos[1] + mapOff[1] + cy;
 								bool enableLampFrame = false;
-								// The second lamp shows frame 0 only in state 6, or in state 12
+								// The second lamp shows frame 0 only while waiting to embark, or embarking
 								// after 40 frames, and only when every building of model type 0 on
 								// map 0 has at least one human.
-								if (human.state_ == 6 || (human.state_ == 12 && human.frame_ >= 40))
+								if (human.state_ == game.Human.STATE_EMBARK_WAIT || (human.state_ == game.Human.STATE_EMBARK && human.frame_ >= 40))
 								{
 									enableLampFrame = true;
 									java.util.Vector buildings = this.apdat_.maps_[0].modelTypeTable_[0];

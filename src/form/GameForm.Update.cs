@@ -322,7 +322,7 @@ namespace form
 				return this.Push(this.menu_);
 			}
 			// FIRE on a placed facility opens its information.
-			game.MapChip chip = (this.state_ == 0 && this.canvas_.CheckKeyPulse(kairo.unity.ui.KAIROKeyPad.KEY_FIRE)) ? this.GetCursorChip() : null;
+			game.MapChip chip = (this.state_ == STATE_MAIN && this.canvas_.CheckKeyPulse(kairo.unity.ui.KAIROKeyPad.KEY_FIRE)) ? this.GetCursorChip() : null;
 			if (chip != null && chip.GetBuilding() != null && chip.Check(16))
 			{
 				form.SubForm info = new form.SubForm(16);
@@ -464,7 +464,7 @@ namespace form
 			}
 			else if (this.state_ == STATE_DECK)
 			{
-				g.DrawString(LT("<0>階を表示中", (long)(this.apdat_.maps_[0].GetOpenDeck() + 1)), 4, VIEW_Y + 4);
+				g.DrawString(LT("<0>階を表示中", this.apdat_.maps_[0].GetOpenDeck() + 1), 4, VIEW_Y + 4);
 			}
 			this.apdat_.DrawPopup(g);
 		}

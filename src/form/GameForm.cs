@@ -369,9 +369,9 @@ namespace form
 		                    int top = (int)human.y_ + humanOffsetY + mapOffset[1] - human.GetHeight() - 80;
 		                    int width = 80;
 		                    int height = 85;
-		                    // Humans with flag 512 are always prepared, even when their box is off
+		                    // Flying humans are always prepared, even when their box is off
 		                    // screen.
-		                    if (human.Check(512) || 0 <= left + width && VIEW_Y <= top + height && this.GetGameWidth() >= left && VIEW_Y + this.GetGameHeight() >= top)
+		                    if (human.Check(game.Human.FLAG_FLY) || 0 <= left + width && VIEW_Y <= top + height && this.GetGameWidth() >= left && VIEW_Y + this.GetGameHeight() >= top)
 		                    {
 		                        human.draw_ = true;
 		                        human.UpdatePaintInfo(humanOffsetX, humanOffsetY);
@@ -458,7 +458,7 @@ namespace form
 		                }
 		                // The source origin is the amount clipped off the tile's top-left, so a
 		                // partly visible tile draws only its visible part.
-		                g.DrawImage(seaImage, (float)rect[0], (float)rect[1], rect[0] - drawX, rect[1] - drawY, rect[2], rect[3]);
+		                g.DrawImage(seaImage, rect[0], rect[1], rect[0] - drawX, rect[1] - drawY, rect[2], rect[3]);
 		            }
 		            drawY += seaImage.GetHeight();
 		        }
@@ -467,28 +467,28 @@ namespace form
 		        bool showCursor = cursorChip != null;
 		        if (showCursor)
 		        {
-		            if (this.state_ == 0 || this.state_ == 5)
+		            if (this.state_ == STATE_MAIN || this.state_ == STATE_CATCH)
 		            {
 		                if (!cursorChip.Check(16))
 		                {
 		                    showCursor = false;
 		                }
 		            }
-		            else if (this.state_ == 6)
+		            else if (this.state_ == STATE_DECK)
 		            {
 		                showCursor = false;
 		            }
-		            else if (this.state_ == 1)
+		            else if (this.state_ == STATE_BUILD)
 		            {
 		                // The blink counter runs 0..19; the cursor is drawn in the upper half
 		                // (>=10) and the model preview in the lower half, so the two alternate.
 		                this.constructBlinkWait_ = (this.constructBlinkWait_ + 1) % 20;
 		            }
-		            else if (this.state_ == 4)
+		            else if (this.state_ == STATE_REPLACE)
 		            {
 		                this.constructBlinkWait_ = (this.constructBlinkWait_ + 1) % 20;
 		            }
-		            else if (this.state_ == 8)
+		            else if (this.state_ == STATE_BUILD_STAIRWAY)
 		            {
 		                showCursor = false;
 		            }
@@ -497,7 +497,7 @@ namespace form
 		        bool showArea = this.apdat_.save_.ints[12] == 1;
 		        // The setting in ints[12] is overridden, so the build area is always shown.
 		        showArea = true;
-		        if (this.state_ == 1 && this.apdat_.chipModels_[this.buildNo_].type_ == 5)
+		        if (this.state_ == STATE_BUILD && this.apdat_.chipModels_[this.buildNo_].type_ == data.ChipModel.TYPE_FLOOR)
 		        {
 		            showArea = true;
 		        }
@@ -506,7 +506,7 @@ namespace form
 		            // In road and demolish modes the area shows only before a start point is
 		            // picked (buildRoadStartX_ == -1); after that the road rectangle is drawn
 		            // instead.
-		            if (this.state_ == 1 || this.state_ == 4 || (this.state_ == 2 && this.buildRoadStartX_ == -1 || this.state_ == 3 && this.buildRoadStartX_ == -1))
+		            if (this.state_ == STATE_BUILD || this.state_ == STATE_REPLACE || (this.state_ == STATE_BUILD_ROAD && this.buildRoadStartX_ == -1 || this.state_ == STATE_DESTRUCT && this.buildRoadStartX_ == -1))
 		            {
 		                for (int y = 0; y < this.buildAreaPermissions_.Length; y++)
 		                {
@@ -528,7 +528,7 @@ namespace form
 		                        {
 		                            int sebNo = 1;
 		                            int frame = 0;
-		                            if (this.state_ == 1 && this.buildNo_ == 116)
+		                            if (this.state_ == STATE_BUILD && this.buildNo_ == 116)
 		                            {
 		                                sebNo = 1;
 		                                frame = 4;
@@ -543,13 +543,13 @@ namespace form
 		        }
 		        // && binds tighter than ||: build mode always qualifies, but replace mode only
 		        // with a chosen model (buildNo_ != -1).
-		        if (this.state_ == 1 || this.state_ == 4 && this.buildNo_ != -1)
+		        if (this.state_ == STATE_BUILD || this.state_ == STATE_REPLACE && this.buildNo_ != -1)
 		        {
 		            if (this.apdat_.chipModels_[this.buildNo_].Check(262144) && cursorChip != null)
 		            {
 		                int border = 2;
-		                game.Deck deck = this.apdat_.maps_[0].deck_[(int)cursorChip.deck_];
-		                int[] aroundRect = game.Building.GetAroundRect(this.apdat_.maps_[0], this.apdat_.chipModels_[this.buildNo_], (int)cursorChip.deck_, (int)cursorChip.xi_, (int)cursorChip.yi_, 2);
+		                game.Deck deck = this.apdat_.maps_[0].deck_[cursorChip.deck_];
+		                int[] aroundRect = game.Building.GetAroundRect(this.apdat_.maps_[0], this.apdat_.chipModels_[this.buildNo_], cursorChip.deck_, cursorChip.xi_, cursorChip.yi_, 2);
 		                for (int ay = 0; ay < aroundRect[3]; ay++)
 		                {
 		                    for (int ax = 0; ax < aroundRect[2]; ax++)
@@ -586,14 +586,14 @@ namespace form
 		        {
 		            // The hide timer only matters in normal play; in build, road, demolish and
 		            // replace modes the cursor chip is always marked.
-		            if (this.cursorHideWait_ > 0 && playing || (this.state_ == 3 || this.state_ == 1 || this.state_ == 2 || this.state_ == 4))
+		            if (this.cursorHideWait_ > 0 && playing || (this.state_ == STATE_DESTRUCT || this.state_ == STATE_BUILD || this.state_ == STATE_BUILD_ROAD || this.state_ == STATE_REPLACE))
 		            {
 		                if (cursorChip != null)
 		                {
-		                    if (this.state_ != 1 || this.constructBlinkWait_ >= 10)
+		                    if (this.state_ != STATE_BUILD || this.constructBlinkWait_ >= 10)
 		                    {
 		                        int cursorSeb = 122;
-		                        if (this.state_ == 3)
+		                        if (this.state_ == STATE_DESTRUCT)
 		                        {
 		                            cursorSeb = 2;
 		                        }
@@ -623,7 +623,7 @@ namespace form
 		                                cursorFrame = this.loopCounter_ / 4 % this.apdat_.resGame_.seb[122].GetMaxFrame();
 		                            }
 		                            this.apdat_.InsertGameObject(0, 4, cursorChip.yi_ * 100 + cursorChip.xi_, cursorDepth, cursorSeb, cursorFrame, cursorChip.drawX_ + offsetX, cursorChip.drawY_ + offsetY);
-		                            if (this.state_ == 4 && this.buildNo_ == -1)
+		                            if (this.state_ == STATE_REPLACE && this.buildNo_ == -1)
 		                            {
 		                                // Replace mode with nothing picked up adds sprite 132 at 5
 		                                // pixels up, one depth below the deck band's top.
@@ -634,14 +634,14 @@ namespace form
 		                }
 		            }
 		        }
-		        if (this.state_ == 1 || this.state_ == 2 || this.state_ == 4 && this.replaceFromDeck_ != -1 || this.state_ == 3 && this.buildRoadStartX_ != -1)
+		        if (this.state_ == STATE_BUILD || this.state_ == STATE_BUILD_ROAD || this.state_ == STATE_REPLACE && this.replaceFromDeck_ != -1 || this.state_ == STATE_DESTRUCT && this.buildRoadStartX_ != -1)
 		        {
 		            // The touch ripple is offset 14 frames into its 20-frame cycle. Over the cycle
 		            // it grows from 1.1x to 1.48x and fades from alpha 128 toward 0.
 		            int touchFrame = (this.buildTouchFrame_ + 14) % 20;
 		            int sebIndex = 0;
 		            int spriteNo = 0;
-		            if (this.state_ == 3)
+		            if (this.state_ == STATE_DESTRUCT)
 		            {
 		                sebIndex = 2;
 		                spriteNo = 1;
@@ -653,7 +653,7 @@ namespace form
 		            int zoomHeight = (int)(sprite[5] * zoom);
 		            game.MapChip effectChip = this.GetCursorChip();
 		            // In road and demolish drags the ripple follows the drag end, not the cursor.
-		            if (this.state_ == 2 || this.state_ == 3 && this.buildRoadStartX_ != -1)
+		            if (this.state_ == STATE_BUILD_ROAD || this.state_ == STATE_DESTRUCT && this.buildRoadStartX_ != -1)
 		            {
 		                effectChip = this.GetBuildRoadLast();
 		            }
@@ -668,8 +668,8 @@ namespace form
 		            }
 		        }
 		        this.errLine_ = 19;
-		        // The clip starts at 24, equal to VIEW_Y, so nothing draws over the top bar.
-		        g.SetClip(0f, 24f, (float)VIEW_W, (float)clipHeight);
+		        // The clip starts at the view's top, so nothing draws over the top bar.
+		        g.SetClip(0f, VIEW_Y, VIEW_W, clipHeight);
 		        Seb.SetClip(0, VIEW_Y, VIEW_W, clipHeight);
 		        this.apdat_.DrawZSortObjects(g, 0, 2048);
 		        game.Map shipMap = this.apdat_.maps_[0];
@@ -737,7 +737,7 @@ namespace form
 		        g.GetMeshManager().SetDepthLayer(depthLayer);
 		        this.apdat_.DrawZSortObjectsDepthLayer_ = depthLayer;
 		        this.errLine_ = 20;
-		        if (this.state_ == 8)
+		        if (this.state_ == STATE_BUILD_STAIRWAY)
 		        {
 		            data.ChipModel stairwayModel = this.apdat_.chipModels_[this.stairwayBuildModel_];
 		            // The stairwell pattern starts one cell past the model's far corner at the
@@ -768,18 +768,18 @@ namespace form
 		                    // this cell both failed.
 		                    if (this.stairwayBuildInfo_ != 0 && ng != 0)
 		                    {
-		                        this.apdat_.resGame_.DrawSeb(g, (float)position[0], (float)position[1], 2, 1);
+		                        this.apdat_.resGame_.DrawSeb(g, position[0], position[1], 2, 1);
 		                    }
 		                    else
 		                    {
-		                        this.apdat_.resGame_.DrawSeb(g, (float)position[0], (float)position[1], 2);
+		                        this.apdat_.resGame_.DrawSeb(g, position[0], position[1], 2);
 		                    }
 		                }
 		            }
 		        }
 		        if (showCursor)
 		        {
-		            if (this.state_ == 1 || this.state_ == 4 && this.buildNo_ != -1)
+		            if (this.state_ == STATE_BUILD || this.state_ == STATE_REPLACE && this.buildNo_ != -1)
 		            {
 		                if (this.constructBlinkWait_ < 10 && cursorChip != null)
 		                {
@@ -792,7 +792,7 @@ namespace form
 		                    }
 		                    int frame = main.AppData.ClampMin(model.frame_, 0);
 		                    // Model 142 copies the frame of an existing 142 chip, or uses frame 1
-		                    // when the chip above is model 108 at frame 10 or 11.
+		                    // when the chip above is a stairway at frame 10 or 11.
 		                    if (model.id_ == 142)
 		                    {
 		                        if (cursorChip.GetModelId() == 142)
@@ -801,8 +801,8 @@ namespace form
 		                        }
 		                        else if (0 <= cursorY - 1)
 		                        {
-		                            game.MapChip upperChip = cursorChip.map_.deck_[(int)cursorChip.deck_].mapchips_[cursorChip.yi_ - 1][(int)cursorChip.xi_];
-		                            if (upperChip != null && upperChip.GetModelId() == 108)
+		                            game.MapChip upperChip = cursorChip.map_.deck_[cursorChip.deck_].mapchips_[cursorChip.yi_ - 1][cursorChip.xi_];
+		                            if (upperChip != null && upperChip.GetModelId() == STAIRWAY_MODEL)
 		                            {
 		                                if (upperChip.GetFrame() == 10 || upperChip.GetFrame() == 11)
 		                                {
@@ -822,7 +822,7 @@ namespace form
 		        g.GetMeshManager().SetDepthLayer(depthLayer);
 		        this.apdat_.DrawZSortObjectsDepthLayer_ = depthLayer;
 		        this.errLine_ = 23;
-		        if (this.state_ == 1)
+		        if (this.state_ == STATE_BUILD)
 		        {
 		            data.ChipModel buildModel = this.apdat_.chipModels_[this.buildNo_];
 		            if (cursorChip != null && buildModel.Check(32))
@@ -844,7 +844,7 @@ namespace form
 		                int[] rect = this.apdat_.GetBRectSeb(this.apdat_.resGame_.seb[5], smoke[0] + offsetX, smoke[1] + offsetY, smoke[2]);
 		                if (KairoMath.CheckHitRect(0, VIEW_Y, VIEW_W, VIEW_H, rect[0], rect[1], rect[2], rect[3]))
 		                {
-		                    this.apdat_.resGame_.seb[5].DrawFrame(g, (float)(smoke[0] + offsetX), (float)(smoke[1] + offsetY), this.apdat_.resGame_.img, smoke[2], -1);
+		                    this.apdat_.resGame_.seb[5].DrawFrame(g, smoke[0] + offsetX, smoke[1] + offsetY, this.apdat_.resGame_.img, smoke[2], -1);
 		                }
 		            }
 		            smoke[2]++;
@@ -855,7 +855,7 @@ namespace form
 		        }
 		        this.errLine_ = 27;
 		        this.errLine_ = 29;
-		        if (this.state_ == 2 || this.state_ == 3 && this.buildRoadStartX_ != -1)
+		        if (this.state_ == STATE_BUILD_ROAD || this.state_ == STATE_DESTRUCT && this.buildRoadStartX_ != -1)
 		        {
 		            int[] roadRect = this.GetBuildRoadRect();
 		            if (roadRect != null)
@@ -875,7 +875,7 @@ namespace form
 		                        int[] rect = this.apdat_.GetBRectSeb(this.apdat_.resGame_.seb[43], drawPosX, drawPosY, 5);
 		                        if (KairoMath.CheckHitRect(0, VIEW_Y, VIEW_W, VIEW_H, rect[0], rect[1], rect[2], rect[3]))
 		                        {
-		                            this.apdat_.resGame_.seb[43].DrawFrame(g, (float)drawPosX, (float)drawPosY, this.apdat_.resGame_.img, 5, -1);
+		                            this.apdat_.resGame_.seb[43].DrawFrame(g, drawPosX, drawPosY, this.apdat_.resGame_.img, 5, -1);
 		                        }
 		                    }
 		                }
@@ -891,27 +891,27 @@ namespace form
 		        {
 		            // paintInfo_[0][5] is already in screen space, so only the Y position gets the
 		            // camera offset.
-		            this.apdat_.resCom_.DrawSeb(g, (float)(this.focus_.paintInfo_[0][5] - 17), (float)(this.focus_.headTopY_ + offsetY + 8), 1, 0);
+		            this.apdat_.resCom_.DrawSeb(g, this.focus_.paintInfo_[0][5] - 17, this.focus_.headTopY_ + offsetY + 8, 1, 0);
 		        }
-		        if (this.apdat_.IsTopForm(this) && this.cursorHideWait_ > 0 && !this.trackingFocus_ && playing && this.state_ != 6)
+		        if (this.apdat_.IsTopForm(this) && this.cursorHideWait_ > 0 && !this.trackingFocus_ && playing && this.state_ != STATE_DECK)
 		        {
 		            int cursorIcon = 0;
-		            if (this.state_ == 1 || this.state_ == 3 || this.state_ == 4)
+		            if (this.state_ == STATE_BUILD || this.state_ == STATE_DESTRUCT || this.state_ == STATE_REPLACE)
 		            {
 		                // In build, demolish and replace modes the cursor shows icon 1 when there
 		                // is no chip, or when the chip's deck or permission does not match the
 		                // precomputed tables.
-		                if (cursorChip == null || this.buildPerDeck_[(int)cursorChip.yi_][(int)cursorChip.xi_] != cursorChip.deck_ || !this.buildPermissions_[(int)cursorChip.yi_][(int)cursorChip.xi_])
+		                if (cursorChip == null || this.buildPerDeck_[cursorChip.yi_][cursorChip.xi_] != cursorChip.deck_ || !this.buildPermissions_[cursorChip.yi_][cursorChip.xi_])
 		                {
 		                    cursorIcon = 1;
 		                }
 		            }
-		            if (this.state_ == 1 && this.buildEffectWait_ > 0)
+		            if (this.state_ == STATE_BUILD && this.buildEffectWait_ > 0)
 		            {
 		                // During the build effect the normal icon is forced.
 		                cursorIcon = 0;
 		            }
-		            if (this.state_ == 7)
+		            if (this.state_ == STATE_GUIDE_ROOM)
 		            {
 		                if (cursorChip == null)
 		                {
@@ -933,11 +933,11 @@ namespace form
 		                    }
 		                }
 		            }
-		            if (this.state_ != 8)
+		            if (this.state_ != STATE_BUILD_STAIRWAY)
 		            {
 		                // The icon is drawn at the saved cursor pixel position, ints[4] and
 		                // ints[5].
-		                this.apdat_.resCom_.DrawSeb(g, (float)(this.apdat_.save_.ints[4] + offsetX), (float)(this.apdat_.save_.ints[5] + offsetY), 35, cursorIcon);
+		                this.apdat_.resCom_.DrawSeb(g, this.apdat_.save_.ints[4] + offsetX, this.apdat_.save_.ints[5] + offsetY, 35, cursorIcon);
 		            }
 		        }
 		        this.errLine_ = 32;

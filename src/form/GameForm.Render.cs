@@ -239,14 +239,14 @@ namespace form
 			// The background is drawn as three pieces: a fixed 26px left cap, a middle slice tiled
 			// until the game width, and a 2px right cap. This lets the bar stretch to any width.
 			g.DrawImage(vImage, 0f, 0f, 0, 0, 26, vTopRect[5]);
-			int ii1 = 26;
-			while(ii1 < this.view_.GetGameWidth())
+			int tileX = 26;
+			while(tileX < this.view_.GetGameWidth())
 			{
 				// Each tile is clamped to at least 1 so the loop always makes progress, and to the
 				// remaining width so the last tile doesn't overrun.
-				int width = main.AppData.Clamp(vTopRect[4] - 2 - 26, 1, this.view_.GetGameWidth() - ii1);
-				g.DrawImage(vImage, ii1, 0f, 26, 0, width, vTopRect[5]);
-				ii1 += width;
+				int width = main.AppData.Clamp(vTopRect[4] - 2 - 26, 1, this.view_.GetGameWidth() - tileX);
+				g.DrawImage(vImage, tileX, 0f, 26, 0, width, vTopRect[5]);
+				tileX += width;
 			}
 			g.DrawImage(vImage, this.view_.GetGameWidth() - 2, 0f, vTopRect[4] - 2, 0, 2, vTopRect[5]);
 			int caX = sax2;
@@ -356,23 +356,23 @@ namespace form
 		{
 			int sideSoftWidth = view_.GetSideSoftWidth();
 			// The width is at least 240 plus both side bars, so the 240-unit design can always be
-			// scaled with wkPlus of 1 or more.
+			// scaled with scaleX of 1 or more.
 			int gameWidth = main.AppData.ClampMin(this.view_.GetGameWidth(), 240 + this.view_.GetSideSoftWidth() * 2);
 			g = this.apdat_.BeginTempRender(g);
-			int wkState = apdat_.save_.ints[45];
+			int portState = apdat_.save_.ints[45];
 			bool isSpecialInfoBar = false;
-			if (wkState != 0)
+			if (portState != 0)
 			{
 				// The special bar is shown for every non-zero port state, except state 1 once
 				// ints[43] has reached 100.
-				if (wkState != 1 || apdat_.save_.ints[43] < 100)
+				if (portState != 1 || apdat_.save_.ints[43] < 100)
 				{
 					isSpecialInfoBar = true;
 				}
 			}
 			int countryId = apdat_.save_.ints[42];
 			// In state 0 the port shown is the next destination, not the stored one.
-			if (wkState == 0)
+			if (portState == 0)
 			{
 				countryId = apdat_.GetNextPort();
 			}
@@ -380,78 +380,78 @@ namespace form
 			string msg = null;
 			if (isSpecialInfoBar)
 			{
-				if (wkState == 1)
+				if (portState == 1)
 				{
 					msg = "入港中";
 				}
-				if (wkState == 3)
+				if (portState == 3)
 				{
-					int wk = 0;
+					int queued = 0;
 					game.Building gangway = apdat_.maps_[1].GetGangway(137, 1);
 					if (gangway != null)
 					{
 						game.MapChip gangwayMapchip = gangway.mapchip_;
 						java.util.Vector humans = apdat_.maps_[1].humans_[1];
-						wk = 0;
+						queued = 0;
 						// Counts the passengers queued for boarding (queue type 5, with a queue
 						// slot assigned). The count only happens when the gangway exists; without
-						// it, wk stays 0.
+						// it, queued stays 0.
 						for (int ii = 0; ii < humans.Size(); ii++)
 						{
 							game.Human human = (game.Human)humans.ElementAt(ii);
 							if (human.queueType_ == 5 && human.queueIndex_ != -1)
 							{
-								wk++;
+								queued++;
 							}
 						}
 						// Queue sizes of 8 and 16 each trigger a one-time event. CheckAlreadyEvent
 						// keeps them from firing again every frame.
-						if (wk >= 8 && kairo.unity.util.BitUtil.Check(this.apdat_.save_.ints[6], 4) && !this.apdat_.CheckAlreadyEvent(236))
+						if (queued >= 8 && kairo.unity.util.BitUtil.Check(this.apdat_.save_.ints[6], 4) && !this.apdat_.CheckAlreadyEvent(236))
 						{
 							this.apdat_.ExecEvent(236, null, null);
 						}
-						if (wk >= 16 && this.apdat_.save_.ints[80] == 1 && !this.apdat_.CheckAlreadyEvent(239))
+						if (queued >= 16 && this.apdat_.save_.ints[80] == 1 && !this.apdat_.CheckAlreadyEvent(239))
 						{
 							this.apdat_.ExecEvent(239, null, null);
 						}
 					}
-					if (wk == 0)
+					if (queued == 0)
 					{
 						msg = "乗船の受付中";
 					} 
 					else
 					{
-						msg = LT("乗船 <0>人待ち", kairo.unity.util.StringUtil.FormatString(wk.ToString(), 2));
+						msg = LT("乗船 <0>人待ち", kairo.unity.util.StringUtil.FormatString(queued.ToString(), 2));
 					}
 				}
-				if (wkState == 5 || wkState == 6)
+				if (portState == 5 || portState == 6)
 				{
 					msg = "出港中";
 				}
 			}
 			int sideBackWidth = sideSoftWidth;
-			// wkPlus is the horizontal scale relative to the 240-unit design width. For example,
+			// scaleX is the horizontal scale relative to the 240-unit design width. For example,
 			// 480 inner pixels gives 2.0, so every x offset below is multiplied by it.
-			float wkPlus = (gameWidth - sideBackWidth * 2) / 240f;
+			float scaleX = (gameWidth - sideBackWidth * 2) / 240f;
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(0, 4, 43));
 			g.DrawRect(sideBackWidth, this.view_.GetGameHeight() - 22, gameWidth - sideBackWidth * 2 - 1, 21f);
 			if (isSpecialInfoBar)
 			{
-				this.apdat_.DrawSebScale(g, sideBackWidth + (int)(37f * wkPlus), this.view_.GetGameHeight() - 22, this.apdat_.resGame_.seb[125], homePort ? 0 : 1, gameWidth - sideBackWidth * 2 - (int)(37f * wkPlus), -1);
+				this.apdat_.DrawSebScale(g, sideBackWidth + (int)(37f * scaleX), this.view_.GetGameHeight() - 22, this.apdat_.resGame_.seb[125], homePort ? 0 : 1, gameWidth - sideBackWidth * 2 - (int)(37f * scaleX), -1);
 			} 
 			else
 			{
-				this.apdat_.DrawSebScale(g, sideBackWidth + (int)(117f * wkPlus), this.view_.GetGameHeight() - 22, this.apdat_.resGame_.seb[126], homePort ? 0 : 1, gameWidth - sideBackWidth * 2 - (int)(117f * wkPlus), -1);
+				this.apdat_.DrawSebScale(g, sideBackWidth + (int)(117f * scaleX), this.view_.GetGameHeight() - 22, this.apdat_.resGame_.seb[126], homePort ? 0 : 1, gameWidth - sideBackWidth * 2 - (int)(117f * scaleX), -1);
 			}
 			float dx = sideBackWidth + 1;
 			float dy = this.view_.GetGameHeight() - 22 + 1;
 			// The night/day picture on the left takes 116 design units normally and 36 on the
 			// special bar, and is clipped to that width.
-			float clipWidth = 116f * wkPlus;
+			float clipWidth = 116f * scaleX;
 			float clipHeight = 20f;
 			if (isSpecialInfoBar)
 			{
-				clipWidth = 36f * wkPlus;
+				clipWidth = 36f * scaleX;
 			}
 			g.SetClip(dx, dy, clipWidth, clipHeight);
 			int night = 0;
@@ -463,8 +463,8 @@ namespace form
 			g.ClearClip();
 			if (isSpecialInfoBar)
 			{
-				float wkPlusX = dx + clipWidth + 1f;
-				float wkPlusY = this.view_.GetGameHeight() - 22;
+				float barX = dx + clipWidth + 1f;
+				float barY = this.view_.GetGameHeight() - 22;
 				// msg is null here only in state 2 or 4, or in state 1 once ints[43] has reached
 				// the limit; in that case the port badge and name are shown instead of a status
 				// message.
@@ -473,38 +473,38 @@ namespace form
 					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
 					if (homePort)
 					{
-						this.apdat_.resGame_.DrawSeb(g, wkPlusX + 4f * wkPlus, wkPlusY + 5f, 128, 0);
+						this.apdat_.resGame_.DrawSeb(g, barX + 4f * scaleX, barY + 5f, 128, 0);
 					} 
 					else
 					{
-						this.apdat_.resGame_.DrawSeb(g, wkPlusX + 4f * wkPlus, wkPlusY + 5f, 128, 1);
+						this.apdat_.resGame_.DrawSeb(g, barX + 4f * scaleX, barY + 5f, 128, 1);
 					}
-					wkPlusX += 36f * wkPlus;
+					barX += 36f * scaleX;
 					if (countryId != -1)
 					{
 						g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
-						g.DrawStringBold(LF("10,,+1"), this.apdat_.countryData_[countryId].name_, wkPlusX + 25f * wkPlus, wkPlusY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200), 2);
+						g.DrawStringBold(LF("10,,+1"), this.apdat_.countryData_[countryId].name_, barX + 25f * scaleX, barY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200), 2);
 					}
 				} 
 				else
 				{
-					wkPlusX += 36f * wkPlus;
+					barX += 36f * scaleX;
 					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
-					g.DrawStringBold(LF("10,,+1"), msg, wkPlusX + 11f * wkPlus, wkPlusY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(200, 200, 200), 2);
+					g.DrawStringBold(LF("10,,+1"), msg, barX + 11f * scaleX, barY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(200, 200, 200), 2);
 				}
 				if (homePort)
 				{
-					int cndCount = 0;
+					int stopCount = 0;
 					// First counts the route's stops so that spacing can be chosen. With three or
 					// more stops, the compact arrow and tighter gaps are used so everything fits.
 					for (int ii = 0; ii < this.apdat_.cruisePlan_.Length; ii++)
 					{
 						if (this.apdat_.cruisePlan_[ii] != -1)
 						{
-							cndCount++;
+							stopCount++;
 						}
 					}
-					float wkPlusX2 = wkPlusX + 64f * wkPlus;
+					float stopX = barX + 64f * scaleX;
 					for (int ii = 0; ii < this.apdat_.cruisePlan_.Length; ii++)
 					{
 						if (this.apdat_.cruisePlan_[ii] != -1)
@@ -513,18 +513,18 @@ namespace form
 							// the first visible stop also gets an arrow in front of it.
 							if (ii != 0)
 							{
-								this.apdat_.resGame_.DrawSeb(g, wkPlusX2, wkPlusY + 8f, 131, (cndCount >= 3) ? 1 : 0);
-								wkPlusX2 += 11f * wkPlus;
-								if (cndCount < 3)
+								this.apdat_.resGame_.DrawSeb(g, stopX, barY + 8f, 131, (stopCount >= 3) ? 1 : 0);
+								stopX += 11f * scaleX;
+								if (stopCount < 3)
 								{
-									wkPlusX2 += 4f * wkPlus;
+									stopX += 4f * scaleX;
 								}
 							}
-							this.apdat_.resCom_.DrawSeb(g, wkPlusX2, wkPlusY + 2f, 101, this.apdat_.countryData_[this.apdat_.cruisePlan_[ii]].island_);
-							wkPlusX2 += 26f * wkPlus;
-							if (cndCount < 3)
+							this.apdat_.resCom_.DrawSeb(g, stopX, barY + 2f, 101, this.apdat_.countryData_[this.apdat_.cruisePlan_[ii]].island_);
+							stopX += 26f * scaleX;
+							if (stopCount < 3)
 							{
-								wkPlusX2 += 2f * wkPlus;
+								stopX += 2f * scaleX;
 							}
 						}
 					}
@@ -532,32 +532,32 @@ namespace form
 				else if (countryId != -1)
 				{
 					data.CountryData cnd = this.apdat_.countryData_[countryId];
-					float wkPlusX3 = sideBackWidth + 170f * wkPlus;
-					float wkPlusY2 = wkPlusY + 15f;
-					float clipWidth2 = apdat_.resGame_.seb[130].GetSprite(0, 0)[4] * wkPlus;
-					this.apdat_.DrawSebScale(g, (int)(wkPlusX3 - 3f * wkPlus), (int)(wkPlusY2 - 2f), apdat_.resGame_.seb[130], 0, (int)clipWidth2, -1);
+					float rightX = sideBackWidth + 170f * scaleX;
+					float rightY = barY + 15f;
+					float rightWidth = apdat_.resGame_.seb[130].GetSprite(0, 0)[4] * scaleX;
+					this.apdat_.DrawSebScale(g, (int)(rightX - 3f * scaleX), (int)(rightY - 2f), apdat_.resGame_.seb[130], 0, (int)rightWidth, -1);
 				}
 			} 
 			else
 			{
-				float wkPlusX = dx + clipWidth + 1f * wkPlus;
-				float wkPlusY = this.view_.GetGameHeight() - 22;
+				float barX = dx + clipWidth + 1f * scaleX;
+				float barY = this.view_.GetGameHeight() - 22;
 				g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
 				if (countryId == apdat_.GetStartPort())
 				{
-					this.apdat_.resGame_.DrawSeb(g, wkPlusX + 4f * wkPlus, wkPlusY + 6f, 128, 0);
+					this.apdat_.resGame_.DrawSeb(g, barX + 4f * scaleX, barY + 6f, 128, 0);
 				} 
 				else
 				{
-					this.apdat_.resGame_.DrawSeb(g, wkPlusX + 4f * wkPlus, wkPlusY + 6f, 128, 1);
+					this.apdat_.resGame_.DrawSeb(g, barX + 4f * scaleX, barY + 6f, 128, 1);
 				}
-				this.apdat_.resGame_.DrawSeb(g, wkPlusX, wkPlusY + 1f, 129, 0);
-				wkPlusX += 36f * wkPlus;
+				this.apdat_.resGame_.DrawSeb(g, barX, barY + 1f, 129, 0);
+				barX += 36f * scaleX;
 				if (countryId != -1)
 				{
 					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
-					g.DrawStringBold(LF("10,-7,+1"), this.apdat_.countryData_[countryId].name_, wkPlusX + 33f * wkPlus, wkPlusY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200), 2);
-					this.apdat_.resCom_.DrawSeb(g, gameWidth - sideBackWidth - 26f * wkPlus - 2f * wkPlus, wkPlusY + 2f, 101, this.apdat_.countryData_[countryId].island_);
+					g.DrawStringBold(LF("10,-7,+1"), this.apdat_.countryData_[countryId].name_, barX + 33f * scaleX, barY + 6f, kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200), 2);
+					this.apdat_.resCom_.DrawSeb(g, gameWidth - sideBackWidth - 26f * scaleX - 2f * scaleX, barY + 2f, 101, this.apdat_.countryData_[countryId].island_);
 				}
 			}
 			// The temporary render target is ended with the same g returned from BeginTempRender,
@@ -918,12 +918,12 @@ namespace form
 								y = wkPos[1] + mapOff[1] + cy;
 								bool enableLampFrame = false;
 								// The second lamp shows frame 0 only while waiting to embark, or embarking
-								// after 40 frames, and only when every building of model type 0 on
-								// map 0 has at least one human.
+								// after 40 frames, and only when every room on map 0 has at least
+								// one human.
 								if (human.state_ == game.Human.STATE_EMBARK_WAIT || (human.state_ == game.Human.STATE_EMBARK && human.frame_ >= 40))
 								{
 									enableLampFrame = true;
-									java.util.Vector buildings = this.apdat_.maps_[0].modelTypeTable_[0];
+									java.util.Vector buildings = this.apdat_.maps_[0].modelTypeTable_[data.ChipModel.TYPE_ROOM];
 									for (int ii2 = 0; ii2 < buildings.Size(); ii2++)
 									{
 										game.Building building = (game.Building)buildings.ElementAt(ii2);

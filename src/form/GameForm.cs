@@ -921,9 +921,9 @@ namespace form
 		                {
 		                    data.ChipModel model = cursorChip.GetModel();
 		                    game.Building building = cursorChip.GetBuilding();
-		                    if (model.type_ != 0)
+		                    if (model.type_ != data.ChipModel.TYPE_ROOM)
 		                    {
-		                        // Guide mode allows only type-0 models whose building has no
+		                        // Guide mode allows only rooms whose building has no
 		                        // invitation (inviteInvestId_ == -1); anything else shows icon 1.
 		                        cursorIcon = 1;
 		                    }

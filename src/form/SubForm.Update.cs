@@ -1493,17 +1493,16 @@ namespace form {
 								apdat_.ExecuteScript(apdat_.rankData_[apdat_.examSection_].finalScript_, true, apdat_.rankData_[apdat_.examSection_].name_, null, 0);
 							// 〇つ星が上がった
 							}else if(oldStars < newStars) {
-								int stars = AppData.EXAM_RANK_PARAM[newRank][0];
 								string starText = string.Empty;
-								if(stars == 1) {
+								if(newStars == 1) {
 									starText = LT("一つ星");
-								}else if(stars == 2) {
+								}else if(newStars == 2) {
 									starText = LT("二つ星");
-								}else if(stars == 3) {
+								}else if(newStars == 3) {
 									starText = LT("三つ星");
-								}else if(stars == 4) {
+								}else if(newStars == 4) {
 									starText = LT("四つ星");
-								}else if(stars == 5) {
+								}else if(newStars == 5) {
 									starText = LT("五つ星");
 								}
 								
